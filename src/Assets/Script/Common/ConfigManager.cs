@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public interface IConfig
+{
+    void resetData(List<List<string>> data);
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class CoinMove : MonoBehaviour
+{
+
+    public GameObject coinObj;
+    public Transform coinTarget;
+
+    void Update()
+    {
+    }
+}
