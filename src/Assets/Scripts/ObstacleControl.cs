@@ -4,43 +4,6 @@ using JalveTia.Pool;
 using JalveTia.Comp;
 using DG.Tweening;
 
-/// <summary>
-/// 障碍物类型
-/// </summary>
-public enum ObstacleType
-{
-    //轮回奇航
-    obstacle1,
-    obstacle2,
-    diamond,
-    basketball,
-    football,
-    chuizi,
-    gaoqiao_1,
-    //原始星球
-    obstacle3,
-    jiguangdeng,
-    gaoqiao_2,
-    coin,
-    chuizi_2,
-    //图钉工厂
-    //机器人军队
-    prop,
-    //实验争霸
-    greenBall,
-    redBall,
-    yellowBall,
-    jiasudai,
-    niba,//铌钯
-    dangong,//弹弓
-    percent20,//20%
-    percent40,//40%
-    percent60,//60%
-    percent80,//80%
-    dianchi,//电池
-    qipao//气泡
-}
-
 public class ObstacleControl : BaseBehavior
 {
     public static ObstacleControl _instance;

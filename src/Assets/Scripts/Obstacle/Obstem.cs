@@ -3,21 +3,6 @@ using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// 道具所有者
-/// </summary>
-public enum _propType
-{
-    /// <summary>
-    /// 球
-    /// </summary>
-    ball,
-    /// <summary>
-    /// 飞机
-    /// </summary>
-    plane
-}
-
 public class Obstem : Pooled_BehaviorUnit
 {
     [Header("道具归属类型")]

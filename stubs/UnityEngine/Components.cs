@@ -1,0 +1,200 @@
+// Stand-in for Unity's built-in components and assets (camera, animation, audio, colliders, renderers,
+// materials, particles) and for its trigger physics. No rendering, no sound device: plain C#, not Unity.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Texture : Object { }
+    public class Texture2D : Texture { }
+    public class Sprite : Object { }
+
+    public class Material : Object
+    {
+        Dictionary<string, Color> colors = new Dictionary<string, Color>();
+        internal Material Copy() { var m = (Material)MemberwiseClone(); m.colors = new Dictionary<string, Color>(colors); return m; }
+        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
+        public Texture mainTexture { get; set; }
+        public Vector2 mainTextureOffset { get; set; }
+        public void SetColor(string property, Color value) => colors[property] = value;
+        public Color GetColor(string property) => colors.TryGetValue(property, out Color c) ? c : Color.white;
+    }
+
+    public class Renderer : Component
+    {
+        [NonSerialized] Material own;
+        public bool enabled { get; set; } = true;
+        public Material sharedMaterial { get; set; }
+        // Unity gives each renderer its own copy of the shared material on first access.
+        public Material material { get => own ??= sharedMaterial?.Copy() ?? new Material { name = name }; set => own = value; }
+    }
+    public class MeshRenderer : Renderer { }
+
+    public class Camera : Behaviour
+    {
+        public static Camera main => Engine.objects.Where(g => g.tag == "MainCamera" && g.activeInHierarchy)
+            .Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null);
+        public Color backgroundColor { get; set; }
+        // Viewport: a screen-sized window of 10 x 10 world units around the camera (no projection is rendered).
+        public Vector3 WorldToViewportPoint(Vector3 p)
+        {
+            Vector3 d = p - transform.position;
+            return new Vector3(0.5f + d.x / 10f, 0.5f + d.y / 10f, d.z);
+        }
+        public Vector3 ViewportToWorldPoint(Vector3 v) =>
+            transform.position + new Vector3((v.x - 0.5f) * 10f, (v.y - 0.5f) * 10f, v.z);
+    }
+
+    public class Animation : Behaviour
+    {
+        Dictionary<string, float> lengths = new Dictionary<string, float>();
+        [NonSerialized] Dictionary<string, float> playingUntil = new Dictionary<string, float>();
+        // Stand-in only: the scene gives a clip's length; a clip with none plays for 0 s.
+        public void AddClip(string clipName, float length) => lengths[clipName] = length;
+        public bool Play(string clipName)
+        {
+            playingUntil[clipName] = Time.time + (lengths.TryGetValue(clipName, out float l) ? l : 0f);
+            return true;
+        }
+        public bool Play() => true;
+        public void Stop() => playingUntil.Clear();
+        public void Stop(string clipName) => playingUntil.Remove(clipName);
+        public bool IsPlaying(string clipName) =>
+            playingUntil.TryGetValue(clipName, out float until) && (Time.time < until || Time.time == until && until > 0);
+    }
+
+    public class Animator : Behaviour
+    {
+        // Recorded, no state machine.
+        public readonly List<string> triggers = new List<string>();
+        public readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        public float speed { get; set; } = 1f;
+        public void SetTrigger(string trigger) => triggers.Add(trigger);
+        public void SetBool(string param, bool value) => parameters[param] = value;
+        public void SetFloat(string param, float value) => parameters[param] = value;
+        public void Play(string state) => triggers.Add(state);
+    }
+
+    public class AudioClip : Object
+    {
+        public float length { get; set; }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        float startedAt = -1, pausedAt = -1;
+        public AudioClip clip { get; set; }
+        public bool loop { get; set; }
+        public bool playOnAwake { get; set; } = true;
+        public float volume { get; set; } = 1f;
+        public bool isPlaying => startedAt >= 0 && pausedAt < 0 && clip != null
+            && (loop || Time.unscaledTime - startedAt < clip.length);
+        public void Play() { startedAt = Time.unscaledTime; pausedAt = -1; }
+        public void Stop() { startedAt = -1; pausedAt = -1; }
+        public void Pause() { if (startedAt >= 0) pausedAt = Time.unscaledTime; }
+        public void UnPause() { if (pausedAt >= 0) { startedAt += Time.unscaledTime - pausedAt; pausedAt = -1; } }
+    }
+
+    public class ParticleSystem : Component
+    {
+        public Color startColor { get; set; }
+        public bool isPlaying { get; private set; }
+        public void Play() => isPlaying = true;
+        public void Stop() => isPlaying = false;
+    }
+
+    public class Rigidbody : Component
+    {
+        public bool isKinematic { get; set; }
+        public bool useGravity { get; set; }
+    }
+
+    public class Collider : Component
+    {
+        public bool enabled { get; set; } = true;
+        public bool isTrigger { get; set; }
+        internal virtual Vector3 Extent(Vector3 scale) => Vector3.zero;
+        internal virtual Vector3 Center => Vector3.zero;
+        public Rigidbody attachedRigidbody => go.GetComponentInParent<Rigidbody>();
+
+        // World-space axis-aligned box.
+        internal void Box(out Vector3 min, out Vector3 max)
+        {
+            Vector3 s = transform.lossyScale;
+            Vector3 c = transform.TransformPoint(Center), e = Extent(new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)));
+            min = c - e;
+            max = c + e;
+        }
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public Vector3 size { get; set; } = Vector3.one;
+        internal override Vector3 Center => center;
+        internal override Vector3 Extent(Vector3 s) => Vector3.Scale(size, s) / 2f;
+    }
+
+    public class SphereCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public float radius { get; set; } = 0.5f;
+        internal override Vector3 Center => center;
+        internal override Vector3 Extent(Vector3 s) => Vector3.one * radius * Math.Max(s.x, Math.Max(s.y, s.z));
+    }
+
+    // Trigger messages between overlapping colliders, sent once a frame.
+    internal static class Physics
+    {
+        static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+
+        internal static void Reset() => touching.Clear();
+
+        static bool Live(Collider c) => !c.destroyed && c.enabled && c.go.activeInHierarchy;
+
+        internal static void Step()
+        {
+            var live = new List<Collider>();
+            foreach (GameObject g in Engine.objects.ToList())
+                if (g.activeInHierarchy)
+                    foreach (Component c in g.components) if (c is Collider col && col.enabled) live.Add(col);
+            var boxes = live.Select(c => { c.Box(out Vector3 min, out Vector3 max); return (c, min, max, body: c.attachedRigidbody != null); }).ToList();
+            var now = new HashSet<(Collider, Collider)>();
+            for (int i = 0; i < boxes.Count; i++)
+                for (int j = i + 1; j < boxes.Count; j++)
+                {
+                    var a = boxes[i];
+                    var b = boxes[j];
+                    if (!(a.body || b.body) || !(a.c.isTrigger || b.c.isTrigger)) continue;
+                    if (a.c.attachedRigidbody != null && a.c.attachedRigidbody == b.c.attachedRigidbody) continue;
+                    if (a.min.x > b.max.x || b.min.x > a.max.x || a.min.y > b.max.y || b.min.y > a.max.y || a.min.z > b.max.z || b.min.z > a.max.z) continue;
+                    now.Add((a.c, b.c));
+                }
+            foreach (var pair in touching.ToList())
+                if (!now.Contains(pair) && !now.Contains((pair.Item2, pair.Item1))) Tell(pair, "OnTriggerExit");
+            var before = touching;
+            touching = new HashSet<(Collider, Collider)>();
+            foreach (var pair in now)
+            {
+                bool stay = before.Contains(pair) || before.Contains((pair.Item2, pair.Item1));
+                touching.Add(pair);
+                if (Live(pair.Item1) && Live(pair.Item2)) Tell(pair, stay ? "OnTriggerStay" : "OnTriggerEnter");
+            }
+        }
+
+        // Both sides' behaviours hear of it (the rigidbody's object too, where the collider is a child of it).
+        static void Tell((Collider a, Collider b) pair, string message)
+        {
+            Send(pair.a, pair.b, message);
+            Send(pair.b, pair.a, message);
+        }
+        static void Send(Collider self, Collider other, string message)
+        {
+            foreach (MonoBehaviour mb in self.go.GetComponents<MonoBehaviour>()) mb.Send(message, other);
+            Rigidbody body = self.attachedRigidbody;
+            if (body != null && body.go != self.go)
+                foreach (MonoBehaviour mb in body.go.GetComponents<MonoBehaviour>()) mb.Send(message, other);
+        }
+    }
+}
