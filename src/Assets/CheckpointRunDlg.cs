@@ -250,7 +250,7 @@ public class CheckpointRunDlg : MonoBehaviour
             nextPointT.text = (GameData._instance.GetInt("currentPointID", 0) + 1) + "";
         }
         UIControl._instance.gameMode = GameMode.Checkpoint;
-        if (UIControl._instance.gameMode == GameMode.Freestyle)
+        if (UIControl._instance.gameMode == GameMode.Checkpoint)
         {
             UIControl._instance.HideAIPlayer();
         }

@@ -43,7 +43,7 @@ public class LevelUpTip : MonoBehaviour
             case "CloseBtn":
                 gameObject.SetActive(false);
 
-                int wargameTimes = GameData._instance.GetInt("", 0);
+                int wargameTimes = GameData._instance.GetInt("wargameTimes", 0);
                 if (wargameTimes == 0)
                 {
                     wargameTimes += 1;

@@ -153,7 +153,7 @@ public class TypeBallBtn : MonoBehaviour
         payJiesuoBtn.enabled = false;
         coinMengban.SetActive(true);
 
-        AudioManager.Instance.PlayAudioEffect("Byn");
+        AudioManager.Instance.PlayAudioEffect("Btn");
         if (UserData._instance.currentBallID != ballID)
         {
             return;
@@ -297,7 +297,7 @@ public class TypeBallBtn : MonoBehaviour
         payJiesuoBtn.enabled = false;
         coinMengban.SetActive(true);
 
-        AudioManager.Instance.PlayAudioEffect("Byn");
+        AudioManager.Instance.PlayAudioEffect("Btn");
         if (UserData._instance.currentBallID != ballID)
         {
             return;

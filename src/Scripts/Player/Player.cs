@@ -455,7 +455,7 @@ public class Player : MonoBehaviour
             }
         }
 
-        if (UIControl._instance.gameMode == GameMode.RunMode)
+        if (UIControl._instance.gameMode == GameMode.Checkpoint)
         {
             if (!isMyEnd)
             {
@@ -848,7 +848,7 @@ public class Player : MonoBehaviour
         _JinggaoAnima.gameObject.SetActive(false);
         isDangong = false;
         backTimer = 0;
-        if (UIControl._instance.gameMode == GameMode.RunMode)
+        if (UIControl._instance.gameMode == GameMode.Checkpoint)
         {
             if (isChooseFeidie)
             {
@@ -919,7 +919,7 @@ public class Player : MonoBehaviour
         Debug.Log("开始游戏...");
         Debug.Log(UserData._instance.reallyBallID);
         des = false;
-        if (UIControl._instance.gameMode == GameMode.RunMode)
+        if (UIControl._instance.gameMode == GameMode.Checkpoint)
         {
             if (isChooseHuzhao)
             {
