@@ -608,7 +608,7 @@ public class AIPlayerTrigger : MonoBehaviour
                                             if (EggNum >= 1)
                                             {//如果你有蛋
                                                 EggNum--;
-                                                var m = ObstacleControl._instance.CreateObs(transform, (ObstacleType)AIPlayer.ballType);
+                                                var m = ObstacleControl._instance.CreateObs(transform, (ObstacleType)AIPlayer.ballType, 0, 0, 0, 0);
                                                 m._prop = _propType.AI;
                                                 m.transform.parent = null;
                                                 m.transform.localPosition = new Vector3(m.transform.localPosition.x, m.transform.localPosition.y - 0.8f, m.transform.localPosition.z - 2);
@@ -663,7 +663,7 @@ public class AIPlayerTrigger : MonoBehaviour
                                                         {
                                                             if (!isOff)
                                                             {
-                                                                var m = ObstacleControl._instance.CreateObs(transform, ObstacleType.niba);
+                                                                var m = ObstacleControl._instance.CreateObs(transform, ObstacleType.niba, 0, 0, 0, 0);
                                                                 m._prop = _propType.AI;
                                                                 m.transform.parent = null;
                                                                 Vector3 posV3 = new Vector3(0, 0, 0);
@@ -736,14 +736,14 @@ public class AIPlayerTrigger : MonoBehaviour
                                                             {
                                                                 if (AIPlayer.transform.localPosition.z < Player._instance.transform.localPosition.z)
                                                                 {//AI球在玩家前面
-                                                                    var n = ObstacleControl._instance.CreateObs(transform, ObstacleType.qipao);
+                                                                    var n = ObstacleControl._instance.CreateObs(transform, ObstacleType.qipao, 0, 0, 0, 0);
                                                                     n.transform.position = new Vector3(0, 0, Player._instance.transform.position.z + 20);
                                                                     n._prop = _propType.AI;
                                                                     n.transform.parent = null;
                                                                 }
                                                                 else
                                                                 {//玩家在AI球前面
-                                                                    var n = ObstacleControl._instance.CreateObs(transform, ObstacleType.qipao);
+                                                                    var n = ObstacleControl._instance.CreateObs(transform, ObstacleType.qipao, 0, 0, 0, 0);
                                                                     n.transform.position = new Vector3(0, 0, transform.position.z + 220);
                                                                     n._prop = _propType.AI;
                                                                     n.transform.parent = null;
@@ -805,7 +805,7 @@ public class AIPlayerTrigger : MonoBehaviour
                                                         {
                                                             if (!isOff)
                                                             {
-                                                                var n = ObstacleControl._instance.CreateObs(transform, ObstacleType.dangong);
+                                                                var n = ObstacleControl._instance.CreateObs(transform, ObstacleType.dangong, 0, 0, 0, 0);
                                                                 n._prop = _propType.AI;
                                                                 n.transform.parent = null;
                                                                 n.transform.localPosition = new Vector3(n.transform.localPosition.x, n.transform.localPosition.y - 0.8f, n.transform.localPosition.z - 4);
