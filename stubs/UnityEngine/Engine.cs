@@ -33,6 +33,9 @@ namespace UnityEngine
             PlayerPrefs.Reload();
         }
 
+        // Every object active in the hierarchy, for the host and the tests to find what is on screen.
+        public static List<GameObject> Active() => objects.Where(g => !g.destroyed && g.activeInHierarchy).ToList();
+
         public static void Run(float seconds)
         {
             for (int i = 0, n = (int)Math.Round(seconds / FrameTime); i < n && !quitRequested; i++) Step();

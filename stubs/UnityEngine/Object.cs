@@ -264,6 +264,7 @@ namespace UnityEngine
                 if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
             foreach (var pair in map)
                 if (pair.Key is Transform t) { var ct = (Transform)pair.Value; ct.localPosition = t.localPosition; ct.localRotation = t.localRotation; ct.localScale = t.localScale; }
+            copy.name = source.name + "(Clone)";
             copy.transform.localPosition = source.transform.position;
             copy.transform.localRotation = source.transform.rotation;
             Engine.Activate(copy);
