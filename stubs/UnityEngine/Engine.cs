@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
@@ -17,7 +18,8 @@ namespace UnityEngine
         internal static int loadingScene;
         public static bool quitRequested { get; internal set; }
 
-        // Clears every object, the clock, the input and the loaded preferences (tests start from here).
+        // Clears every object, the clock, the input and the loaded preferences (tests start from here), then runs
+        // the game's [RuntimeInitializeOnLoadMethod] methods, as Unity does when the application starts.
         public static void Reset()
         {
             foreach (GameObject g in objects.ToList()) g.destroyed = true;
@@ -31,6 +33,11 @@ namespace UnityEngine
             Time.Reset();
             Input.EndFrame();
             PlayerPrefs.Reload();
+            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+                if (a.GetReferencedAssemblies().Any(n => n.Name == "UnityEngine"))
+                    foreach (Type t in a.GetTypes())
+                        foreach (MethodInfo m in t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                            if (m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>() != null) m.Invoke(null, null);
         }
 
         public static void Run(float seconds)

@@ -131,4 +131,12 @@ namespace UnityEngine
     public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
     [AttributeUsage(AttributeTargets.Field)]
     public class SerializeField : Attribute { }
+
+    public enum RuntimeInitializeLoadType { BeforeSceneLoad = 1 }
+    // A static method run as the application starts, before the first scene's Awake (here: at Engine.Reset).
+    [AttributeUsage(AttributeTargets.Method)]
+    public class RuntimeInitializeOnLoadMethodAttribute : Attribute
+    {
+        public RuntimeInitializeOnLoadMethodAttribute(RuntimeInitializeLoadType loadType) { }
+    }
 }
