@@ -127,13 +127,14 @@ namespace UnityEngine
 
         public T GetComponent<T>() { foreach (Component c in components) if (c is T t) return t; return default; }
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
+        // The object's own component first (whether active or not, as Unity finds it), then active children's.
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
-            if (!includeInactive && !activeInHierarchy) return default;
             T own = GetComponent<T>();
             if (own != null) return own;
             foreach (Transform child in transform.children)
             {
+                if (!includeInactive && !child.gameObject.activeSelf) continue;
                 T found = child.gameObject.GetComponentInChildren<T>(includeInactive);
                 if (found != null) return found;
             }

@@ -4,32 +4,32 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class LoadingTests
+// Job 1: the start, through the Loading and Game scenes as the host joins them.
+public class StartTests
 {
     [Fact]
-    public void LoadingRisesTo99PercentThenLoadsGame()
+    public void LoadingRisesTo99PercentThenTheGameShowsTheDailyRewardAndTheStartRoad()
     {
-        Engine.Reset();
-        bool gameBuilt = false;
-        SceneManager.AddScene("Game", () => gameBuilt = true);
-        var go = new GameObject("Loading");
-        var loading = go.AddComponent<Loading>();
-        loading.slider = go.AddComponent<Slider>();
-        loading.percent = go.AddComponent<Text>();
-
+        Game.NewSave();
+        Host.Start("Loading");
+        Text percent = Host.Find<Text>("Percent");
+        Slider slider = Host.Find<Slider>("Slider");
         var shown = new List<int>();
-        for (int i = 0; i < 600 && !gameBuilt; i++)
+        for (int i = 0; i < 600 && SceneManager.GetActiveScene().name == "Loading"; i++)
         {
-            Engine.Step();
-            int p = int.Parse(loading.percent.text.TrimEnd('%'));
+            int p = int.Parse(percent.text.TrimEnd('%'));
             if (shown.Count == 0 || shown[^1] != p) shown.Add(p);
+            if (p == 99) Assert.True(slider.value >= 0.99f);
+            Engine.Step();
         }
-
-        Assert.True(gameBuilt);
+        Assert.Equal("Game", SceneManager.GetActiveScene().name);
         Assert.True(shown.Count > 50);
         for (int i = 1; i < shown.Count; i++) Assert.True(shown[i] > shown[i - 1]);
         Assert.Equal(99, shown[^1]);
-        Assert.True(loading.slider.value >= 0.99f);
-        Assert.True(go == null);
+
+        Engine.Step();
+        Assert.StartsWith("rewardDlg:", Game.Show());
+        Assert.Equal(3, RoadControl._instance.createRoadList.Count);
+        Assert.True(Player._instance.relivePos.Count > 0);
     }
 }

@@ -29,30 +29,12 @@ public class PoolTests
         Assert.NotSame(first, EffectControl._instance.CreateOne(target, 0));
     }
 
-    // The tap-tiles board: rows of four tiles, one black, taken from and given back to the pool.
+    // Job 34, the tap-tiles board (its own scene): rows of four tiles, one black, taken from and given back to the pool.
     [Fact]
     public void TilesBoardRefillsAndResetsWithPooledRows()
     {
-        Engine.Reset();
-        var row = new GameObject("BtnInfo");
-        row.SetActive(false);
-        row.AddComponent<BtnInfoItem>();
-        var check = row.AddComponent<CheckClick>();
-        for (int i = 0; i < 4; i++)
-        {
-            var tile = new GameObject("tile" + i);
-            tile.transform.parent = row.transform;
-            tile.AddComponent<Image>();
-            tile.AddComponent<Button>();
-            check.btnInfos.Add(tile.AddComponent<BtnInfo>());
-        }
-        var boardObj = new GameObject("Board");
-        boardObj.SetActive(false);
-        var board = boardObj.AddComponent<BtnParentControl>();
-        board.BtnInfo = row;
-        board.moveParent = new GameObject("moveParent").transform;
-        boardObj.SetActive(true);
-        Engine.Step();
+        Game.Start("Tiles");
+        BtnParentControl board = BtnParentControl._instance;
         Assert.Equal(20, board.moveParent.childCount);
         var seen = new HashSet<GameObject>(board.createBtnList);
 

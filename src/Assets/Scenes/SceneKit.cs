@@ -31,8 +31,7 @@ public static class SceneKit
     {
         foreach (Transform t in parent)
         {
-            T c = t.gameObject.GetComponent<T>();
-            if (t.gameObject.name == name && c != null) return c;
+            if (t.gameObject.name == name) return t.gameObject.GetComponent<T>() ?? t.gameObject.AddComponent<T>();
         }
         return Add<T>(name, parent);
     }

@@ -1,0 +1,173 @@
+using System.Collections.Generic;
+using UnityEngine;
+using static SceneKit;
+
+/// <summary>
+/// Game场景的预制：障碍物（按ObstacleType顺序）和路段（子物体0为终点位置，1为复活点，obsT为障碍物生成点）
+/// </summary>
+public static partial class GameScene
+{
+    const float RoadLength = 60f;
+
+    // 障碍物预制，下标与ObstacleControl.CreateObs里的index一致
+    static List<GameObject> Obstacles()
+    {
+        return new List<GameObject>
+        {
+            Obstacle("obstacle1", Layer.obstacle),
+            Obstacle("obstacle2", Layer.obstacle),
+            Obstacle("diamond", Layer.diamond),
+            Obstacle("basketball", Layer.basketball),
+            Obstacle("football", Layer.football),
+            Obstacle("chuizi", Layer.obstacle),
+            Obstacle("gaoqiao_1", Layer.obstacle),
+            Fist("obstacle3", "playAnima", "attack1"),
+            Obstacle("jiguangdeng", Layer.jiguangdeng),
+            Obstacle("gaoqiao_2", Layer.obstacle),
+            OnRoot("coin", Layer.coin, "Untagged", true),
+            Obstacle("chuizi_2", Layer.obstacle),
+            PropBox(),
+            OnRoot("greenBall", Layer.greenBall),
+            OnRoot("redBall", Layer.redBall),
+            OnRoot("yellowBall", Layer.yellowBall),
+            Obstacle("jiasudai", Layer.jiasudai),
+            Obstacle("niba", Layer.niba),
+            Fist("dangong", "dangong", "attack2"),
+            Marker("percent20"),
+            Marker("percent40"),
+            Marker("percent60"),
+            Marker("percent80"),
+            OnRoot("dianchi", Layer.prop, "dianchi"),
+            Obstacle("qipao", Layer.prop, "qipao"),
+        };
+    }
+
+    static GameObject Marker(string name)
+    {
+        GameObject root = Obj(name, prefabs, false);
+        root.AddComponent<Obstem>();
+        return root;
+    }
+
+    static BoxCollider Trigger(GameObject go, int layer, string tag)
+    {
+        go.layer = layer;
+        go.tag = tag;
+        BoxCollider box = go.AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.size = new Vector3(2, 2, 1);
+        return box;
+    }
+
+    // 触发器在子物体上（碰到的是子物体，障碍物脚本在父物体上）
+    static GameObject Obstacle(string name, int layer, string tag = "Untagged")
+    {
+        GameObject root = Marker(name);
+        root.AddComponent<Animator>();
+        GameObject trigger = Obj("trigger", root.transform);
+        Trigger(trigger, layer, tag);
+        trigger.AddComponent<Animator>();
+        return root;
+    }
+
+    // 触发器在障碍物自身上（金币、彩蛋、电池）
+    static GameObject OnRoot(string name, int layer, string tag = "Untagged", bool childToo = false)
+    {
+        GameObject root = Marker(name);
+        Trigger(root, layer, tag);
+        Obj("model", root.transform).layer = childToo ? layer : 0;
+        return root;
+    }
+
+    // 弹簧拳、弹弓：动画物体下的触发器，动画播完后障碍物回收
+    static GameObject Fist(string name, string tag, string clip)
+    {
+        GameObject root = Marker(name);
+        Animation anima = Obj("anima", root.transform).AddComponent<Animation>();
+        anima.AddClip("Idle", 1f);
+        anima.AddClip(clip, 0.5f);
+        GameObject trigger = Obj("trigger", anima.transform);
+        Trigger(trigger, Layer.prop, tag);
+        Obstem obstem = root.GetComponent<Obstem>();
+        obstem.anima = anima;
+        obstem.triigers.Add(trigger.transform);
+        return root;
+    }
+
+    // 随机道具箱：PropControl在触发器上
+    static GameObject PropBox()
+    {
+        GameObject root = Marker("prop");
+        GameObject box = Obj("box", root.transform);
+        Trigger(box, Layer.prop, "prop");
+        box.AddComponent<PropControl>().prop = Obj("model", box.transform);
+        return root;
+    }
+
+    static void Roads(RoadControl roads)
+    {
+        roads.roadtemStart_Checkpoint = Road("road_start", 30f);
+        roads.roadtemStart_Warmode = Road("road_start_pvp", 30f);
+        roads.roadtemEnd = Road("road_end", 40f);
+        Feature(roads.roadtemEnd, "endJump", Layer.endJump, 5f);
+        Feature(roads.roadtemEnd, "endLine", Layer.end, 30f).AddComponent<Animator>();
+        roads.teachRoadtem = Road("road_teach", RoadLength * 2,
+            (ObstacleType.coin, 0, 10), (ObstacleType.obstacle1, 4, 40), (ObstacleType.obstacle1, -4, 80), (ObstacleType.coin, 0, 100));
+        roads.CheckpointRoadtemList1 = new List<GameObject>
+        {
+            Road("road_1_1", RoadLength, (ObstacleType.coin, 0, 10), (ObstacleType.obstacle1, 4, 25), (ObstacleType.diamond, -4, 40), (ObstacleType.coin, 0, 50)),
+            Road("road_1_2", RoadLength, (ObstacleType.coin, -4, 10), (ObstacleType.obstacle2, 0, 25), (ObstacleType.basketball, 4, 40), (ObstacleType.coin, 0, 50)),
+        };
+        roads.CheckpointRoadtemList2 = new List<GameObject>
+        {
+            Road("road_2_1", RoadLength, (ObstacleType.coin, 0, 10), (ObstacleType.obstacle3, 4, 25), (ObstacleType.jiguangdeng, -4, 40), (ObstacleType.coin, 0, 50)),
+            Road("road_2_2", RoadLength, (ObstacleType.coin, 4, 10), (ObstacleType.chuizi, 0, 25), (ObstacleType.football, -4, 40), (ObstacleType.coin, 0, 50)),
+        };
+        roads.CheckpointRoadtemList3 = new List<GameObject>
+        {
+            Road("road_3_1", RoadLength, (ObstacleType.coin, 0, 10), (ObstacleType.gaoqiao_1, 4, 25), (ObstacleType.jiasudai, 0, 40), (ObstacleType.obstacle1, -4, 50)),
+        };
+        roads.CheckpointRoadtemList4 = new List<GameObject>
+        {
+            Road("road_4_1", RoadLength, (ObstacleType.coin, 0, 10), (ObstacleType.chuizi_2, -4, 25), (ObstacleType.gaoqiao_2, 4, 40), (ObstacleType.coin, 0, 50)),
+        };
+        roads.WarModeRoadtemList = new List<GameObject>();
+        for (int i = 0; i < 14; i++)
+        {
+            GameObject road = Road("road_pvp" + i.ToString("00"), RoadLength,
+                (ObstacleType.dianchi, 0, 8), (ObstacleType.dianchi, 0, 12), (ObstacleType.prop, (i % 3 - 1) * 4, 20),
+                (ObstacleType.obstacle1, ((i + 1) % 3 - 1) * 4, 35), (ObstacleType.jiasudai, ((i + 2) % 3 - 1) * 4, 45), (ObstacleType.coin, 0, 52));
+            if (i == 3 || i == 7) Feature(road, "tiaoban", Layer.autojump, 30f).AddComponent<Animator>();
+            roads.WarModeRoadtemList.Add(road);
+        }
+    }
+
+    // 路段：0 终点位置，1 复活点，2 障碍物生成点（带ObsTypeChoose）
+    static GameObject Road(string name, float length, params (ObstacleType type, float x, float z)[] obstacles)
+    {
+        GameObject road = Obj(name, prefabs, false);
+        Roadtem roadtem = road.AddComponent<Roadtem>();
+        Obj("end", road.transform).transform.localPosition = new Vector3(0, 0.85f, length);
+        Transform relive = Obj("relive", road.transform).transform;
+        for (float z = 0; z < length; z += length / 2)
+        {
+            Obj("relivePos", relive).transform.localPosition = new Vector3(0, 0, z);
+        }
+        roadtem.obsT = Obj("obsT", road.transform).transform;
+        foreach (var o in obstacles)
+        {
+            ObsTypeChoose point = Add<ObsTypeChoose>(o.type.ToString(), roadtem.obsT);
+            point.mType = o.type;
+            point.transform.localPosition = new Vector3(o.x, 0.85f, o.z);
+        }
+        return road;
+    }
+
+    static GameObject Feature(GameObject road, string name, int layer, float z)
+    {
+        GameObject feature = Obj(name, road.transform);
+        Trigger(feature, layer, "Untagged").size = new Vector3(12, 4, 1);
+        feature.transform.localPosition = new Vector3(0, 0.85f, z);
+        return feature;
+    }
+}

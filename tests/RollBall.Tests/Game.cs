@@ -1,0 +1,30 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+// Runs the game as the host does (its scenes, frames and typed commands), on a fresh save folder.
+static class Game
+{
+    public static void Start(string scene = "Game")
+    {
+        NewSave();
+        com.cloud.sdk.controls.SDKController.Calls.Clear();
+        Host.Start(scene);
+        Engine.Run(0.5f);
+    }
+
+    public static void NewSave() =>
+        Environment.SetEnvironmentVariable("ROLLBALL_SAVE_DIR", Path.Combine(Path.GetTempPath(), "rollball-test-" + Path.GetRandomFileName()));
+
+    public static void Do(params string[] commands)
+    {
+        foreach (string command in commands) Host.Do(command, TextWriter.Null);
+    }
+
+    public static string Show()
+    {
+        var output = new StringWriter();
+        Host.Do("show", output);
+        return output.ToString();
+    }
+}
