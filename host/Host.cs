@@ -80,10 +80,10 @@ public static class Host
 
     static KeyCode Key(string k) => (KeyCode)Enum.Parse(typeof(KeyCode), k.ToUpper());
 
-    // The active object of that name holding a T; of several, the one drawn last (on top).
+    // The active object of that name (or PARENT/NAME) holding a T; of several, the one drawn last (on top).
     public static T Find<T>(string name) where T : Component
     {
-        T found = Engine.Active().Where(g => g.name == name).Select(g => g.GetComponent<T>()).LastOrDefault(c => c != null);
+        T found = Engine.Active().Where(g => g.name == name || g.transform.parent?.name + "/" + g.name == name).Select(g => g.GetComponent<T>()).LastOrDefault(c => c != null);
         if (found == null) throw new ArgumentException("no active " + typeof(T).Name + " named " + name);
         return found;
     }

@@ -314,7 +314,7 @@ namespace UnityEngine
             {
                 case null: return null;
                 case Object o: return map.TryGetValue(o, out Object m) ? m : o;
-                case Events.UnityEventBase e: return e.Copy();
+                case Events.UnityEventBase e: return e.Copy(x => CopyValue(x, map));
                 case Array a:
                     var arr = (Array)a.Clone();
                     for (int i = 0; i < arr.Length; i++) arr.SetValue(CopyValue(arr.GetValue(i), map), i);

@@ -12,7 +12,10 @@ namespace UnityEngine.Events
 
     public abstract class UnityEventBase
     {
-        internal abstract UnityEventBase Copy();
+        internal abstract UnityEventBase Copy(Func<object, object> map);
+        // A copied listener calls the copy of its target, as Instantiate re-points Unity's persistent listeners.
+        internal static T Repoint<T>(T call, Func<object, object> map) where T : Delegate =>
+            call.Target is Object o && map(o) != o ? (T)Delegate.CreateDelegate(typeof(T), map(o), call.Method) : call;
         public abstract void RemoveAllListeners();
     }
 
@@ -23,7 +26,7 @@ namespace UnityEngine.Events
         public void RemoveListener(UnityAction call) => calls.Remove(call);
         public override void RemoveAllListeners() => calls.Clear();
         public void Invoke() { foreach (UnityAction a in calls.ToArray()) a(); }
-        internal override UnityEventBase Copy() { var e = (UnityEvent)MemberwiseClone(); e.calls = new List<UnityAction>(calls); return e; }
+        internal override UnityEventBase Copy(Func<object, object> map) { var e = (UnityEvent)MemberwiseClone(); e.calls = calls.ConvertAll(a => Repoint(a, map)); return e; }
     }
 
     public class UnityEvent<T0> : UnityEventBase
@@ -33,7 +36,7 @@ namespace UnityEngine.Events
         public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
         public override void RemoveAllListeners() => calls.Clear();
         public void Invoke(T0 arg) { foreach (UnityAction<T0> a in calls.ToArray()) a(arg); }
-        internal override UnityEventBase Copy() { var e = (UnityEvent<T0>)MemberwiseClone(); e.calls = new List<UnityAction<T0>>(calls); return e; }
+        internal override UnityEventBase Copy(Func<object, object> map) { var e = (UnityEvent<T0>)MemberwiseClone(); e.calls = calls.ConvertAll(a => Repoint(a, map)); return e; }
     }
 }
 
@@ -142,6 +145,19 @@ namespace UnityEngine.UI
     public class InputField : Selectable
     {
         public string text { get; set; } = "";
+    }
+
+    // Lays its active children out in rows of constraintCount cells, as Unity's layout does before drawing.
+    public class GridLayoutGroup : UIBehaviour
+    {
+        public Vector2 cellSize { get; set; } = new Vector2(100, 100);
+        public int constraintCount { get; set; } = 4;
+        void LateUpdate()
+        {
+            int i = 0;
+            foreach (Transform t in transform)
+                if (t.gameObject.activeSelf) { t.localPosition = new Vector3(i % constraintCount * cellSize.x, -(i / constraintCount) * cellSize.y, 0); i++; }
+        }
     }
 
     public class ScrollRect : UIBehaviour

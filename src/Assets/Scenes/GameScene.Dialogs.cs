@@ -49,7 +49,7 @@ public static partial class GameScene
     {
         MainDlg main = Wire(Add<MainDlg>("mainDlg", canvas));
         Buttons(main.transform, ui.onBtnLisenter,
-            "MatchBtn", "StartPointBtn", "StartTeachBtn", "StartWarBtn", "RankingBtn1", "NoMatchBtn");
+            "MatchBtn", "StartPointBtn", "StartTeachBtn", "RankingBtn1", "NoMatchBtn");
         GameObject pager = Obj("PointScroll", main.transform, false);
         pager.AddComponent<ScrollRect>().contentWidth = 1000f;
         ScrollRectPointControl points = pager.AddComponent<ScrollRectPointControl>();
@@ -129,7 +129,7 @@ public static partial class GameScene
     {
         GameObject dlg = Obj("typeDlg", canvas);
         RotaryTable wheel = Wire(Add<RotaryTable>("RotaryTable", dlg.transform));
-        Button(wheel.transform, "Move_Marquee", () => wheel.Move_Marquee(0));
+        Button(wheel.transform, "Move_Marquee", () => wheel.Move_Marquee(UnityEngine.Random.Range(0, 11)));
         TypeDlg type = Wire(dlg.AddComponent<TypeDlg>());
         type.ShowPlayer.gameObject.AddComponent<Renderer>();
         type.ShowPlayer.AddClip("ShowPlayerIn", 0.5f);
@@ -142,15 +142,16 @@ public static partial class GameScene
         Button(dlg.transform, "GetFeidie", type.GetFeidie);
         Button(dlg.transform, "GetHuzhao", type.GetHuzhao);
         Button(dlg.transform, "WatchedForSkin", type.WatchedForSkin);
+        foreach (Button b in new[] { type.GetSuipianBtn, type.GetSkinBtn, type.CloseTipBtn }) b.transform.SetParent(type.NoSkinTip.transform, false);
 
         GameObject pages = Obj("SkinScroll", dlg.transform, false);
         pages.AddComponent<ScrollRect>();
         ScrollRectHelper helper = Wire(pages.AddComponent<ScrollRectHelper>());
-        type.LeveList = new List<Transform> { Obj("page0", helper.listItem.transform).transform };
+        type.LeveList = new List<Transform> { Add<GridLayoutGroup>("page0", helper.listItem.transform).transform };
         helper.PageList = Objs("pagePoint", pages.transform, 1);
         pages.SetActive(true);
 
-        TypeBallBtn cell = Wire(Add<TypeBallBtn>("BallTtem", prefabs));
+        TypeBallBtn cell = Wire(Add<TypeBallBtn>("BallTtem", prefabs, false));
         cell.showBall.AddComponent<Renderer>();
         cell.payJiesuoBtn = type.PayJiesuoBtn;
         cell.SkinPayBtn = type.PaySkinBtn;

@@ -44,6 +44,7 @@ public static partial class GameScene
             toggle.onValueChanged.AddListener(on => ui.onBtnLisenter(toggle));
             ui.Toggles.Add(toggle);
         }
+        Buttons(bottom.transform, ui.onBtnLisenter, "StartWarBtn"); // 底栏中间：从其他界面回大厅，大厅里再点进对战
         foreach (Func<Transform, GameObject> dlg in Dialogs) ui.dlgList.Add(dlg(canvas));
         foreach (Func<Transform, GameObject> tip in Tips) ui.tipsList.Add(tip(canvas));
         foreach (GameObject dlg in ui.dlgList) dlg.SetActive(false);
