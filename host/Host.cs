@@ -51,7 +51,11 @@ public static class Host
         if (w.Length == 0 || w[0].StartsWith("#")) return;
         switch (w[0])
         {
-            case "click": Find<Button>(w[1]).onClick.Invoke(); break;
+            case "click":
+                Button button = Find<Button>(w[1]);
+                if (button.enabled && button.interactable) button.onClick.Invoke();
+                else output.WriteLine(w[1] + " is not clickable");
+                break;
             case "toggle": Toggle t = Find<Toggle>(w[1]); t.isOn = !t.isOn; break;
             case "type": Find<InputField>(w[1]).text = w.Length > 2 ? w[2] : ""; break;
             case "drag": Pointer.Drag(Find<Transform>(w[1]).gameObject, w[2] == "left" ? -50 : 50); break;
