@@ -54,6 +54,7 @@ public static partial class GameScene
         pager.AddComponent<ScrollRect>().contentWidth = 1000f;
         ScrollRectPointControl points = pager.AddComponent<ScrollRectPointControl>();
         points.sensitivity = 0.1f;
+        points.NoRankBtn = Child<Button>(main.transform, "RankingBtn1").gameObject; // 教学关时盖住排行按钮
         Wire(points);
         Objs("point", points.listItem.transform, 8);
         pager.SetActive(true);
@@ -94,6 +95,7 @@ public static partial class GameScene
     static GameObject SetDialog(Transform canvas)
     {
         SetDlg set = Panel<SetDlg>(canvas, "setDlg", "UploadNameBtn", "CloseBtn", "BgmBtnOff", "BgmBtnOn", "SoundBtnOff", "SoundBtnOn", "ShockBtnOff", "ShockBtnOn");
+        set.tipMsg.transform.SetParent(set.Tip.transform, false);
         Avatars(set.transform, set.checkImage, set.CheckTouxiang);
         return set.gameObject;
     }
@@ -101,6 +103,7 @@ public static partial class GameScene
     static GameObject SetTipPanel(Transform canvas)
     {
         SetTip tip = Panel<SetTip>(canvas, "SetTip", "UploadNameBtn", "CloseTipBtn", "CloseBtn");
+        tip.tipMsg.transform.SetParent(tip.Tip.transform, false);
         Avatars(tip.transform, tip.checkImage, tip.CheckTouxiang);
         return tip.gameObject;
     }
@@ -120,6 +123,8 @@ public static partial class GameScene
     {
         RankingsDlg rankings = Panel<RankingsDlg>(canvas, "rankingsDlg", "pointRankBtn", "warRankBtn");
         rankings.myCurrentStarsList = Objs("star", rankings.transform, 5);
+        rankings.pointRankParent.SetParent(rankings.pointRankView.transform, false);
+        rankings.warRankParent.SetParent(rankings.warRankView.transform, false);
         rankings.pointRankItem = Wire(Add<PointRankInfo>("pointRankItem", prefabs)).gameObject;
         rankings.warRankItem = Wire(Add<WarRankInfo>("warRankItem", prefabs)).gameObject;
         return rankings.gameObject;

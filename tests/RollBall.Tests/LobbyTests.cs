@@ -1,0 +1,288 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Jobs 2-10: the lobby (daily reward, settings, avatar, nickname, rankings, level choice, tips, exit), and the
+// ranking server (started in-process) as SetDlg and RankingsDlg reach it through Net.
+public class LobbyTests
+{
+    // The Game scene with the day's reward taken, the lobby on screen.
+    static void Lobby()
+    {
+        Game.Start();
+        Game.Do("click GetReward", "wait 1", "click CloseBtn", "wait 1");
+    }
+
+    // The app closed and started again on the same save.
+    static void Restart()
+    {
+        Engine.Step();
+        Host.Start("Game");
+        Engine.Run(0.5f);
+    }
+
+    // Frames run until `done` (a server's answer arrives off the frame loop), or for 1 s of real time.
+    static void Settle(Func<bool> done = null)
+    {
+        var clock = Stopwatch.StartNew();
+        while (done == null ? clock.ElapsedMilliseconds < 1000 : !done() && clock.ElapsedMilliseconds < 10000)
+        {
+            Engine.Step();
+            Thread.Sleep(5);
+        }
+    }
+
+    // The game pointed at a free loopback port: with `serve`, the ranking server listens there.
+    static GameServer Server(bool serve, out string url)
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        url = "http://127.0.0.1:" + port + "/";
+        Net._Instance.url = url;
+        return serve ? GameServer.Start(port) : null;
+    }
+
+    // Another device's request, straight to the server.
+    static string Post(string url, string data) =>
+        new HttpClient().PostAsync(url, new StringContent("{\"data\":" + data + "}", Encoding.UTF8)).Result.Content.ReadAsStringAsync().Result;
+
+    static string MyDevice => GameData._instance.GetString("deviceID");
+
+    static string Texts(Transform parent) => string.Join(",", parent.gameObject.GetComponentsInChildren<Text>().Select(t => t.text));
+
+    [Fact]
+    public void DailyRewardOpensTheDaysBoxAndItsCloseCreditsTheCoins()
+    {
+        Game.Start();
+        Assert.StartsWith("rewardDlg:", Game.Show());
+        Game.Do("click GetReward", "wait 1");
+        Assert.Equal("mainDlg: btnShowT=教学关卡, currentPointT=教学关\nOpenBoxTip: RewardT=金币50\ncoins=0 fragments=0\n", Game.Show());
+        Game.Do("click CloseBtn", "wait 1");
+        Assert.Equal(50, UserData._instance.CoinNum);
+        Assert.Equal(50, GameData._instance.GetInt("Coin"));
+    }
+
+    // UserData.CheckLastLogIn: no date or an earlier day -> 1 (the calendar), today -> 0 (the lobby).
+    [Fact]
+    public void CalendarShowsTheLobbyAgainTheSameDayAndMovesOnTheNextDay()
+    {
+        Game.Start();
+        Assert.Equal(0, UserData._instance.CheckLastLogIn());
+        Restart();
+        Assert.StartsWith("mainDlg:", Game.Show());
+
+        PlayerPrefs.DeleteKey("LastLogIn");
+        Assert.Equal(1, UserData._instance.CheckLastLogIn());
+        GameData._instance.SetString("LastLogIn", DateTime.Now.AddDays(-1).ToString("yyyyMMdd"));
+        Assert.Equal(1, UserData._instance.CheckLastLogIn());
+        GameData._instance.SetInt("logInNum", 6);
+        Restart();
+        Assert.StartsWith("rewardDlg:", Game.Show());
+        Assert.True(Host.Find<RewardDlg>("rewardDlg").current[6].activeSelf);
+        Game.Do("click GetReward", "wait 1");
+        Assert.Contains("OpenBoxTip: RewardT=皮肤碎片5", Game.Show());
+        Game.Do("click CloseBtn", "wait 1");
+        Assert.Equal(5, GameData._instance.GetInt("Skin"));
+        Assert.Equal(7, GameData._instance.GetInt("logInNum"));
+    }
+
+    [Fact]
+    public void VideoTriplesTheBox()
+    {
+        Game.Start();
+        Game.Do("click GetReward", "wait 1", "click WatchForBtn", "wait 1");
+        Assert.Contains("showAd Video 1", com.cloud.sdk.controls.SDKController.Calls);
+        Assert.Contains("OpenBoxTip: RewardT=金币150", Game.Show());
+        Game.Do("click CloseBtn", "wait 1");
+        Assert.Equal(150, GameData._instance.GetInt("Coin"));
+    }
+
+    [Fact]
+    public void SettingsSaveMusicSoundAndShockAndMuteTheAudio()
+    {
+        Lobby();
+        AudioSource music = AudioManager.Instance.GetComponents<AudioSource>()[0];
+        int Effects() => Engine.Active().Count(g => g.GetComponent<AudioItem>() != null);
+        Game.Do("toggle SetBtn", "click BgmBtnOff", "click SoundBtnOff", "click ShockBtnOff");
+        Assert.Equal((1, 1, 1), (GameData._instance.GetInt("Music"), GameData._instance.GetInt("Sound"), GameData._instance.GetInt("Shock")));
+        Assert.False(music.isPlaying);
+        int effects = Effects();
+        Game.Do("click BgmBtnOn", "click SoundBtnOn");
+        Assert.Equal(effects, Effects());
+        Assert.True(music.isPlaying);
+        Game.Do("click ShockBtnOn");
+        Assert.Equal(effects + 1, Effects());
+        Assert.Equal((0, 0, 0), (GameData._instance.GetInt("Music"), GameData._instance.GetInt("Sound"), GameData._instance.GetInt("Shock")));
+    }
+
+    [Fact]
+    public void AvatarIsSavedAndUploaded()
+    {
+        Lobby();
+        using GameServer server = Server(true, out string url);
+        Game.Do("toggle SetBtn", "click CheckTouxiang3");
+        Assert.Equal(3, GameData._instance.GetInt("TouxiangID"));
+        Assert.True(Host.Find<SetDlg>("setDlg").checkImage[3].activeSelf);
+        Settle();
+        Post(url, "{\"rpc\":104,\"deviceID\":\"" + MyDevice + "\",\"type\":1,\"score\":40}");
+        Assert.Contains("\"avatarID\":3", Post(url, "{\"rpc\":105,\"deviceID\":\"x\",\"type\":1,\"rankStart\":0,\"rankCount\":1}"));
+    }
+
+    // SetDlg, then SetTip (which the result dialog opens after the second game), rename on the server.
+    [Fact]
+    public void NicknameIsChangedOnTheServer()
+    {
+        Lobby();
+        using GameServer server = Server(true, out string url);
+        Game.Do("toggle SetBtn", "type InputField Ann", "click UploadNameBtn");
+        Settle(() => Host.Find<SetDlg>("setDlg").Tip.activeSelf);
+        Assert.Contains("tipMsg=修改成功！", Game.Show());
+        Assert.Equal("Ann", GameData._instance.GetString("PlayerID"));
+
+        UIControl._instance.ShowTips(TipsId.SetTip);
+        Game.Do("type InputField Bea", "click UploadNameBtn");
+        Settle(() => GameData._instance.GetString("PlayerID") == "Bea");
+        Assert.Contains("SetTip: tipMsg=修改成功！", Game.Show());
+        Post(url, "{\"rpc\":104,\"deviceID\":\"" + MyDevice + "\",\"type\":1,\"score\":40}");
+        Assert.Contains("\"nickName\":\"Bea\"", Post(url, "{\"rpc\":105,\"deviceID\":\"x\",\"type\":1,\"rankStart\":0,\"rankCount\":1}"));
+    }
+
+    [Fact]
+    public void NicknameEmptyOrTooLongIsRefusedAndWithNoServerTheOldOneStays()
+    {
+        Lobby();
+        Server(false, out _);
+        string old = GameData._instance.GetString("PlayerID");
+        Game.Do("toggle SetBtn", "type InputField", "click UploadNameBtn");
+        Assert.Contains("tipMsg=昵称不能为空!", Game.Show());
+        Game.Do("click CloseBtn", "type InputField abcdefghij", "click UploadNameBtn");
+        Assert.Contains("tipMsg=昵称过长!", Game.Show());
+        Game.Do("click CloseBtn", "type InputField abcdefghi", "click UploadNameBtn");
+        Settle();
+        Assert.DoesNotContain("tipMsg", Game.Show());
+        Assert.Equal(old, GameData._instance.GetString("PlayerID"));
+    }
+
+    // Both lists come from what other devices uploaded; my rank from my own upload (the request carries my deviceID).
+    [Fact]
+    public void RankingsFillBothListsFromTheServerAndSwitchTabs()
+    {
+        Lobby();
+        using GameServer server = Server(true, out string url);
+        Post(url, "{\"rpc\":100,\"deviceID\":\"bob\",\"nickName\":\"Bob\",\"avatarID\":2}");
+        Post(url, "{\"rpc\":104,\"deviceID\":\"bob\",\"type\":1,\"score\":42.5}");
+        Post(url, "{\"rpc\":104,\"deviceID\":\"bob\",\"type\":0,\"level\":2,\"starsNum\":3,\"score\":120}");
+        Post(url, "{\"rpc\":100,\"deviceID\":\"cid\",\"nickName\":\"Cid\",\"avatarID\":5}");
+        Post(url, "{\"rpc\":104,\"deviceID\":\"cid\",\"type\":1,\"score\":38}");
+        Post(url, "{\"rpc\":104,\"deviceID\":\"cid\",\"type\":0,\"level\":1,\"starsNum\":1,\"score\":50}");
+        Post(url, "{\"rpc\":104,\"deviceID\":\"" + MyDevice + "\",\"type\":1,\"score\":40}");
+        GameData._instance.SetInt("currentPointID", 1);
+        GameData._instance.SetFloat("point_1", 40f);
+
+        Game.Do("toggle RankingBtn");
+        RankingsDlg rankings = RankingsDlg._instance;
+        Settle(() => rankings.pointRankParent.childCount == 3 && rankings.warRankParent.childCount == 2);
+        Assert.Equal("1,Cid,38`S,2,,40`S,3,Bob,42.5`S", Texts(rankings.pointRankParent));
+        Assert.Equal((2, "2"), (GameData._instance.GetInt("pointrankIndex_1"), rankings.myPointRankT.text));
+        Assert.Equal(("关卡(1)排行", "40`S"), (rankings._currentPointT.text, rankings.myPointScore.text));
+        Assert.False(rankings.warRankView.activeSelf);
+
+        Game.Do("click warRankBtn");
+        Assert.Equal("1,Bob,白银,3,2,Cid,青铜,1", Texts(rankings.warRankParent));
+        Assert.False(rankings.pointRankView.activeSelf);
+        Game.Do("click pointRankBtn");
+        Assert.True(rankings.pointRankView.activeSelf);
+        Assert.False(rankings.warRankView.activeSelf);
+    }
+
+    [Fact]
+    public void WithNoServerRankingsAndResultKeepTheLocalData()
+    {
+        Lobby();
+        Server(false, out _);
+        GameData._instance.SetInt("currentPointID", 1);
+        GameData._instance.SetFloat("point_1", 45.5f);
+        GameData._instance.SetInt("pointrankIndex_1", 7);
+        Game.Do("click StartPointBtn");
+        UIControl._instance.ShowDlg(DlgId.resultDlg); // as the end of a level does
+        Settle();
+        Assert.Equal(("", ""), (ResultDlg._instance.MyRank.text, ResultDlg._instance.FirstName.text));
+
+        Game.Do("toggle RankingBtn");
+        Settle();
+        RankingsDlg rankings = RankingsDlg._instance;
+        Assert.Equal(("7", "45.5`S", "500+"), (rankings.myPointRankT.text, rankings.myPointScore.text, rankings.myWarRankT.text));
+        Assert.Equal(0, rankings.pointRankParent.childCount + rankings.warRankParent.childCount);
+        Assert.Equal(7, GameData._instance.GetInt("pointrankIndex_1"));
+    }
+
+    [Fact]
+    public void DraggingThePagerChoosesALevelAndALockedOneSnapsBack()
+    {
+        Lobby();
+        GameData._instance.SetInt("MaxPointID", 1);
+        GameData._instance.SetFloat("point_1", 45.5f);
+        ScrollRect pager = Host.Find<ScrollRect>("PointScroll");
+        Game.Do("drag PointScroll left", "wait 1");
+        Assert.Equal(1, GameData._instance.GetInt("currentPointID"));
+        Assert.Equal("mainDlg: currentPointTimes=最佳纪录：45.5秒, btnShowT=地狱模式, currentPointT=第1关\ncoins=50 fragments=0\n", Game.Show());
+        Assert.Throws<ArgumentException>(() => Host.Find<Button>("RankingBtn1"));
+
+        Game.Do("drag PointScroll left", "wait 1");
+        Assert.Equal(1, GameData._instance.GetInt("currentPointID"));
+        Assert.InRange(pager.horizontalNormalizedPosition, 0.19f, 0.21f);
+        Assert.Contains("currentPointT=第1关", Game.Show());
+
+        Game.Do("drag PointScroll right", "wait 1");
+        Assert.Equal(0, GameData._instance.GetInt("currentPointID"));
+        Assert.StartsWith("mainDlg: btnShowT=教学关卡, currentPointT=教学关\n", Game.Show());
+        Host.Find<Button>("RankingBtn1");
+    }
+
+    [Fact]
+    public void LockedFeatureAndInfoTipsOpenAndClose()
+    {
+        Lobby();
+        Game.Do("click RankingBtn1");
+        Assert.Contains("NoRankTip: norankT=通过教学关即可\n查看排行", Game.Show());
+        Game.Do("click ReturnBtn");
+        GameData._instance.SetInt("MaxPointID", 1);
+        Game.Do("click RankingBtn1");
+        Assert.Contains("NoRankTip: norankT=选择对应关卡即可\n查看排行", Game.Show());
+        Game.Do("click ReturnBtn", "click NoMatchBtn");
+        Assert.Contains("NoMatchTip:", Game.Show());
+        Game.Do("click ReturnBtn", "click MatchBtn", "click ruleBtn");
+        Assert.Contains("RuleTip:", Game.Show());
+        Game.Do("click CloseBtn", "click scoreBtn");
+        Assert.Contains("ScoreTip:", Game.Show());
+        Game.Do("click CloseBtn");
+        Assert.DoesNotContain("Tip", Game.Show());
+    }
+
+    [Fact]
+    public void BackKeyAsksBeforeExitingButNotDuringARun()
+    {
+        Lobby();
+        Game.Do("back");
+        Assert.Contains("ExitTip:", Game.Show());
+        Game.Do("click ReturnBtn");
+        Assert.DoesNotContain("ExitTip:", Game.Show());
+        Game.Do("click StartPointBtn", "back");
+        Assert.DoesNotContain("ExitTip:", Game.Show());
+
+        Lobby();
+        Game.Do("back", "click ExitBtn");
+        Assert.True(Engine.quitRequested);
+        Assert.Contains("doExit", com.cloud.sdk.controls.SDKController.Calls);
+    }
+}
