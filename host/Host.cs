@@ -26,7 +26,8 @@ public static class Host
         while (!Engine.quitRequested && (line = Console.ReadLine()) != null)
         {
             if (line.Trim() == "quit") break;
-            Do(line, Console.Out);
+            try { Do(line, Console.Out); }
+            catch (ArgumentException e) { Console.WriteLine(e.Message); }
         }
         PlayerPrefs.Save();
     }
