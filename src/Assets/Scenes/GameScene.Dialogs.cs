@@ -196,10 +196,20 @@ public static partial class GameScene
         CheckpointRunDlg run = Panel<CheckpointRunDlg>(canvas, "checkpointRunDlg", "BgmBtnOff", "BgmBtnOn", "SoundBtnOff", "SoundBtnOn",
             "ShockBtnOff", "ShockBtnOn", "CloseBtn", "PauseBtn", "GoOnBtn", "ReturnBtn", "FeidieBtn", "HuzhaoBtn",
             "GetFeidieBtn", "GetHuzhaoBtn", "WatchTryBtn", "CloseTryBtn");
+        run.daojishi = player.daojishi.GetComponent<Animation>();
         Button(run.transform, "CloseCondition", run.CloseCondition);
         Button(run.transform, "UseProp", player.player.UseProp);
         Button(run.transform, "LayEggs", player.player.LayEggs);
         return run.gameObject;
+    }
+
+    // 开局、复活、暂停后的3-2-1倒计时（玩家的daojishi，关卡界面的daojishi动画）
+    static GameObject Countdown(Transform canvas)
+    {
+        DaojishiControl countdown = Add<DaojishiControl>("daojishi", canvas, false);
+        countdown.daojishiAnima = countdown.gameObject.AddComponent<Animation>();
+        countdown.daojishiAnima.AddClip("daojishi", 3f);
+        return countdown.gameObject;
     }
 
     static GameObject ReadyDialog(Transform canvas)

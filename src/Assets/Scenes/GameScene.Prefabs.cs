@@ -8,6 +8,7 @@ using static SceneKit;
 public static partial class GameScene
 {
     const float RoadLength = 60f;
+    const float PieceLength = 280f;
 
     // 障碍物预制，下标与ObstacleControl.CreateObs里的index一致
     static List<GameObject> Obstacles()
@@ -111,26 +112,25 @@ public static partial class GameScene
         roads.roadtemEnd = Road("road_end", 40f);
         Feature(roads.roadtemEnd, "endJump", Layer.endJump, 5f);
         Feature(roads.roadtemEnd, "endLine", Layer.end, 30f).AddComponent<Animator>();
-        roads.teachRoadtem = Road("road_teach", RoadLength * 2,
-            (ObstacleType.coin, 0, 10), (ObstacleType.obstacle1, 4, 40), (ObstacleType.obstacle1, -4, 80), (ObstacleType.coin, 0, 100));
+        roads.teachRoadtem = Road("road_teach", 300f,
+            (ObstacleType.coin, 0, 10), (ObstacleType.obstacle1, 0, 70), (ObstacleType.coin, -4, 70), (ObstacleType.obstacle1, -4, 130),
+            (ObstacleType.coin, 0, 130), (ObstacleType.jiasudai, 0, 170), (ObstacleType.obstacle1, 4, 230), (ObstacleType.coin, 0, 230),
+            (ObstacleType.obstacle1, -4, 270), (ObstacleType.coin, 0, 270));
+        Feature(roads.teachRoadtem, "leftTeach", Layer.prop, 40f, "leftTeach");
+        Feature(roads.teachRoadtem, "rightTeach", Layer.prop, 100f, "rightTeach");
+        Feature(roads.teachRoadtem, "jiasudaiTeach", Layer.prop, 160f, "jiasudaiTeach");
         roads.CheckpointRoadtemList1 = new List<GameObject>
         {
-            Road("road_1_1", RoadLength, (ObstacleType.coin, 0, 10), (ObstacleType.obstacle1, 4, 25), (ObstacleType.diamond, -4, 40), (ObstacleType.coin, 0, 50)),
-            Road("road_1_2", RoadLength, (ObstacleType.coin, -4, 10), (ObstacleType.obstacle2, 0, 25), (ObstacleType.basketball, 4, 40), (ObstacleType.coin, 0, 50)),
+            Piece("road_1_1", ObstacleType.niba, ObstacleType.obstacle1, ObstacleType.obstacle1),
+            Piece("road_1_2", ObstacleType.jiasudai, ObstacleType.obstacle2, ObstacleType.obstacle2),
         };
         roads.CheckpointRoadtemList2 = new List<GameObject>
         {
-            Road("road_2_1", RoadLength, (ObstacleType.coin, 0, 10), (ObstacleType.obstacle3, 4, 25), (ObstacleType.jiguangdeng, -4, 40), (ObstacleType.coin, 0, 50)),
-            Road("road_2_2", RoadLength, (ObstacleType.coin, 4, 10), (ObstacleType.chuizi, 0, 25), (ObstacleType.football, -4, 40), (ObstacleType.coin, 0, 50)),
+            Piece("road_2_1", ObstacleType.diamond, ObstacleType.obstacle3, ObstacleType.chuizi),
+            Piece("road_2_2", ObstacleType.qipao, ObstacleType.jiguangdeng, ObstacleType.chuizi),
         };
-        roads.CheckpointRoadtemList3 = new List<GameObject>
-        {
-            Road("road_3_1", RoadLength, (ObstacleType.coin, 0, 10), (ObstacleType.gaoqiao_1, 4, 25), (ObstacleType.jiasudai, 0, 40), (ObstacleType.obstacle1, -4, 50)),
-        };
-        roads.CheckpointRoadtemList4 = new List<GameObject>
-        {
-            Road("road_4_1", RoadLength, (ObstacleType.coin, 0, 10), (ObstacleType.chuizi_2, -4, 25), (ObstacleType.gaoqiao_2, 4, 40), (ObstacleType.coin, 0, 50)),
-        };
+        roads.CheckpointRoadtemList3 = new List<GameObject> { Piece("road_3_1", ObstacleType.dangong, ObstacleType.gaoqiao_1, ObstacleType.obstacle1) };
+        roads.CheckpointRoadtemList4 = new List<GameObject> { Piece("road_4_1", ObstacleType.jiasudai, ObstacleType.chuizi_2, ObstacleType.gaoqiao_2) };
         roads.WarModeRoadtemList = new List<GameObject>();
         for (int i = 0; i < 14; i++)
         {
@@ -142,12 +142,19 @@ public static partial class GameScene
         }
     }
 
+    // 关卡路段：中间跑道是金币和一样拾取物（泥巴、加速带、钻石、气泡、弹弓），两边跑道是本关的障碍物
+    static GameObject Piece(string name, ObstacleType middle, ObstacleType near, ObstacleType far)
+    {
+        return Road(name, PieceLength, (ObstacleType.coin, 0, 30), (near, -4, 60), (near, 4, 60), (ObstacleType.coin, 0, 90),
+            (middle, 0, 125), (ObstacleType.coin, 0, 160), (far, -4, 190), (far, 4, 190), (ObstacleType.coin, 0, 220));
+    }
+
     // 路段：0 终点位置，1 复活点，2 障碍物生成点（带ObsTypeChoose）
     static GameObject Road(string name, float length, params (ObstacleType type, float x, float z)[] obstacles)
     {
         GameObject road = Obj(name, prefabs, false);
         Roadtem roadtem = road.AddComponent<Roadtem>();
-        Obj("end", road.transform).transform.localPosition = new Vector3(0, 0.85f, length);
+        Obj("end", road.transform).transform.localPosition = new Vector3(0, 0, length);
         Transform relive = Obj("relive", road.transform).transform;
         for (float z = 0; z < length; z += length / 2)
         {
@@ -163,10 +170,10 @@ public static partial class GameScene
         return road;
     }
 
-    static GameObject Feature(GameObject road, string name, int layer, float z)
+    static GameObject Feature(GameObject road, string name, int layer, float z, string tag = "Untagged")
     {
         GameObject feature = Obj(name, road.transform);
-        Trigger(feature, layer, "Untagged").size = new Vector3(12, 4, 1);
+        Trigger(feature, layer, tag).size = new Vector3(12, 4, 1);
         feature.transform.localPosition = new Vector3(0, 0.85f, z);
         return feature;
     }

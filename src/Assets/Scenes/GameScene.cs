@@ -36,6 +36,7 @@ public static partial class GameScene
         ui.AIPlayers = new List<AIPlayer> { ai1, ai2 };
         ui.addCoinAnima.AddClip("AddCoinAnima", 0.5f);
         ui.addSkinAnima.AddClip("AddCoinAnima", 0.5f);
+        Wire(ui.lastTime.AddComponent<LastTimeControl>());
         ToggleGroup bottom = Add<ToggleGroup>("Bottom", canvas);
         foreach (string name in new[] { "SetBtn", "TypeBtn", "RankingBtn", "RewardBtn" })
         {
@@ -111,8 +112,10 @@ public static partial class GameScene
         ball.MainCamera = mainCamera;
         ball.UICamera = uiCamera;
         ball.canvas = canvas;
+        ball.ShezhiSlideSpeed = 0.6f; // 第一步要越过中间跑道±0.5的吸附范围
         Wire(ball).ballBoom.AddComponent<ParticleSystem>();
         player.player = ball;
+        player.daojishi = Countdown(canvas);
         Wire(player);
         player.ballMaterial = new Material { name = "playerBall" };
         return player;
