@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 // Jobs 18-25, level mode: the ball runs the road built from the level's pieces (coins and pick-ups in the middle
-// lane, obstacles in the side lanes at 60 and 190 of each piece of 280; the first piece starts at z 20) and meets them
+// lane, obstacles in the side lanes at 60 and 190 of each piece of 300; the first piece starts at z 20) and meets them
 // through the triggers.
 public class LevelTests
 {
@@ -63,7 +63,7 @@ public class LevelTests
         Assert.Equal(0, GameData._instance.GetInt("Feidie"));
     }
 
-    // A shield (here by video) takes one hit: from z 140 in the left lane the obstacle at 210 is taken, the one at 360 kills
+    // A shield (here by video) takes one hit: from z 140 in the left lane the obstacle at 210 is taken, the one at 380 kills
     [Fact]
     public void AShieldSavesOneHit()
     {
@@ -74,7 +74,7 @@ public class LevelTests
         Assert.Equal(-4f, X);
         Assert.False(Ball.des);
         Assert.True(Ball._timer > 5);
-        Game.Do("wait 5.5");
+        Game.Do("wait 7");
         Assert.True(Ball.des);
     }
 
@@ -105,7 +105,7 @@ public class LevelTests
         Assert.False(Ball.des);
     }
 
-    // Job 20: pieces road_1_2 (speed belt at 145) then road_1_1 (mud at 425); coins at 50, 110, 180, 240, 330, 390
+    // Job 20: pieces road_1_2 (speed belt at 145) then road_1_1 (mud at 445); coins at 50, 110, 180, 240, 350, 410
     [Fact]
     public void TheBallPicksUpCoinsAndMeetsTheSpeedBeltAndTheMud()
     {
@@ -114,8 +114,8 @@ public class LevelTests
         Game.Do("wait 5");
         Assert.Equal(2, Ball.GetCoinNum);
         Assert.Equal(72f, Ball.moveSpeed);
-        Game.Do("wait 8.75");
-        Assert.InRange(Z, 425, 435);
+        Game.Do("wait 9.5");
+        Assert.InRange(Z, 445, 455);
         Assert.Equal(12f, Ball.moveSpeed);
         Assert.True(Ball.player.Niba_qiu.activeSelf);
         Assert.Equal(6, Ball.GetCoinNum);
@@ -123,7 +123,7 @@ public class LevelTests
         Assert.Contains("coinText=6", Game.Show());
     }
 
-    // Job 21: in the left lane the start shield takes the obstacle at 80, the one at 210 kills; the relive point before it is 160
+    // Job 21: in the left lane the start shield takes the obstacle at 80, the one at 210 kills; the relive point before it is 170
     [Fact]
     public void AHitGoesToReliveAndAVideoContinuesFromTheLastRelivePoint()
     {
@@ -138,10 +138,10 @@ public class LevelTests
 
         Game.Do("click ReliveBtn", "wait 0.1");
         Assert.Equal(DlgId.checkpointRunDlg, Shown);
-        Assert.Equal((160f, 0f), (Z, X));
+        Assert.Equal((170f, 0f), (Z, X));
         Game.Do("wait 3.2");
         Assert.False(Ball.des);
-        Assert.True(Z > 160);
+        Assert.True(Z > 170);
     }
 
     // The second hit ends the run in the result; a death does not unlock the next level
@@ -150,7 +150,7 @@ public class LevelTests
     {
         StartLevel(1, 1);
         Run();
-        Game.Do("press A", "wait 9.5", "click ReliveBtn", "wait 3.7", "press A", "wait 11");
+        Game.Do("press A", "wait 9.5", "click ReliveBtn", "wait 3.7", "press A", "wait 12");
         Assert.Equal(DlgId.resultDlg, Shown);
         Assert.Contains("currentUseTimes=本局游戏在", Game.Show());
         Assert.Equal(1, GameData._instance.GetInt("MaxPointID"));
@@ -190,12 +190,12 @@ public class LevelTests
         {
             StartLevel(1, 1);
             Run();
-            Game.Do("hold W 38", "wait 2");
+            Game.Do("hold W 42", "wait 2");
         }
         finally { Environment.SetEnvironmentVariable("ROLLBALL_SERVER", null); }
         Assert.Equal(DlgId.resultDlg, Shown);
         float time = GameData._instance.GetFloat("point_1", 0);
-        Assert.InRange(time, 20, 40);
+        Assert.InRange(time, 20, 45);
         string shown = Game.Show();
         Assert.Contains("currentUseTimes=本局游戏通关时长为" + time + "秒", shown);
         Assert.Contains("NewRewardTip: currentPointScore=" + time + "`S", shown);
@@ -218,7 +218,7 @@ public class LevelTests
         StartLevel(1, 1);
         GameData._instance.SetFloat("point_1", 20.5f);
         Run();
-        Game.Do("hold W 38", "wait 2");
+        Game.Do("hold W 42", "wait 2");
         Assert.Equal(DlgId.resultDlg, Shown);
         string shown = Game.Show();
         Assert.Contains("currentUseTimes=本局游戏通关时长为", shown);
@@ -245,7 +245,7 @@ public class LevelTests
         Game.Do("wait 1.5");
         Assert.Equal(DlgId.resultDlg, Shown);
         Assert.Contains("currentUseTimes=本局游戏在", Game.Show());
-        Assert.True(Z < 1700);
+        Assert.True(Z < 1820);
         Assert.Equal(1, GameData._instance.GetInt("MaxPointID"));
     }
 

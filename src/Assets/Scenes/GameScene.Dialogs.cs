@@ -74,6 +74,9 @@ public static partial class GameScene
         run.AI1value = Wire(Add<SliderValue>("AI1value", run.transform));
         run.AI2value = Wire(Add<SliderValue>("AI2value", run.transform));
         run.MyValue = Wire(Add<SliderValue>("MyValue", run.transform));
+        // 对战界面上使用道具、下蛋（两个方法都用RunDlg的道具、蛋的显示）
+        Button(run.transform, "UseProp", player.player.UseProp);
+        Button(run.transform, "LayEggs", player.player.LayEggs);
         return run.gameObject;
     }
 
@@ -198,8 +201,6 @@ public static partial class GameScene
             "GetFeidieBtn", "GetHuzhaoBtn", "WatchTryBtn", "CloseTryBtn");
         run.daojishi = player.daojishi.GetComponent<Animation>();
         Button(run.transform, "CloseCondition", run.CloseCondition);
-        Button(run.transform, "UseProp", player.player.UseProp);
-        Button(run.transform, "LayEggs", player.player.LayEggs);
         return run.gameObject;
     }
 

@@ -8,7 +8,7 @@ using static SceneKit;
 public static partial class GameScene
 {
     const float RoadLength = 60f;
-    const float PieceLength = 280f;
+    const float PieceLength = 300f;
 
     // 障碍物预制，下标与ObstacleControl.CreateObs里的index一致
     static List<GameObject> Obstacles()
