@@ -75,6 +75,9 @@ public static partial class GameScene
         run.AI1value = Wire(Add<SliderValue>("AI1value", run.transform));
         run.AI2value = Wire(Add<SliderValue>("AI2value", run.transform));
         run.MyValue = Wire(Add<SliderValue>("MyValue", run.transform));
+        // 对战界面上使用道具、下蛋（两个方法都用RunDlg的道具、蛋的显示）
+        Button(run.transform, "UseProp", player.player.UseProp);
+        Button(run.transform, "LayEggs", player.player.LayEggs);
         return run.gameObject;
     }
 
@@ -202,10 +205,18 @@ public static partial class GameScene
         CheckpointRunDlg run = Panel<CheckpointRunDlg>(canvas, "checkpointRunDlg", "BgmBtnOff", "BgmBtnOn", "SoundBtnOff", "SoundBtnOn",
             "ShockBtnOff", "ShockBtnOn", "CloseBtn", "PauseBtn", "GoOnBtn", "ReturnBtn", "FeidieBtn", "HuzhaoBtn",
             "GetFeidieBtn", "GetHuzhaoBtn", "WatchTryBtn", "CloseTryBtn");
+        run.daojishi = player.daojishi.GetComponent<Animation>();
         Button(run.transform, "CloseCondition", run.CloseCondition);
-        Button(run.transform, "UseProp", player.player.UseProp);
-        Button(run.transform, "LayEggs", player.player.LayEggs);
         return run.gameObject;
+    }
+
+    // 开局、复活、暂停后的3-2-1倒计时（玩家的daojishi，关卡界面的daojishi动画）
+    static GameObject Countdown(Transform canvas)
+    {
+        DaojishiControl countdown = Add<DaojishiControl>("daojishi", canvas, false);
+        countdown.daojishiAnima = countdown.gameObject.AddComponent<Animation>();
+        countdown.daojishiAnima.AddClip("daojishi", 3f);
+        return countdown.gameObject;
     }
 
     static GameObject ReadyDialog(Transform canvas)
