@@ -131,6 +131,7 @@ public class LevelTests
         Run();
         Game.Do("wait 1", "press A", "wait 7");
         Assert.True(Ball.des);
+        Assert.Contains("getVibrations 100 True", SDKController.Calls); // job 33: the hit vibrates through the SDK
         Assert.Equal(DlgId.checkpointRunDlg, Shown);
         Game.Do("wait 1.5");
         Assert.Equal(DlgId.reliveDlg, Shown);
