@@ -228,7 +228,7 @@ public class RunDlg : MonoBehaviour
         Tips.SetActive(false);
         UIControl._instance.gameMode = GameMode.WarMode;
 
-        if (UIControl._instance.gameMode == GameMode.WarMode)
+        if (UIControl._instance.gameMode != GameMode.WarMode)
             UIControl._instance.HideAIPlayer();
         else UIControl._instance.ShowAIPlayer();
 

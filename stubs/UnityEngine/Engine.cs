@@ -22,7 +22,7 @@ namespace UnityEngine
         // the game's [RuntimeInitializeOnLoadMethod] methods, as Unity does when the application starts.
         public static void Reset()
         {
-            foreach (GameObject g in objects.ToList()) g.destroyed = true;
+            foreach (GameObject g in objects.ToList()) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
             objects.Clear();
             toDestroy.Clear();
             frameEnd.Clear();

@@ -8,6 +8,7 @@ using static SceneKit;
 public static partial class GameScene
 {
     const float RoadLength = 60f;
+    const float WarRoadLength = 200f;
 
     // 障碍物预制，下标与ObstacleControl.CreateObs里的index一致
     static List<GameObject> Obstacles()
@@ -131,13 +132,14 @@ public static partial class GameScene
         {
             Road("road_4_1", RoadLength, (ObstacleType.coin, 0, 10), (ObstacleType.chuizi_2, -4, 25), (ObstacleType.gaoqiao_2, 4, 40), (ObstacleType.coin, 0, 50)),
         };
+        // 对战路段更长：整条赛道一千多米（UIControl.GetDateTime按离终点1000米、500米前移，Player在600/1200米换色）
         roads.WarModeRoadtemList = new List<GameObject>();
         for (int i = 0; i < 14; i++)
         {
-            GameObject road = Road("road_pvp" + i.ToString("00"), RoadLength,
-                (ObstacleType.dianchi, 0, 8), (ObstacleType.dianchi, 0, 12), (ObstacleType.prop, (i % 3 - 1) * 4, 20),
-                (ObstacleType.obstacle1, ((i + 1) % 3 - 1) * 4, 35), (ObstacleType.jiasudai, ((i + 2) % 3 - 1) * 4, 45), (ObstacleType.coin, 0, 52));
-            if (i == 3 || i == 7) Feature(road, "tiaoban", Layer.autojump, 30f).AddComponent<Animator>();
+            GameObject road = Road("road_pvp" + i.ToString("00"), WarRoadLength,
+                (ObstacleType.dianchi, 0, 20), (ObstacleType.dianchi, 0, 40), (ObstacleType.prop, (i % 3 - 1) * 4, 70),
+                (ObstacleType.obstacle1, ((i + 1) % 3 - 1) * 4, 110), (ObstacleType.jiasudai, ((i + 2) % 3 - 1) * 4, 150), (ObstacleType.coin, 0, 180));
+            if (i == 3 || i == 7) Feature(road, "tiaoban", Layer.autojump, 100f).AddComponent<Animator>();
             roads.WarModeRoadtemList.Add(road);
         }
     }
@@ -147,7 +149,7 @@ public static partial class GameScene
     {
         GameObject road = Obj(name, prefabs, false);
         Roadtem roadtem = road.AddComponent<Roadtem>();
-        Obj("end", road.transform).transform.localPosition = new Vector3(0, 0.85f, length);
+        Obj("end", road.transform).transform.localPosition = new Vector3(0, 0, length);
         Transform relive = Obj("relive", road.transform).transform;
         for (float z = 0; z < length; z += length / 2)
         {

@@ -114,6 +114,8 @@ public static partial class GameScene
         Wire(ball).ballBoom.AddComponent<ParticleSystem>();
         player.player = ball;
         Wire(player);
+        player.daojishi.SetActive(false);
+        Wire(player.daojishi.AddComponent<DaojishiControl>()).daojishiAnima.AddClip("daojishi", 3f);
         player.ballMaterial = new Material { name = "playerBall" };
         return player;
     }
@@ -126,6 +128,7 @@ public static partial class GameScene
         ball._slideControlObj = slide;
         ball._rotateControlBall = rotate;
         ball.AIPlayer = ai;
+        ball.ShezhiSlideSpeed = ball.slideSpeed = 1.5f; // 一次左右移动换到相邻跑道（±4）
         Wire(ball).ballBoom.AddComponent<ParticleSystem>();
         ai.AIplayer = ball;
         Wire(ai);
