@@ -71,6 +71,7 @@ public static partial class GameScene
         run.MainCamera = mainCamera;
         run.UIcamera = uiCamera;
         run.resultUI.AddClip("resultUI", 1f);
+        Child<Button>(run.transform, "ToResultBtn").transform.SetParent(run.resultUI.transform, false);
         run.AI1value = Wire(Add<SliderValue>("AI1value", run.transform));
         run.AI2value = Wire(Add<SliderValue>("AI2value", run.transform));
         run.MyValue = Wire(Add<SliderValue>("MyValue", run.transform));
@@ -185,6 +186,12 @@ public static partial class GameScene
     {
         MatchResultDlg result = Panel<MatchResultDlg>(canvas, "matchResultDlg", "WatchFailedBtn", "PayFailedBtn", "WatchSuccessBtn",
             "GetSuccessBtn", "ReturnBtn", "RestartBtn", "AgainBtn", "CloseBtn", "AcceptBtn", "RefuseBtn");
+        // 胜负按钮组在结算奖惩UI上；接受邀请按钮就是acceptBtn
+        foreach (string name in new[] { "WatchSuccessBtn", "GetSuccessBtn" }) Child<Button>(result.transform, name).transform.SetParent(result.ButtonSuccess.transform, false);
+        foreach (string name in new[] { "WatchFailedBtn", "PayFailedBtn" }) Child<Button>(result.transform, name).transform.SetParent(result.ButtonFailed.transform, false);
+        result.ButtonSuccess.transform.SetParent(result.ResultUI.transform, false);
+        result.ButtonFailed.transform.SetParent(result.ResultUI.transform, false);
+        result.acceptBtn = Child<Button>(result.transform, "AcceptBtn");
         result.AI1 = ai1;
         result.AI2 = ai2;
         result.rankSprites = Blanks<Sprite>("rank", 3);

@@ -1,0 +1,391 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.Json.Nodes;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Jobs 26-31, war mode: ready, matchmaking, the race against the two AI balls, the match result, the rematch, the
+// app in the background; the AIPlayer's rules and the tier record across a restart. Through the Game scene.
+public class WarTests
+{
+    static UIControl UI => UIControl._instance;
+    static AIPlayer AI(int i) => UIControl._instance.AIPlayers[i];
+    static readonly string[] PlacePoints = { "对战第一名+30积分", "对战第二名-10积分", "对战第三名-20积分" };
+
+    // A later start of the day (the first one shows the daily reward), on a save with these coins and this tier record.
+    static void Lobby(int coins, int tier = 0, int stars = 0, int score = 0)
+    {
+        Game.Start();
+        GameData._instance.SetInt("Coin", coins);
+        GameData._instance.SetInt("MyLevelIndex", tier);
+        GameData._instance.SetString("MyLevelName", ConfigList._instance.LevelConfig._LevelInfo[tier + 1].Name);
+        GameData._instance.SetInt("MyLevelScore", score);
+        GameData._instance.SetInt("MyLevelStartNum", stars);
+        GameData._instance.SetInt("wargameTimes", 1); // past the first war game, whose result shows the tier
+        Restart();
+    }
+
+    static void Restart()
+    {
+        Engine.Step();
+        Host.Start("Game");
+        Engine.Run(0.5f);
+    }
+
+    static void Until(Func<bool> done, float seconds)
+    {
+        for (int i = 0; i < seconds * 60 && !done(); i++) Engine.Step();
+        Assert.True(done());
+    }
+
+    static void ToRace(string entry = "startRankBtn")
+    {
+        Game.Do("click MatchBtn", "click " + entry);
+        Until(() => UI.isGame, 20);
+    }
+
+    // Races to the result; `place` (1-3), if given, is the player's place by speed when the race ends.
+    static void Race(int place = 0, string entry = "startRankBtn")
+    {
+        ToRace(entry);
+        Until(() => UI.isEnd && !UI.isGame, 120);
+        if (place > 0) Speeds(new[] { 40f, 25f, 10f }[place - 1]);
+        Until(() => RunDlg._instance.myRewardText.text != "", 3);
+        Engine.Run(1);
+    }
+
+    static void Speeds(float mine)
+    {
+        Player._instance.MySpeed = mine;
+        AI(0).AISpeed = 30;
+        AI(1).AISpeed = 20;
+    }
+
+    static string Shown() => UI.dlgList[(int)UI.GetDlgId()].name;
+
+    // Job 26
+    [Fact]
+    public void ReadyShowsTheTierLadderAndStartRankBtnPaysTheEntry()
+    {
+        Lobby(1000);
+        Game.Do("click MatchBtn");
+        Assert.StartsWith("readyDlg: myName=", Game.Show());
+        Assert.Equal("新手", Host.Find<Text>("myLevel").text);
+        ReadyDlg ready = Host.Find<ReadyDlg>("readyDlg");
+        Assert.Equal(7, ready._levelInfo.childCount);
+        Assert.Throws<ArgumentException>(() => Host.Find<Button>("leftBtn")); // the lowest tier
+        Game.Do("click rightBtn", "wait 1");
+        Assert.Equal(-400f, ready._levelInfo.localPosition.x, 1f);
+        Game.Do("click leftBtn", "wait 1");
+        Assert.Equal(0f, ready._levelInfo.localPosition.x, 1f);
+
+        Game.Do("click startRankBtn");
+        Assert.Equal("matchDlg", Shown());
+        Assert.Equal(800, UserData._instance.CoinNum);
+        Assert.Equal(800, GameData._instance.GetInt("Coin"));
+    }
+
+    [Fact]
+    public void TooFewCoinsShowCoinTipAVideoEntersFreeAndReturnGoesBack()
+    {
+        Lobby(150);
+        Game.Do("click MatchBtn", "click startRankBtn");
+        Assert.Equal("readyDlg", Shown());
+        Assert.True(Host.Find<CoinTip>("CoinTip") != null);
+        Assert.Equal(150, UserData._instance.CoinNum);
+
+        Game.Do("click returnBtn");
+        Assert.Equal("mainDlg", Shown());
+        Assert.False(AI(0).gameObject.activeSelf || AI(1).gameObject.activeSelf);
+
+        Game.Do("click StartWarBtn", "click WatchStartBtn", "wait 0.1");
+        Assert.Contains("showAd Video 1", com.cloud.sdk.controls.SDKController.Calls);
+        Assert.Equal("matchDlg", Shown());
+        Assert.Equal(150, UserData._instance.CoinNum);
+    }
+
+    // Job 27
+    [Fact]
+    public void MatchmakingPicksTwoNamedOpponentsCountsDownBuildsTheWarTrackAndOpensTheRace()
+    {
+        Lobby(1000);
+        Game.Do("click MatchBtn", "click startRankBtn");
+        var names = ConfigList._instance.RankingNameConfig._RankingNameInfo.Select(n => n.Name).ToList();
+        string ai1 = Host.Find<Text>("AI1Name").text, ai2 = Host.Find<Text>("AI2Name").text;
+        Assert.Contains(ai1, names);
+        Assert.Contains(ai2, names);
+        Assert.NotEqual(ai1, ai2);
+        Image count = Host.Find<Image>("NumImage");
+        Assert.Equal("num0", count.sprite.name);
+        Game.Do("wait 1.05");
+        Assert.Equal("num1", count.sprite.name);
+        Assert.Equal(new[] { "road_start_pvp", "road_pvp", "road_pvp", "road_pvp", "road_pvp", "road_pvp", "road_pvp", "road_end" },
+            RoadControl._instance.createRoadList.Select(r => r.name.Substring(0, r.name.StartsWith("road_pvp") ? 8 : r.name.IndexOf('('))));
+
+        Until(() => Shown() == "runDlg", 11);
+        Assert.Equal(ai1, Host.Find<Text>("AI1Name").text);
+        Assert.Equal(ai2, Host.Find<Text>("AI2Name").text);
+    }
+
+    [Fact]
+    public void OpponentsAreWithinOneTierOfThePlayer()
+    {
+        foreach (int tier in new[] { 0, 3, 6 })
+            for (int i = 0; i < 4; i++)
+            {
+                Lobby(1000, tier);
+                Game.Do("click MatchBtn", "click startRankBtn");
+                foreach (AIPlayer ai in UI.AIPlayers) Assert.InRange(ai._AIInfo._LevelIndex, Math.Max(0, tier - 1), Math.Min(6, tier + 1));
+            }
+    }
+
+    // Job 28, and the AIPlayers of issue 8 started by UIControl.StartGame: they run forward and get a speed.
+    [Fact]
+    public void RaceRunsThePlayerAndBothAIsToTheEndAndScoresThePlaceBySpeed()
+    {
+        Lobby(1000, tier: 2, stars: 2, score: 20);
+        ToRace();
+        Engine.Run(5);
+        Assert.Equal("runDlg", Shown());
+        foreach (AIPlayer ai in UI.AIPlayers)
+        {
+            Assert.True(ai.gameObject.activeInHierarchy);
+            Assert.True(ai.transform.localPosition.z > 60 && ai.AISpeed > 10);
+        }
+        Assert.True(RunDlg._instance.MyValue.sliderValue > 0);
+        Assert.Equal((int)(AI(0).transform.localPosition.z - Player._instance.transform.localPosition.z) + "米", RunDlg._instance.toAI1distance.text);
+
+        Until(() => UI.isEnd && !UI.isGame, 120);
+        Until(() => RunDlg._instance.myRewardText.text != "", 3);
+        Engine.Run(1);
+        int place = 1 + UI.AIPlayers.Count(ai => ai.AISpeed > Player._instance.MySpeed);
+        Assert.Equal(PlacePoints[place - 1], RunDlg._instance.myRewardText.text);
+        UserData my = UserData._instance;
+        Assert.Equal(Math.Sign(Player._instance.lastScore), (my.currentLevel, my.currentStarNum, my.currentScore).CompareTo((2, 2, 20)));
+    }
+
+    // The points: +30 first, -10 second, -20 third; +15 when the player alone has finished, -10 when not finished.
+    [Fact]
+    public void RacePointsGoByPlaceAndFinish()
+    {
+        Lobby(1000, tier: 3, stars: 2, score: 30);
+        ToRace();
+        Ends(40, true, false, 45, "对战第一名+30积分", "完胜奖励+15积分");
+        Ends(10, false, true, -30, "对战第三名-20积分", "未完成-10积分");
+        Ends(25, true, true, -10, "对战第二名-10积分", null);
+    }
+
+    static void Ends(float mine, bool iFinished, bool aiFinished, int points, string place, string finish)
+    {
+        Speeds(mine);
+        Player._instance.player.isFnish = iFinished;
+        AI(0).AIplayer.isFnish = aiFinished;
+        Player._instance.myScore = 0;
+        RunDlg._instance.Refresh();
+        Assert.Equal(points, Player._instance.lastScore);
+        Assert.Equal(place, RunDlg._instance.myRewardText.text);
+        Assert.Equal(finish != null, RunDlg._instance.isFnishText.gameObject.activeSelf);
+        if (finish != null) Assert.Equal(finish, RunDlg._instance.isFnishText.text);
+    }
+
+    [Fact]
+    public void ATierUpShowsLevelUpTip()
+    {
+        Lobby(1000, tier: 1, stars: 3, score: 35); // 青铜 with all 3 stars: 40 points to 白银
+        ToRace();
+        Ends(40, true, false, 45, "对战第一名+30积分", "完胜奖励+15积分");
+        Engine.Run(1);
+        Assert.Contains("LevelUpTip: levelName=白银", Game.Show());
+        Assert.Equal(2, UserData._instance.currentLevel);
+        Assert.Equal("白银", RunDlg._instance.myLevelText.text);
+    }
+
+    // Job 29, a loss paid (never below 0 coins), and the tier record of issue 6 read back after a restart.
+    [Fact]
+    public void MatchResultShowsThePodiumTakesTheLossAndSavesAndUploadsTheTier()
+    {
+        int port = FreePort();
+        using GameServer server = GameServer.Start(port);
+        Lobby(150, tier: 2, stars: 2, score: 20);
+        Net._Instance.url = "http://127.0.0.1:" + port + "/";
+        Race(place: 3, entry: "WatchStartBtn");
+        Game.Do("click ToResultBtn");
+        Assert.Equal("matchResultDlg", Shown());
+        MatchResultDlg result = MatchResultDlg._instance;
+        Assert.Equal(3, result.MyRankNum);
+        Assert.Equal(RunDlg._instance.AI1Name.text, result.First_ID.text);
+        Assert.Equal(RunDlg._instance.AI2Name.text, result.Second_ID.text);
+        Assert.StartsWith("(我自己)", result.Third_ID.text);
+        Assert.Equal("-200", result.CoinNumT.text);
+        Assert.Throws<ArgumentException>(() => Host.Find<Button>("GetSuccessBtn"));
+
+        Game.Do("click PayFailedBtn");
+        Assert.Equal(0, UserData._instance.CoinNum);
+        UserData my = UserData._instance;
+        var tier = (my.currentLevel, my.currentStarNum, my.currentScore);
+        Assert.NotEqual((2, 2, 20), tier);
+        Assert.Equal(tier, (GameData._instance.GetInt("MyLevelIndex"), GameData._instance.GetInt("MyLevelStartNum"), GameData._instance.GetInt("MyLevelScore")));
+        Assert.Equal(tier, (GameData._instance.GetInt("LocalLevelIndex"), GameData._instance.GetInt("LocalStarNum"), GameData._instance.GetInt("LocalScore")));
+        JsonNode mine = null;
+        for (int i = 0; i < 100 && mine == null; i++)
+        {
+            Engine.Step();
+            Thread.Sleep(10);
+            mine = WarRanking(port)["rankLists"].AsArray().FirstOrDefault();
+        }
+        Assert.Equal(tier, ((int)mine["level"], (int)mine["starsNum"], (int)mine["score"]));
+
+        Game.Do("click ReturnBtn");
+        Assert.Equal("mainDlg", Shown());
+        Assert.False(AI(0).gameObject.activeSelf || AI(1).gameObject.activeSelf);
+        Restart();
+        LevelInfo record = UserData._instance.MyLevelInfo;
+        Assert.Equal(tier, (record.LevelIndex, record.StartNum, record.Score));
+        Game.Do("click MatchBtn");
+        Assert.Equal(my.currentLevelName, Host.Find<Text>("myLevel").text);
+    }
+
+    static int FreePort()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
+    }
+
+    static JsonNode WarRanking(int port)
+    {
+        using var http = new HttpClient();
+        string ask = "{\"data\":{\"rpc\":105,\"deviceID\":\"test\",\"type\":0,\"rankStart\":0,\"rankCount\":10}}";
+        var answer = http.PostAsync("http://127.0.0.1:" + port + "/", new StringContent(ask, Encoding.UTF8, "application/json")).Result;
+        return JsonNode.Parse(answer.Content.ReadAsStringAsync().Result)["msgs"];
+    }
+
+    // Job 29's win, then job 30's invitation from the AIs accepted.
+    [Fact]
+    public void AWinPaysThreeHundredThenAnAIsInvitationIsAccepted()
+    {
+        Lobby(1000);
+        Race(place: 1);
+        Game.Do("click ToResultBtn");
+        Assert.StartsWith("(我自己)", MatchResultDlg._instance.First_ID.text);
+        Assert.Throws<ArgumentException>(() => Host.Find<Button>("PayFailedBtn"));
+        int coins = UserData._instance.CoinNum; // 800 and the coins picked up on the way
+        UnityEngine.Random.InitState(1); // the AIs ask again after 3 s, both
+        Game.Do("click GetSuccessBtn", "wait 1");
+        Assert.Equal(coins + 300, UserData._instance.CoinNum);
+
+        Game.Do("wait 3");
+        Assert.Equal("30秒\n接受挑战", MatchResultDlg._instance.acceptBtnText.text);
+        Game.Do("click AcceptBtn");
+        Assert.Equal(coins + 100, UserData._instance.CoinNum);
+        Assert.Equal("runDlg", Shown());
+        Assert.True(AI(0).gameObject.activeSelf && AI(1).gameObject.activeSelf);
+    }
+
+    // Job 30
+    [Fact]
+    public void ARematchBothAIsAcceptStartsTheNextRaceWithThemForTwoHundredCoins()
+    {
+        Lobby(1000);
+        Race(place: 2);
+        Game.Do("click ToResultBtn");
+        string ai1 = RunDlg._instance.AI1Name.text, ai2 = RunDlg._instance.AI2Name.text;
+        int coins = UserData._instance.CoinNum;
+        UnityEngine.Random.InitState(1); // both accept
+        Game.Do("click AgainBtn");
+        Assert.Equal("30秒\n等待接受", MatchResultDlg._instance.againBtnText.text);
+        Assert.Equal("再战", Player._instance.My_replyText.text);
+        Game.Do("wait 6.1");
+        Assert.Equal("runDlg", Shown());
+        Assert.Equal(coins - 200, UserData._instance.CoinNum);
+        Assert.Equal((ai1, ai2), (RunDlg._instance.AI1Name.text, RunDlg._instance.AI2Name.text));
+        Until(() => UI.isGame, 5);
+    }
+
+    // A loss watched away keeps the old tier; a refused rematch costs nothing; RestartBtn pays a new match.
+    [Fact]
+    public void AWatchedLossKeepsTheTierARefusedRematchCostsNothingAndRestartPaysANewMatch()
+    {
+        Lobby(1000, tier: 2, stars: 2, score: 20);
+        Race(place: 2);
+        int coins = UserData._instance.CoinNum;
+        Game.Do("click ToResultBtn", "click WatchFailedBtn", "wait 0.1");
+        Assert.Equal((2, 2, 20), (GameData._instance.GetInt("MyLevelIndex"), GameData._instance.GetInt("MyLevelStartNum"), GameData._instance.GetInt("MyLevelScore")));
+        Assert.Equal(coins, UserData._instance.CoinNum);
+
+        UnityEngine.Random.InitState(4); // both refuse
+        Game.Do("click AgainBtn", "wait 6.1");
+        Assert.Equal("对方拒绝", MatchResultDlg._instance.againBtnText.text);
+        Assert.Equal(("已拒绝", "已拒绝"), (AI(0).AI_replyText.text, AI(1).AI_replyText.text));
+        Assert.Equal("matchResultDlg", Shown());
+        Assert.Equal(coins, UserData._instance.CoinNum);
+
+        Game.Do("click RestartBtn");
+        Assert.Equal("matchDlg", Shown());
+        Assert.Equal(coins - 200, UserData._instance.CoinNum);
+    }
+
+    // Job 31
+    [Fact]
+    public void BackgroundUnderAMinuteMovesTheRacersOnLongerEndsTheRace()
+    {
+        Lobby(1000);
+        ToRace();
+        Engine.Run(1);
+        Transform[] racers = { Player._instance.transform, AI(0).transform, AI(1).transform };
+        float[] before = racers.Select(r => r.localPosition.z).ToArray();
+        Game.Do("pause", "resume");
+        for (int i = 0; i < 3; i++) Assert.InRange(racers[i].localPosition.z - before[i], 500f, 510f);
+        Assert.True(UI.isGame);
+
+        Game.Do("pause");
+        GameData._instance.SetString("SetTime", DateTime.Now.AddMinutes(-2).ToShortTimeString()); // went away 2 minutes ago
+        Game.Do("resume");
+        Assert.False(UI.isGame);
+        Assert.True(Player._instance.player.isFnish && AI(0).isAIEnd && AI(1).isAIEnd);
+        Until(() => RunDlg._instance.myRewardText.text != "", 3);
+    }
+
+    // Issue 8: an AI slides away from an obstacle in its TriggerList, and one hit relives at its last passed relive point.
+    [Fact]
+    public void AnAISteersAroundAnObstacleAheadAndRelivesAtItsLastRelivePointWhenHit()
+    {
+        Lobby(1000);
+        ToRace();
+        Engine.Run(6); // past the shield of the start
+        AIPlayer ai = AI(0);
+        Until(() => !ai.des && !ai.AIplayer.slideLeft && !ai.AIplayer.slideRight && !ai.AIplayer.jump && !ai.AIplayer.down, 5);
+        float x = ai.AIplayer.transform.position.x;
+        Obstacle(ai.AIplayer.transform.position + new Vector3(0, 0, 10));
+        Engine.Run(0.1f);
+        Assert.NotEmpty(ai.TriggerList);
+        Engine.Run(1);
+        Assert.NotEqual(x, ai.AIplayer.transform.position.x, 1f);
+        Assert.False(ai.des);
+
+        ai = UI.AIPlayers.First(a => a.AIreallyBallID != 7); // ball 7 keeps its shield
+        Until(() => !ai.des && ai._timer > 5, 5);
+        float z = ai.AIplayer.transform.position.z;
+        float relive = ai.relivePos.Select(p => p.position.z).Where(p => p <= z).Max();
+        Obstacle(ai.AIplayer.transform.position);
+        Engine.Step();
+        Assert.True(ai.des);
+        Until(() => !ai.des, 2);
+        Assert.Equal(relive, ai.transform.localPosition.z, 0.01f);
+    }
+
+    static void Obstacle(Vector3 at)
+    {
+        Transform point = new GameObject("obstaclePoint").transform;
+        point.position = at;
+        ObstacleControl._instance.CreateObs(point, ObstacleType.obstacle1, 0, 0, 0, 0);
+    }
+}
