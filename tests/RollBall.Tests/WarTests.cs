@@ -310,6 +310,23 @@ public class WarTests
         Until(() => UI.isGame, 5);
     }
 
+    [Fact]
+    public void ARematchOnlyTheSecondAIAcceptsGoesOnWithItAndANewOpponent()
+    {
+        Lobby(1000);
+        Race(place: 1);
+        Game.Do("click ToResultBtn");
+        string accepting = RunDlg._instance.AI2Name.text;
+        UnityEngine.Random.InitState(2); // the first AI refuses, the second accepts
+        Game.Do("click AgainBtn", "wait 6.1");
+        Assert.Equal(("已拒绝", "再战"), (AI(0).AI_replyText.text, AI(1).AI_replyText.text));
+        Assert.Equal("matchDlg", Shown());
+        Assert.Equal(accepting, Host.Find<Text>("AI1Name").text);
+        Until(() => Shown() == "runDlg", 11);
+        Assert.Equal(accepting, Host.Find<Text>("AI1Name").text);
+        Assert.NotEqual(accepting, Host.Find<Text>("AI2Name").text);
+    }
+
     // A loss watched away keeps the old tier; a refused rematch costs nothing; RestartBtn pays a new match.
     [Fact]
     public void AWatchedLossKeepsTheTierARefusedRematchCostsNothingAndRestartPaysANewMatch()
