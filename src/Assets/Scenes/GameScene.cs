@@ -130,6 +130,7 @@ public static partial class GameScene
         ball._slideControlObj = slide;
         ball._rotateControlBall = rotate;
         ball.AIPlayer = ai;
+        ball.ShezhiSlideSpeed = ball.slideSpeed = 1.5f; // 一次左右移动换到相邻跑道（±4）
         Wire(ball).ballBoom.AddComponent<ParticleSystem>();
         ai.AIplayer = ball;
         Wire(ai);
