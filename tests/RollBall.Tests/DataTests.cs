@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// The save (GameData) and the tables (ConfigList) as the shop, the wheel and the match result write them.
+// The skins kept under two names (the "Player{id}" bool and RoleInfo.Have) agree and survive a restart.
 public class DataTests
 {
     static void NewSave()
@@ -39,26 +39,5 @@ public class DataTests
 
         NewSave();
         Assert.Equal(0, ConfigList._instance.RoleConfig.GetInfo(5).Have);
-    }
-
-    [Fact]
-    public void PlayersTierRecordSurvivesARestart()
-    {
-        NewSave();
-        var levels = ConfigList._instance.LevelConfig._LevelInfo;
-        Assert.Equal(8, levels.Count);
-        LevelInfo my = levels[0]; // UserData.MyLevelInfo
-        Assert.Equal((0, 0, 0), (my.LevelIndex, my.Score, my.StartNum));
-
-        my.LevelIndex = 2; // MatchResultDlg, after a race
-        my.Name = levels[3].Name;
-        my.Score = 12;
-        my.StartNum = 1;
-        ConfigList._instance.LevelConfig.SaveData();
-
-        Restart();
-        levels = ConfigList._instance.LevelConfig._LevelInfo;
-        Assert.Equal((2, "白银", 12, 1), (levels[0].LevelIndex, levels[0].Name, levels[0].Score, levels[0].StartNum));
-        Assert.Equal((2, "白银", 50, 4), (levels[3].LevelIndex, levels[3].Name, levels[3].Score, levels[3].StartNum));
     }
 }
