@@ -9,11 +9,7 @@ public class PoolTests
     [Fact]
     public void EffectGoesBackToItsPoolAfterTwoSecondsAndIsTakenAgain()
     {
-        Engine.Reset();
-        var template = new GameObject("boom");
-        template.SetActive(false);
-        template.AddComponent<Effecttem>();
-        new GameObject("EffectControl").AddComponent<EffectControl>().effectList.Add(template);
+        Game.Start();
         var target = new GameObject("target").transform;
         target.position = new Vector3(1, 2, 3);
 
