@@ -43,31 +43,22 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequestAsyncOperation : AsyncOperation { }
 
-    public class UnityWebRequest : IDisposable
+    public class UnityWebRequest
     {
         public enum Result { InProgress, Success, ConnectionError, ProtocolError }
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         readonly HttpRequestMessage request;
-        public string url { get; }
         public DownloadHandler downloadHandler { get; } = new DownloadHandler();
         public string error { get; private set; }
         public Result result { get; private set; }
-        public bool isDone { get; private set; }
 
         public UnityWebRequest(string url, string method, string body = null)
         {
-            this.url = url;
             request = new HttpRequestMessage(new HttpMethod(method), url);
             if (body != null) request.Content = new StringContent(body, Encoding.UTF8, "application/json");
         }
 
-        public static UnityWebRequest Get(string url) => new UnityWebRequest(url, "GET");
         public static UnityWebRequest Post(string url, string postData, string contentType) => new UnityWebRequest(url, "POST", postData);
-
-        public void SetRequestHeader(string header, string value)
-        {
-            if (!request.Headers.TryAddWithoutValidation(header, value)) request.Content?.Headers.TryAddWithoutValidation(header, value);
-        }
 
         // The request runs off the frame loop; the operation completes at the end of a frame once it has answered.
         public UnityWebRequestAsyncOperation SendWebRequest()
@@ -78,7 +69,7 @@ namespace UnityEngine.Networking
             {
                 if (!task.IsCompleted) return;
                 Engine.frameEnd.Remove(Check);
-                isDone = op.isDone = true;
+                op.isDone = true;
                 op.progress = 1;
             }
             Engine.frameEnd.Add(Check);
@@ -101,8 +92,6 @@ namespace UnityEngine.Networking
             }
             return downloadHandler.text;
         }
-
-        public void Dispose() => request.Dispose();
     }
 }
 

@@ -7,34 +7,26 @@ using System.Linq;
 namespace UnityEngine
 {
     public class Texture : Object { }
-    public class Texture2D : Texture { }
     public class Sprite : Object { }
 
     public class Material : Object
     {
-        Dictionary<string, Color> colors = new Dictionary<string, Color>();
-        internal Material Copy() { var m = (Material)MemberwiseClone(); m.colors = new Dictionary<string, Color>(colors); return m; }
-        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
+        readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
+        public Color color { get => colors.TryGetValue("_Color", out Color c) ? c : Color.white; set => SetColor("_Color", value); }
         public Texture mainTexture { get; set; }
         public Vector2 mainTextureOffset { get; set; }
         public void SetColor(string property, Color value) => colors[property] = value;
-        public Color GetColor(string property) => colors.TryGetValue(property, out Color c) ? c : Color.white;
     }
 
     public class Renderer : Component
     {
         [NonSerialized] Material own;
-        public bool enabled { get; set; } = true;
-        public Material sharedMaterial { get; set; }
-        // Unity gives each renderer its own copy of the shared material on first access.
-        public Material material { get => own ??= sharedMaterial?.Copy() ?? new Material { name = name }; set => own = value; }
+        // Unity gives each renderer its own material on first access.
+        public Material material => own ??= new Material { name = name };
     }
-    public class MeshRenderer : Renderer { }
 
     public class Camera : Behaviour
     {
-        public static Camera main => Engine.objects.Where(g => g.tag == "MainCamera" && g.activeInHierarchy)
-            .Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null);
         public Color backgroundColor { get; set; }
         // Viewport: a screen-sized window of 10 x 10 world units around the camera (no projection is rendered).
         public Vector3 WorldToViewportPoint(Vector3 p)
@@ -57,7 +49,6 @@ namespace UnityEngine
             playingUntil[clipName] = Time.time + (lengths.TryGetValue(clipName, out float l) ? l : 0f);
             return true;
         }
-        public bool Play() => true;
         public void Stop() => playingUntil.Clear();
         public void Stop(string clipName) => playingUntil.Remove(clipName);
         public bool IsPlaying(string clipName) =>
@@ -68,12 +59,8 @@ namespace UnityEngine
     {
         // Recorded, no state machine.
         public readonly List<string> triggers = new List<string>();
-        public readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         public float speed { get; set; } = 1f;
         public void SetTrigger(string trigger) => triggers.Add(trigger);
-        public void SetBool(string param, bool value) => parameters[param] = value;
-        public void SetFloat(string param, float value) => parameters[param] = value;
-        public void Play(string state) => triggers.Add(state);
     }
 
     public class AudioClip : Object
@@ -99,16 +86,9 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public Color startColor { get; set; }
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
     }
 
-    public class Rigidbody : Component
-    {
-        public bool isKinematic { get; set; }
-        public bool useGravity { get; set; }
-    }
+    public class Rigidbody : Component { }
 
     public class Collider : Component
     {

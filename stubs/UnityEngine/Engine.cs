@@ -195,13 +195,9 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-
     public static class Application
     {
         public static int targetFrameRate { get; set; } = -1;
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-        public static bool isPlaying => true;
         // The save folder is a setting: the environment variable ROLLBALL_SAVE_DIR, else ~/.rollball.
         public static string persistentDataPath =>
             Environment.GetEnvironmentVariable("ROLLBALL_SAVE_DIR") is string dir && dir != ""

@@ -21,14 +21,12 @@ namespace UnityEngine
             c.Advance();
             return c;
         }
-        public void StopCoroutine(Coroutine c) { if (c != null) { c.done = true; coroutines.Remove(c); } }
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in coroutines) c.done = true;
             coroutines.Clear();
         }
         public void Invoke(string methodName, float time) => invokes.Add(new KeyValuePair<string, float>(methodName, Time.time + time));
-        public void CancelInvoke() => invokes.Clear();
         public static void print(object message) => Debug.Log(message);
 
         internal void DoAwake()

@@ -12,7 +12,6 @@ namespace UnityEngine
     {
         internal bool destroyed;
         public string name { get; set; }
-        public HideFlags hideFlags { get; set; }
 
         public static bool operator ==(Object a, Object b)
         {
@@ -34,13 +33,6 @@ namespace UnityEngine
             return copy.components[index] as T;
         }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            T copy = Instantiate(original);
-            (copy as GameObject ?? (copy as Component).gameObject).transform.SetParent(parent, false);
-            return copy;
-        }
-
         public static void Destroy(Object obj) { if (!ReferenceEquals(obj, null)) Engine.toDestroy.Add(obj); }
         public static void DontDestroyOnLoad(Object obj)
         {
@@ -48,8 +40,6 @@ namespace UnityEngine
             if (go != null) go.scene = -1;
         }
     }
-
-    [Flags] public enum HideFlags { None = 0, HideInHierarchy = 1, HideAndDontSave = 61 }
 
     public class Component : Object
     {
@@ -62,7 +52,6 @@ namespace UnityEngine
         public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
-        public bool CompareTag(string t) => go.tag == t;
         public void SendMessage(string method, object value = null) => go.SendMessage(method, value);
     }
 
@@ -155,7 +144,6 @@ namespace UnityEngine
             }
             return default;
         }
-        public bool CompareTag(string t) => tag == t;
 
         public void SetActive(bool value)
         {
@@ -183,13 +171,9 @@ namespace UnityEngine
         public Vector3 localScale { get; set; } = Vector3.one;
 
         public Transform parent { get => _parent; set => SetParent(value, true); }
-        public Transform root => _parent == null ? this : _parent.root;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
-        public int GetSiblingIndex() => _parent == null ? 0 : _parent.children.IndexOf(this);
-        public void SetAsLastSibling() { if (_parent != null) { _parent.children.Remove(this); _parent.children.Add(this); } }
-        public Transform Find(string n) => children.FirstOrDefault(c => c.gameObject.name == n);
 
         public void SetParent(Transform p, bool worldPositionStays = true)
         {
@@ -224,8 +208,6 @@ namespace UnityEngine
             set => localPosition = _parent == null ? value : _parent.InverseTransformPoint(value);
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
-        public Vector3 forward => rotation * Vector3.forward;
 
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
         public Vector3 InverseTransformPoint(Vector3 p)
@@ -237,7 +219,6 @@ namespace UnityEngine
         public void Translate(Vector3 v) => localPosition += localRotation * v;
         public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
         public void Rotate(Vector3 euler) => localRotation = localRotation * Quaternion.Euler(euler);
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
 
         internal IEnumerable<GameObject> Subtree()
         {
@@ -247,11 +228,7 @@ namespace UnityEngine
         }
     }
 
-    public class RectTransform : Transform
-    {
-        public Vector2 anchoredPosition { get => localPosition; set => localPosition = value; }
-        public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
-    }
+    public class RectTransform : Transform { }
 
     // Unity copies an object's serialized data on Instantiate and never leaves serialized lists, arrays,
     // strings or [Serializable] class fields null: this does the same for the stand-in.

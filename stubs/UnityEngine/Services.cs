@@ -26,7 +26,6 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key) => held.Contains(key) || holdOnce.Contains(key);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => false;
         public static int touchCount => touches.Length;
         public static Touch GetTouch(int index) => touches[index];
 
@@ -47,9 +46,7 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static bool quiet;
-        public static void Log(object message) { if (!quiet) Console.Error.WriteLine(message); }
-        public static void LogWarning(object message) { if (!quiet) Console.Error.WriteLine("Warning: " + message); }
+        public static void Log(object message) => Console.Error.WriteLine(message);
         public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
         public static void LogException(Exception e) => Console.Error.WriteLine("Exception: " + e);
     }
@@ -84,9 +81,7 @@ namespace UnityEngine
             Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number ? e.GetSingle() : defaultValue;
         public static string GetString(string key, string defaultValue = "") =>
             Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.String ? e.GetString() : defaultValue;
-        public static bool HasKey(string key) => Values.ContainsKey(key);
         public static void DeleteKey(string key) { dirty |= Values.Remove(key); }
-        public static void DeleteAll() { Values.Clear(); dirty = true; }
 
         public static void Save()
         {

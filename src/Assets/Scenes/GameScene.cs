@@ -21,7 +21,6 @@ public static partial class GameScene
         prefabs = Obj("Prefabs", root.transform, false).transform;
 
         mainCamera = Add<Camera>("Main Camera", root.transform);
-        mainCamera.tag = "MainCamera";
         mainCamera.gameObject.AddComponent<CameraMove>();
         uiCamera = Add<Camera>("UICamera", root.transform);
 
