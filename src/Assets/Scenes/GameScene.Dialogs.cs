@@ -231,9 +231,7 @@ public static partial class GameScene
         ReadyDlg ready = Panel<ReadyDlg>(canvas, "readyDlg", "leftBtn", "rightBtn", "ruleBtn", "scoreBtn", "WatchStartBtn", "startRankBtn", "returnBtn");
         ready._leftBtn = Child<Button>(ready.transform, "leftBtn").gameObject;
         ready._rightBtn = Child<Button>(ready.transform, "rightBtn").gameObject;
-        GameObject itemObj = new GameObject("levelItem", typeof(RectTransform));
-        itemObj.transform.SetParent(prefabs, false);
-        LevelItem item = Wire(itemObj.AddComponent<LevelItem>());
+        LevelItem item = Wire(Rect("levelItem", prefabs).gameObject.AddComponent<LevelItem>());
         item._levelStarList = Objs("star", item.transform, 5);
         ready.levelItem = item;
         return ready.gameObject;

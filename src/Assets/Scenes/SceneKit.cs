@@ -19,6 +19,14 @@ public static class SceneKit
         return go;
     }
 
+    // UI物体：带RectTransform
+    public static RectTransform Rect(string name, Transform parent)
+    {
+        GameObject go = new GameObject(name, typeof(RectTransform));
+        go.transform.SetParent(parent, false);
+        return (RectTransform)go.transform;
+    }
+
     public static T Add<T>(string name, Transform parent, bool active = true) where T : Component
     {
         return Obj(name, parent, active).AddComponent<T>();
@@ -73,10 +81,9 @@ public static class SceneKit
                 object value = null;
                 if (ft == typeof(GameObject)) value = Obj(f.Name, c.transform);
                 else if (ft == typeof(Transform)) value = Obj(f.Name, c.transform).transform;
-                else if (ft == typeof(RectTransform)) value = new GameObject(f.Name, typeof(RectTransform)) { }.transform;
+                else if (ft == typeof(RectTransform)) value = Rect(f.Name, c.transform);
                 else if (typeof(Component).IsAssignableFrom(ft) && ft.Assembly != typeof(SceneKit).Assembly) value = Obj(f.Name, c.transform).AddComponent(ft);
                 else if (!typeof(Component).IsAssignableFrom(ft) && ft != typeof(UnityEngine.Object)) value = Blank(ft, f.Name);
-                if (value is RectTransform rt) rt.SetParent(c.transform, false);
                 if (value != null) f.SetValue(c, value);
             }
         }
