@@ -379,17 +379,18 @@ public class RunDlg : MonoBehaviour
         {
             timer += step;
             num0 = (int)(timer / 60);
+            int hundredths = (int)(timer % 60 * 100 / 60); //一秒60帧，秒内的帧数换成两位小数
 
 
 
 
-            if ((timer % 100) < 10)
+            if (hundredths < 10)
             {
-                str2 = "0" + (timer % 100).ToString();
+                str2 = "0" + hundredths.ToString();
             }
             else
             {
-                str2 = (timer % 100).ToString();
+                str2 = hundredths.ToString();
             }
 
             if (num0 < 10)

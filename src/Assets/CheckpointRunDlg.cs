@@ -507,13 +507,14 @@ public class CheckpointRunDlg : MonoBehaviour
             timer += step;
             num0 = (int)(timer / 60);
             //取两位的小数秒
-            if (timer % 100 < 10)
+            int hundredths = (int)(timer % 60 * 100 / 60); //一秒60帧，秒内的帧数换成两位小数
+            if (hundredths < 10)
             {
-                str2 = "0" + (timer % 100).ToString();
+                str2 = "0" + hundredths.ToString();
             }
             else
             {
-                str2 = (timer % 100).ToString();
+                str2 = hundredths.ToString();
             }
             if (num0 < 10)
             {

@@ -38,29 +38,74 @@ namespace UnityEngine
             transform.position + new Vector3((v.x - 0.5f) * 10f, (v.y - 0.5f) * 10f, v.z);
     }
 
-    public class Animation : Behaviour
+    // Stand-in only: the clips that Animation and Animator play. The scene gives each clip its length (a clip with
+    // none plays for 0 s), whether it loops, and its events: at a time of the clip, a method of the object's
+    // behaviours called by name, as Unity's animation events are.
+    public abstract class ClipPlayer : Behaviour
     {
-        Dictionary<string, float> lengths = new Dictionary<string, float>();
-        [NonSerialized] Dictionary<string, float> playingUntil = new Dictionary<string, float>();
-        // Stand-in only: the scene gives a clip's length; a clip with none plays for 0 s.
-        public void AddClip(string clipName, float length) => lengths[clipName] = length;
-        public bool Play(string clipName)
+        class Clip { public float length; public bool loop; public (float time, string method)[] events = { }; }
+        class Playing { public float start, reached = -1; }
+        internal static readonly List<ClipPlayer> withEvents = new List<ClipPlayer>();
+        Dictionary<string, Clip> clips = new Dictionary<string, Clip>();
+        [NonSerialized] Dictionary<string, Playing> playing = new Dictionary<string, Playing>();
+
+        public void AddClip(string clipName, float length, bool loop = false, params (float time, string method)[] events) =>
+            clips[clipName] = new Clip { length = length, loop = loop, events = events };
+        Clip Get(string clipName) => clips.TryGetValue(clipName, out Clip clip) ? clip : new Clip();
+
+        public void Play(string clipName)
         {
-            playingUntil[clipName] = Time.time + (lengths.TryGetValue(clipName, out float l) ? l : 0f);
-            return true;
+            playing[clipName] = new Playing { start = Time.time };
+            if (Get(clipName).events.Length > 0 && !withEvents.Contains(this)) withEvents.Add(this);
         }
-        public void Stop() => playingUntil.Clear();
-        public void Stop(string clipName) => playingUntil.Remove(clipName);
-        public bool IsPlaying(string clipName) =>
-            playingUntil.TryGetValue(clipName, out float until) && (Time.time < until || Time.time == until && until > 0);
+        public void Stop() => playing.Clear();
+        public void Stop(string clipName) => playing.Remove(clipName);
+        public bool IsPlaying(string clipName)
+        {
+            if (!playing.TryGetValue(clipName, out Playing p)) return false;
+            Clip clip = Get(clipName);
+            float until = p.start + clip.length;
+            return clip.loop || Time.time < until || Time.time == until && until > 0;
+        }
+
+        // Once a frame, after Update: each playing clip's events between the time it had reached and now.
+        internal static void Step()
+        {
+            foreach (ClipPlayer player in withEvents.ToList())
+            {
+                if (player.destroyed) withEvents.Remove(player);
+                else if (player.isActiveAndEnabled)
+                    foreach (var pair in player.playing.ToList()) player.SendEvents(player.Get(pair.Key), pair.Value);
+            }
+        }
+
+        void SendEvents(Clip clip, Playing p)
+        {
+            bool loop = clip.loop && clip.length > 0;
+            float now = Time.time - p.start;
+            if (!loop) now = Math.Min(now, clip.length);
+            for (float cycle = loop ? (float)Math.Floor(Math.Max(p.reached, 0) / clip.length) * clip.length : 0; cycle <= now; cycle += clip.length)
+            {
+                foreach (var e in clip.events)
+                    if (cycle + e.time > p.reached && cycle + e.time <= now) gameObject.SendMessage(e.method);
+                if (!loop) break;
+            }
+            p.reached = now;
+        }
     }
 
-    public class Animator : Behaviour
+    public class Animation : ClipPlayer { }
+
+    public class Animator : ClipPlayer
     {
-        // Recorded, no state machine.
+        // Recorded, no state machine: a trigger plays the clip of its name.
         public readonly List<string> triggers = new List<string>();
         public float speed { get; set; } = 1f;
-        public void SetTrigger(string trigger) => triggers.Add(trigger);
+        public void SetTrigger(string trigger)
+        {
+            triggers.Add(trigger);
+            Play(trigger);
+        }
     }
 
     public class AudioClip : Object

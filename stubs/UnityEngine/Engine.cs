@@ -52,7 +52,7 @@ namespace UnityEngine
             for (int i = 0, n = (int)Math.Round(seconds / FrameTime); i < n && !quitRequested; i++) Step();
         }
 
-        // Runs one frame: Start (pending) -> physics triggers -> Update -> coroutines -> LateUpdate -> end of frame.
+        // Runs one frame: Start (pending) -> physics triggers -> Update -> coroutines -> animation events -> LateUpdate -> end of frame.
         public static void Step()
         {
             Time.Advance();
@@ -73,6 +73,7 @@ namespace UnityEngine
                     mb.Send(inv.Key);
                 }
             }
+            ClipPlayer.Step();
             foreach (MonoBehaviour mb in live) if (mb.started && mb.isActiveAndEnabled) mb.Send("LateUpdate");
             foreach (MonoBehaviour mb in Live())
                 foreach (Coroutine c in mb.coroutines.ToList())

@@ -103,6 +103,14 @@ public class LevelTests
         Assert.NotEqual("00:00", Hud.gameTime.text);
         Assert.Equal((int)(Z / Hud.Distance * 100) + "%", Hud.pointSliderT.text);
         Assert.False(Ball.des);
+        // the clock counts frames, 60 a second, in hundredths that never go back
+        for (int i = 0; i < 120; i++)
+        {
+            float last = Hud._fNum;
+            Engine.Step();
+            Assert.True(Hud._fNum >= last);
+            Assert.InRange(Hud.timer / 60 - Hud._fNum, -0.0001f, 0.0101f);
+        }
     }
 
     // Job 20: pieces road_1_2 (speed belt at 145) then road_1_1 (mud at 445); coins at 50, 110, 180, 240, 350, 410
@@ -136,6 +144,7 @@ public class LevelTests
         Game.Do("wait 1.5");
         Assert.Equal(DlgId.reliveDlg, Shown);
         Assert.Contains("disToEnd=本关已完成11%", Game.Show());
+        Assert.Throws<ArgumentException>(() => Game.Do("click AgainBtn")); // the tutorial's restart, not a level's
 
         Game.Do("click ReliveBtn", "wait 0.1");
         Assert.Equal(DlgId.checkpointRunDlg, Shown);

@@ -70,6 +70,8 @@ public class LobbyTests
         Game.Do("click CloseBtn", "wait 1");
         Assert.Equal(50, UserData._instance.CoinNum);
         Assert.Equal(50, GameData._instance.GetInt("Coin"));
+        Assert.Throws<ArgumentException>(() => Game.Do("toggle RewardBtn", "click GetReward")); // taken: the button is gone
+        Assert.Equal(50, UserData._instance.CoinNum);
     }
 
     // UserData.CheckLastLogIn: no date or an earlier day -> 1 (the calendar), today -> 0 (the lobby).

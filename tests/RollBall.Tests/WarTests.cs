@@ -150,6 +150,7 @@ public class WarTests
     public void RaceRunsThePlayerAndBothAIsToTheEndAndScoresThePlaceBySpeed()
     {
         Lobby(1000, tier: 2, stars: 2, score: 20);
+        UnityEngine.Random.InitState(7); // a race in which an AI's lane change comes with a jump at the line
         ToRace();
         Engine.Run(5);
         Assert.Equal("runDlg", Shown());
@@ -162,6 +163,8 @@ public class WarTests
         Assert.Equal((int)(AI(0).transform.localPosition.z - Player._instance.transform.localPosition.z) + "米", RunDlg._instance.toAI1distance.text);
 
         Until(() => UI.isEnd && !UI.isGame, 120);
+        float line = Host.Find<BoxCollider>("endLine").transform.position.z;
+        Assert.All(UI.AIPlayers, ai => Assert.True(ai.isAIEnd || ai.AIplayer.transform.position.z < line)); // none jumps over the line
         Until(() => RunDlg._instance.myRewardText.text != "", 3);
         Engine.Run(1);
         int place = 1 + UI.AIPlayers.Count(ai => ai.AISpeed > Player._instance.MySpeed);
@@ -308,6 +311,8 @@ public class WarTests
         Assert.Equal(coins - 200, UserData._instance.CoinNum);
         Assert.Equal((ai1, ai2), (RunDlg._instance.AI1Name.text, RunDlg._instance.AI2Name.text));
         Until(() => UI.isGame, 5);
+        Assert.Equal(18, ObstacleControl._instance.DianchiList.Count); // this race's batteries: 6 pieces of 3, all shown
+        Assert.All(ObstacleControl._instance.DianchiList, battery => Assert.True(battery.activeSelf));
     }
 
     [Fact]

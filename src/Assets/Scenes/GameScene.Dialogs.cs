@@ -48,8 +48,8 @@ public static partial class GameScene
     static GameObject MainDialog(Transform canvas)
     {
         MainDlg main = Wire(Add<MainDlg>("mainDlg", canvas));
-        Buttons(main.transform, ui.onBtnLisenter,
-            "MatchBtn", "StartPointBtn", "StartTeachBtn", "RankingBtn1", "NoMatchBtn");
+        Buttons(main.transform, ui.onBtnLisenter, "MatchBtn", "StartPointBtn", "RankingBtn1", "NoMatchBtn");
+        Buttons(main.TeachUI.transform, ui.onBtnLisenter, "StartTeachBtn"); // 第一次进入游戏的教学UI上
         GameObject pager = Obj("PointScroll", main.transform, false);
         pager.AddComponent<ScrollRect>().contentWidth = 1000f;
         ScrollRectPointControl points = pager.AddComponent<ScrollRectPointControl>();
@@ -65,14 +65,16 @@ public static partial class GameScene
     {
         RunDlg run = Panel<RunDlg>(canvas, "runDlg", "ToResultBtn", "BgmBtnOff", "BgmBtnOn", "SoundBtnOff", "SoundBtnOn",
             "ShockBtnOff", "ShockBtnOn", "CloseBtn", "PauseBtn", "GoOnBtn", "ReturnBtn");
-        run.starList = Objs("star", run.transform, 5);
+        run.starList = Objs("star", run.resultUI.transform, 5);
         run.NumSprites = Blanks<Sprite>("num", 10);
         run.propSprites = Blanks<Sprite>("prop", 6);
         run.rankSprites = Blanks<Sprite>("rank", 3);
         run.MainCamera = mainCamera;
         run.UIcamera = uiCamera;
         run.resultUI.AddClip("resultUI", 1f);
-        Child<Button>(run.transform, "ToResultBtn").transform.SetParent(run.resultUI.transform, false);
+        // 终点结算UI：排名、段位、积分、星星和去结算按钮
+        foreach (Component c in new Component[] { Child<Button>(run.transform, "ToResultBtn"), run.myRankImage, run.myLevelImage, run.myLevelText, run.myScoreSlider, run.myScoreText, run.myRewardText, run.isFnishText })
+            c.transform.SetParent(run.resultUI.transform, false);
         run.AI1value = Wire(Add<SliderValue>("AI1value", run.transform));
         run.AI2value = Wire(Add<SliderValue>("AI2value", run.transform));
         run.MyValue = Wire(Add<SliderValue>("MyValue", run.transform));
@@ -92,6 +94,8 @@ public static partial class GameScene
     static GameObject ReliveDialog(Transform canvas)
     {
         ReliveDlg relive = Panel<ReliveDlg>(canvas, "reliveDlg", "AgainBtn", "ReliveBtn", "SkipBtn");
+        relive.againBtn = Child<Button>(relive.transform, "AgainBtn").gameObject;
+        relive.reliveBtn = Child<Button>(relive.transform, "ReliveBtn").gameObject;
         relive.daojishiAnima.AddClip("daojishi", 5f);
         return relive.gameObject;
     }
@@ -140,6 +144,7 @@ public static partial class GameScene
         RotaryTable wheel = Wire(Add<RotaryTable>("RotaryTable", dlg.transform));
         Button(wheel.transform, "Move_Marquee", () => wheel.Move_Marquee(UnityEngine.Random.Range(0, 11)));
         TypeDlg type = Wire(dlg.AddComponent<TypeDlg>());
+        type.patchT.transform.SetParent(type.Patch.transform, false);
         type.ShowPlayer.gameObject.AddComponent<Renderer>();
         type.ShowPlayer.AddClip("ShowPlayerIn", 0.5f);
         type.PlayerBall = player.player.gameObject;
@@ -160,10 +165,14 @@ public static partial class GameScene
         helper.PageList = Objs("pagePoint", pages.transform, 1);
         pages.SetActive(true);
 
-        TypeBallBtn cell = Wire(Add<TypeBallBtn>("BallTtem", prefabs, false));
-        cell.showBall.AddComponent<Renderer>();
+        // 每个皮肤格子共用右下方的解锁按钮，价格和蒙版在按钮上
+        TypeBallBtn cell = Add<TypeBallBtn>("BallTtem", prefabs, false);
         cell.payJiesuoBtn = type.PayJiesuoBtn;
         cell.SkinPayBtn = type.PaySkinBtn;
+        cell.payPriceText = Add<Text>("payPriceText", type.PayJiesuoBtn.transform);
+        cell.coinMengban = Obj("coinMengban", type.PayJiesuoBtn.transform);
+        cell.skinMengban = Obj("skinMengban", type.PaySkinBtn.transform);
+        Wire(cell).showBall.AddComponent<Renderer>();
         Button(cell.transform, "BtnClick", cell.BtnClick);
         type.BallTtem = cell.gameObject;
 
@@ -174,11 +183,12 @@ public static partial class GameScene
 
     static GameObject RewardDialog(Transform canvas)
     {
-        RewardDlg reward = Wire(Add<RewardDlg>("rewardDlg", canvas));
+        RewardDlg reward = Add<RewardDlg>("rewardDlg", canvas);
+        reward.GetBtn = Button(reward.transform, "GetReward", reward.GetReward).gameObject; // 领过后脚本隐藏的就是领奖按钮
+        Wire(reward);
         reward.yiling = Objs("yiling", reward.transform, 7);
         reward.current = Objs("current", reward.transform, 7);
         reward.notyet = Objs("notyet", reward.transform, 7);
-        Button(reward.transform, "GetReward", reward.GetReward);
         return reward.gameObject;
     }
 
@@ -212,6 +222,9 @@ public static partial class GameScene
         CheckpointRunDlg run = Panel<CheckpointRunDlg>(canvas, "checkpointRunDlg", "BgmBtnOff", "BgmBtnOn", "SoundBtnOff", "SoundBtnOn",
             "ShockBtnOff", "ShockBtnOn", "CloseBtn", "PauseBtn", "GoOnBtn", "ReturnBtn", "FeidieBtn", "HuzhaoBtn",
             "GetFeidieBtn", "GetHuzhaoBtn", "WatchTryBtn", "CloseTryBtn");
+        foreach (string name in new[] { "BgmBtnOff", "BgmBtnOn", "SoundBtnOff", "SoundBtnOn", "ShockBtnOff", "ShockBtnOn", "GoOnBtn", "ReturnBtn" })
+            Child<Button>(run.transform, name).transform.SetParent(run.PauseUI.transform, false);
+        foreach (string name in new[] { "WatchTryBtn", "CloseTryBtn" }) Child<Button>(run.transform, name).transform.SetParent(run.TrySkinUI.transform, false);
         run.daojishi = player.daojishi.GetComponent<Animation>();
         Button(run.transform, "CloseCondition", run.CloseCondition);
         return run.gameObject;
@@ -222,7 +235,7 @@ public static partial class GameScene
     {
         DaojishiControl countdown = Add<DaojishiControl>("daojishi", canvas, false);
         countdown.daojishiAnima = countdown.gameObject.AddComponent<Animation>();
-        countdown.daojishiAnima.AddClip("daojishi", 3f);
+        countdown.daojishiAnima.AddClip("daojishi", 3f, false, (0f, "PlayThreeSound"), (1f, "PlayTwoSound"), (2f, "PlayGoSound"));
         return countdown.gameObject;
     }
 

@@ -20,13 +20,13 @@ public static partial class GameScene
             Obstacle("diamond", Layer.diamond),
             Obstacle("basketball", Layer.basketball),
             Obstacle("football", Layer.football),
-            Obstacle("chuizi", Layer.obstacle),
+            Hammer("chuizi"),
             Obstacle("gaoqiao_1", Layer.obstacle),
             Fist("obstacle3", "playAnima", "attack1"),
-            Obstacle("jiguangdeng", Layer.jiguangdeng),
+            Laser(),
             Obstacle("gaoqiao_2", Layer.obstacle),
             OnRoot("coin", Layer.coin, "Untagged", true),
-            Obstacle("chuizi_2", Layer.obstacle),
+            Hammer("chuizi_2"),
             PropBox(),
             OnRoot("greenBall", Layer.greenBall),
             OnRoot("redBall", Layer.redBall),
@@ -80,6 +80,27 @@ public static partial class GameScene
         return root;
     }
 
+    // 锤子：一直摆动（OnEnable播放的Idle循环），每次锤下动画事件调用Obstem.PlaySound
+    static GameObject Hammer(string name)
+    {
+        GameObject root = Obstacle(name, Layer.obstacle);
+        Obstem obstem = root.GetComponent<Obstem>();
+        obstem.anima = root.AddComponent<Animation>();
+        obstem.anima.AddClip("Idle", 2f, true, (1f, "PlaySound"));
+        return root;
+    }
+
+    // 激光灯：球进入光柱时Animator触发jiguang，动画事件调用EffectManager.ShowEffect（特效；2秒后还在光柱里就有音效和镜头震动）
+    static GameObject Laser()
+    {
+        GameObject root = Obstacle("jiguangdeng", Layer.jiguangdeng);
+        GameObject beam = root.transform.GetChild(0).gameObject;
+        beam.GetComponent<BoxCollider>().size = new Vector3(2, 2, 60);
+        beam.GetComponent<Animator>().AddClip("jiguang", 3f, false, (0f, "ShowEffect"));
+        Wire(beam.AddComponent<EffectManager>());
+        return root;
+    }
+
     // 弹簧拳、弹弓：动画物体下的触发器，动画播完后障碍物回收
     static GameObject Fist(string name, string tag, string clip)
     {
@@ -110,8 +131,8 @@ public static partial class GameScene
         roads.roadtemStart_Checkpoint = Road("road_start", 30f);
         roads.roadtemStart_Warmode = Road("road_start_pvp", 30f);
         roads.roadtemEnd = Road("road_end", 40f);
-        Feature(roads.roadtemEnd, "endJump", Layer.endJump, 5f);
-        Feature(roads.roadtemEnd, "endLine", Layer.end, 30f).AddComponent<Animator>();
+        Feature(roads.roadtemEnd, "endJump", Layer.endJump, 5f, height: 16f); // 换道时跳起的球也要碰到终点
+        Feature(roads.roadtemEnd, "endLine", Layer.end, 30f, height: 16f).AddComponent<Animator>();
         roads.teachRoadtem = Road("road_teach", 300f,
             (ObstacleType.coin, 0, 10), (ObstacleType.obstacle1, 0, 70), (ObstacleType.coin, -4, 70), (ObstacleType.obstacle1, -4, 130),
             (ObstacleType.coin, 0, 130), (ObstacleType.jiasudai, 0, 170), (ObstacleType.obstacle1, 4, 230), (ObstacleType.coin, 0, 230),
@@ -135,9 +156,14 @@ public static partial class GameScene
         roads.WarModeRoadtemList = new List<GameObject>();
         for (int i = 0; i < 14; i++)
         {
-            GameObject road = Road("road_pvp" + i.ToString("00"), WarRoadLength,
-                (ObstacleType.dianchi, 0, 20), (ObstacleType.dianchi, 0, 40), (ObstacleType.prop, (i % 3 - 1) * 4, 70),
-                (ObstacleType.obstacle1, ((i + 1) % 3 - 1) * 4, 110), (ObstacleType.jiasudai, ((i + 2) % 3 - 1) * 4, 150), (ObstacleType.coin, 0, 180));
+            // 每段3个电池（6段18个，够15个开飞碟）；单数段一排彩蛋：中间黄色是玩家的，两边红、绿是两个AI的
+            var points = new List<(ObstacleType, float, float)>
+            {
+                (ObstacleType.dianchi, 0, 20), (ObstacleType.dianchi, 0, 40), (ObstacleType.dianchi, 0, 60), (ObstacleType.prop, (i % 3 - 1) * 4, 70),
+                (ObstacleType.obstacle1, ((i + 1) % 3 - 1) * 4, 110), (ObstacleType.jiasudai, ((i + 2) % 3 - 1) * 4, 150), (ObstacleType.coin, 0, 180)
+            };
+            if (i % 2 == 1) points.AddRange(new[] { (ObstacleType.yellowBall, 0f, 130f), (ObstacleType.redBall, -4f, 130f), (ObstacleType.greenBall, 4f, 130f) });
+            GameObject road = Road("road_pvp" + i.ToString("00"), WarRoadLength, points.ToArray());
             if (i == 3 || i == 7) Feature(road, "tiaoban", Layer.autojump, 100f).AddComponent<Animator>();
             roads.WarModeRoadtemList.Add(road);
         }
@@ -171,10 +197,10 @@ public static partial class GameScene
         return road;
     }
 
-    static GameObject Feature(GameObject road, string name, int layer, float z, string tag = "Untagged")
+    static GameObject Feature(GameObject road, string name, int layer, float z, string tag = "Untagged", float height = 4f)
     {
         GameObject feature = Obj(name, road.transform);
-        Trigger(feature, layer, tag).size = new Vector3(12, 4, 1);
+        Trigger(feature, layer, tag).size = new Vector3(12, height, 1);
         feature.transform.localPosition = new Vector3(0, 0.85f, z);
         return feature;
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using static SceneKit;
@@ -27,6 +28,10 @@ public static partial class GameScene
         BuildManagers(root.transform);
         Transform canvas = Obj("Canvas", root.transform).transform;
         player = BuildPlayer(root.transform, canvas);
+        // 登录在Player.Start生成第一个PlayerID之后
+        Net net = Add<Net>("Net", root.transform);
+        string server = Environment.GetEnvironmentVariable("ROLLBALL_SERVER");
+        if (!string.IsNullOrEmpty(server)) net.url = server;
         mainCamera.transform.SetParent(player.transform, false);
         ai1 = BuildAI(root.transform, "AI1", Layer.redBall);
         ai2 = BuildAI(root.transform, "AI2", Layer.greenBall);
@@ -47,7 +52,7 @@ public static partial class GameScene
         Buttons(bottom.transform, ui.onBtnLisenter, "StartWarBtn"); // 底栏中间：从其他界面回大厅，大厅里再点进对战
         foreach (Func<Transform, GameObject> dlg in Dialogs) ui.dlgList.Add(dlg(canvas));
         foreach (Func<Transform, GameObject> tip in Tips) ui.tipsList.Add(tip(canvas));
-        foreach (GameObject dlg in ui.dlgList) dlg.SetActive(false);
+        foreach (GameObject panel in ui.dlgList.Concat(ui.tipsList)) panel.SetActive(false);
 
         root.SetActive(true);
     }
@@ -85,9 +90,6 @@ public static partial class GameScene
         material.sceneColorList = new List<Color> { Color.black, Color.white, Color.red };
 
         SDKTool sdk = Wire(Add<SDKTool>("SDKTool", root));
-        Net net = Add<Net>("Net", root);
-        string server = Environment.GetEnvironmentVariable("ROLLBALL_SERVER");
-        if (!string.IsNullOrEmpty(server)) net.url = server;
 
         EffectControl effects = Add<EffectControl>("EffectControl", root);
         foreach (string name in new[] { "tiaobanEffect", "coinEffect", "boomEffect" })
@@ -113,6 +115,7 @@ public static partial class GameScene
         ball.UICamera = uiCamera;
         ball.canvas = canvas;
         ball.ShezhiSlideSpeed = 0.6f; // 第一步要越过中间跑道±0.5的吸附范围
+        ball.tiaobanStep = 0.0125f; // 跳板跳跃步长，与AIPlayerTrigger的相同
         Wire(ball).ballBoom.AddComponent<ParticleSystem>();
         player.player = ball;
         player.daojishi = Countdown(canvas);

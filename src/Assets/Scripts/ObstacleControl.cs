@@ -46,12 +46,12 @@ public class ObstacleControl : BaseBehavior
             t++;
             if (t % 10 == 0)
             {
-                if (t/10 >= DianchiList.Count)
+                if (t/10 > DianchiList.Count)
                 {
                     isShow = false;
                     return;
                 }
-                DianchiList[t / 10].SetActive(true);
+                DianchiList[t / 10 - 1].SetActive(true);
             }
         }
     }

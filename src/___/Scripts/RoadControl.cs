@@ -75,6 +75,7 @@ public class RoadControl : BaseBehavior
         percentObsList = new List<Obstem>();
         createRoadList = new List<GameObject>();
         roadEndPosfList = new List<Transform>();
+        ObstacleControl._instance.DesObjAll();
     }
 
 
