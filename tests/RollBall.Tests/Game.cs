@@ -13,6 +13,14 @@ static class Game
         Engine.Run(0.5f);
     }
 
+    // The app closed and started again on the same save.
+    public static void Restart()
+    {
+        Engine.Step();
+        Host.Start("Game");
+        Engine.Run(0.5f);
+    }
+
     public static void NewSave() =>
         Environment.SetEnvironmentVariable("ROLLBALL_SAVE_DIR", Path.Combine(Path.GetTempPath(), "rollball-test-" + Path.GetRandomFileName()));
 

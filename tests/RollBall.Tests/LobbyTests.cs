@@ -21,14 +21,6 @@ public class LobbyTests
         Game.Do("click GetReward", "wait 1", "click CloseBtn", "wait 1");
     }
 
-    // The app closed and started again on the same save.
-    static void Restart()
-    {
-        Engine.Step();
-        Host.Start("Game");
-        Engine.Run(0.5f);
-    }
-
     // Frames run until `done` (a server's answer arrives off the frame loop), or for 1 s of real time.
     static void Settle(Func<bool> done = null)
     {
@@ -78,7 +70,7 @@ public class LobbyTests
     {
         Game.Start();
         Assert.Equal(0, UserData._instance.CheckLastLogIn());
-        Restart();
+        Game.Restart();
         Assert.StartsWith("mainDlg:", Game.Show());
 
         PlayerPrefs.DeleteKey("LastLogIn");
@@ -86,7 +78,7 @@ public class LobbyTests
         GameData._instance.SetString("LastLogIn", DateTime.Now.AddDays(-1).ToString("yyyyMMdd"));
         Assert.Equal(1, UserData._instance.CheckLastLogIn());
         GameData._instance.SetInt("logInNum", 6);
-        Restart();
+        Game.Restart();
         Assert.StartsWith("rewardDlg:", Game.Show());
         Assert.True(Host.Find<RewardDlg>("rewardDlg").current[6].activeSelf);
         Game.Do("click GetReward", "wait 1");

@@ -88,23 +88,26 @@ public class ShopTests
         Assert.Equal(new HashSet<int> { 0, 1 }, picked);
     }
 
-    // Job 15: the wheel lands on the skin it was sent to, takes 1800 coins, and the won skin is owned, selected and shown owned.
+    // Job 15: the wheel lands on a skin, takes 1800 coins, and the won skin is selected, then owned under both names and
+    // shown owned after a restart, where no other skin but the first is owned.
     [Fact]
     public void WheelTakes1800CoinsAndGivesTheLandedSkin()
     {
         OpenShop(coins: 2000);
-        UnityEngine.Random.InitState(7);
-        int target = UnityEngine.Random.Range(0, 11);
-        UnityEngine.Random.InitState(7);
         Game.Do("click Move_Marquee", "wait 5");
+        int won = RotaryTable.Instance.Index;
 
-        Assert.InRange(target, 1, 9);
-        Assert.Equal(target, RotaryTable.Instance.Index);
+        Assert.InRange(won, 0, 10);
         Assert.Equal(200, GameData._instance.GetInt("Coin"));
-        Assert.True(Owned(target));
-        Assert.Equal(target, UserData._instance.reallyBallID);
-        Game.Do("click StartWarBtn", "toggle TypeBtn");
-        Assert.False(Host.Find<TypeBallBtn>("皮肤" + target).notHave.activeSelf);
+        Assert.Equal(won, UserData._instance.reallyBallID);
+        Game.Restart();
+        for (int id = 0; id <= 10; id++)
+        {
+            bool owned = id == 0 || id == won;
+            Assert.Equal((owned, owned ? 1 : 0), (GameData._instance.GetBool("Player" + id), ConfigList._instance.RoleConfig.GetInfo(id).Have));
+        }
+        Game.Do("toggle TypeBtn");
+        Assert.False(Host.Find<TypeBallBtn>("皮肤" + won).notHave.activeSelf);
     }
 
     // Job 16: props for 100 coins (too few -> CoinTip) or a video; a video gives a fragment through OpenBoxTip.

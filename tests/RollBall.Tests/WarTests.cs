@@ -28,14 +28,7 @@ public class WarTests
         GameData._instance.SetInt("MyLevelScore", score);
         GameData._instance.SetInt("MyLevelStartNum", stars);
         GameData._instance.SetInt("wargameTimes", 1); // past the first war game, whose result shows the tier
-        Restart();
-    }
-
-    static void Restart()
-    {
-        Engine.Step();
-        Host.Start("Game");
-        Engine.Run(0.5f);
+        Game.Restart();
     }
 
     static void Until(Func<bool> done, float seconds)
@@ -244,7 +237,7 @@ public class WarTests
         Game.Do("click ReturnBtn");
         Assert.Equal("mainDlg", Shown());
         Assert.False(AI(0).gameObject.activeSelf || AI(1).gameObject.activeSelf);
-        Restart();
+        Game.Restart();
         LevelInfo record = UserData._instance.MyLevelInfo;
         Assert.Equal(tier, (record.LevelIndex, record.StartNum, record.Score));
         Game.Do("click MatchBtn");
