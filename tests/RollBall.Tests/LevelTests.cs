@@ -50,7 +50,7 @@ public class LevelTests
         Game.Do("click HuzhaoBtn", "click GetFeidieBtn", "wait 0.1");
         Assert.False(Ball.isChooseHuzhao);
         Assert.True(Ball.isChooseFeidie);
-        Assert.Equal(new[] { "showAd Video 1", "trackStatistics event_1", "showAd Video 1" }, SDKController.Calls.Where(c => c != "trackStatistics event_8"));
+        Assert.Equal(new[] { "trackStatistics event_8", "showAd Video 1", "trackStatistics event_1", "showAd Video 1" }, SDKController.Calls);
 
         Game.Do("click CloseCondition", "wait 2.9");
         Assert.True(Ball.des);

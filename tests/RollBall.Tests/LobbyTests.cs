@@ -10,8 +10,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 2-10: the lobby (daily reward, settings, avatar, nickname, rankings, level choice, tips, exit), and the
-// ranking server (started in-process) as SetDlg and RankingsDlg reach it through Net.
+// Jobs 2-10: the lobby (daily reward, settings, avatar, nickname, rankings, level choice, tips, exit), job 32's sound
+// through the settings, and the ranking server (started in-process) as SetDlg and RankingsDlg reach it through Net.
 public class LobbyTests
 {
     // The Game scene with the day's reward taken, the lobby on screen.
@@ -99,21 +99,30 @@ public class LobbyTests
         Assert.Equal(150, GameData._instance.GetInt("Coin"));
     }
 
+    // Job 4, and job 32: a click's clip by name on a pooled audio item; the items go back to the pool after 5 s and are taken again.
     [Fact]
     public void SettingsSaveMusicSoundAndShockAndMuteTheAudio()
     {
         Lobby();
         AudioSource music = AudioManager.Instance.GetComponents<AudioSource>()[0];
-        int Effects() => Engine.Active().Count(g => g.GetComponent<AudioItem>() != null);
-        Game.Do("toggle SetBtn", "click BgmBtnOff", "click SoundBtnOff", "click ShockBtnOff");
+        AudioItem[] Effects() => Engine.Active().Select(g => g.GetComponent<AudioItem>()).Where(a => a != null).ToArray();
+        Game.Do("toggle SetBtn");
+        AudioItem[] pooled = Effects();
+        Assert.Equal("Btn", Assert.Single(pooled, a => a.audioSource.isPlaying).audioSource.clip.name);
+        Game.Do("wait 5.5");
+        Assert.Empty(Effects());
+
+        Game.Do("click BgmBtnOff", "click SoundBtnOff", "click ShockBtnOff");
         Assert.Equal((1, 1, 1), (GameData._instance.GetInt("Music"), GameData._instance.GetInt("Sound"), GameData._instance.GetInt("Shock")));
         Assert.False(music.isPlaying);
-        int effects = Effects();
+        AudioItem[] taken = Effects(); // the clicks before the sound went off
+        Assert.Equal(2, taken.Length);
+        Assert.All(taken, a => Assert.Contains(a, pooled));
         Game.Do("click BgmBtnOn", "click SoundBtnOn");
-        Assert.Equal(effects, Effects());
+        Assert.Equal(2, Effects().Length);
         Assert.True(music.isPlaying);
         Game.Do("click ShockBtnOn");
-        Assert.Equal(effects + 1, Effects());
+        Assert.Equal(3, Effects().Length);
         Assert.Equal((0, 0, 0), (GameData._instance.GetInt("Music"), GameData._instance.GetInt("Sound"), GameData._instance.GetInt("Shock")));
     }
 
