@@ -21,6 +21,15 @@ public class LobbyTests
         Game.Do("click GetReward", "wait 1", "click CloseBtn", "wait 1");
     }
 
+    // A level-1 run to its result: a death in the left lane, the relive skipped. On a new save this is the second
+    // game (the first start counts one), whose result opens SetTip.
+    static void DieInLevel1()
+    {
+        GameData._instance.SetInt("currentPointID", 1);
+        GameData._instance.SetInt("MaxPointID", 1);
+        Game.Do("click StartPointBtn", "click CloseCondition", "wait 3.7", "press A", "wait 9.5", "click SkipBtn", "wait 0.2");
+    }
+
     // Frames run until `done` (a server's answer arrives off the frame loop), or for 1 s of real time.
     static void Settle(Func<bool> done = null)
     {
@@ -150,7 +159,9 @@ public class LobbyTests
         Assert.Contains("tipMsg=修改成功！", Game.Show());
         Assert.Equal("Ann", GameData._instance.GetString("PlayerID"));
 
-        UIControl._instance.ShowTips(TipsId.SetTip);
+        Game.Do("click StartWarBtn");
+        DieInLevel1();
+        Assert.Contains("SetTip: ", Game.Show());
         Game.Do("type InputField Bea", "click UploadNameBtn");
         Settle(() => GameData._instance.GetString("PlayerID") == "Bea");
         Assert.Contains("SetTip: tipMsg=修改成功！", Game.Show());
@@ -211,15 +222,16 @@ public class LobbyTests
     {
         Lobby();
         Server(false, out _);
-        GameData._instance.SetInt("currentPointID", 1);
         GameData._instance.SetFloat("point_1", 45.5f);
         GameData._instance.SetInt("pointrankIndex_1", 7);
-        Game.Do("click StartPointBtn");
-        UIControl._instance.ShowDlg(DlgId.resultDlg); // as the end of a level does
+        DieInLevel1();
         Settle();
-        Assert.Equal(("", ""), (ResultDlg._instance.MyRank.text, ResultDlg._instance.FirstName.text));
+        string result = Game.Show();
+        Assert.Contains("resultDlg: ", result);
+        Assert.Contains("currentPointText=第1关, currentUseTimes=本局游戏在", result);
+        Assert.Contains("currentPointTimes=45.5`S\n", result); // the last text shown: no ranking names, scores or rank
 
-        Game.Do("toggle RankingBtn");
+        Game.Do("click GetBtn", "toggle RankingBtn");
         Settle();
         RankingsDlg rankings = RankingsDlg._instance;
         Assert.Equal(("7", "45.5`S", "500+"), (rankings.myPointRankT.text, rankings.myPointScore.text, rankings.myWarRankT.text));
