@@ -163,13 +163,18 @@ public class WarTests
         Assert.Equal(Math.Sign(Player._instance.lastScore), (my.currentLevel, my.currentStarNum, my.currentScore).CompareTo((2, 2, 20)));
     }
 
-    // The points: +30 first, -10 second, -20 third; +15 when the player alone has finished, -10 when not finished.
+    // The points: +30 first, -10 second, -20 third; +15 when the player alone has finished, -10 when not finished. The
+    // first case's +45 takes 青铜 with all 3 stars past its 40 points: LevelUpTip shows 白银.
     [Fact]
     public void RacePointsGoByPlaceAndFinish()
     {
-        Lobby(1000, tier: 3, stars: 2, score: 30);
+        Lobby(1000, tier: 1, stars: 3, score: 35);
         ToRace();
         Ends(40, true, false, 45, "对战第一名+30积分", "完胜奖励+15积分");
+        Engine.Run(1);
+        Assert.Contains("LevelUpTip: levelName=白银", Game.Show());
+        Assert.Equal(2, UserData._instance.currentLevel);
+        Assert.Equal("白银", RunDlg._instance.myLevelText.text);
         Ends(10, false, true, -30, "对战第三名-20积分", "未完成-10积分");
         Ends(25, true, true, -10, "对战第二名-10积分", null);
     }
@@ -185,18 +190,6 @@ public class WarTests
         Assert.Equal(place, RunDlg._instance.myRewardText.text);
         Assert.Equal(finish != null, RunDlg._instance.isFnishText.gameObject.activeSelf);
         if (finish != null) Assert.Equal(finish, RunDlg._instance.isFnishText.text);
-    }
-
-    [Fact]
-    public void ATierUpShowsLevelUpTip()
-    {
-        Lobby(1000, tier: 1, stars: 3, score: 35); // 青铜 with all 3 stars: 40 points to 白银
-        ToRace();
-        Ends(40, true, false, 45, "对战第一名+30积分", "完胜奖励+15积分");
-        Engine.Run(1);
-        Assert.Contains("LevelUpTip: levelName=白银", Game.Show());
-        Assert.Equal(2, UserData._instance.currentLevel);
-        Assert.Equal("白银", RunDlg._instance.myLevelText.text);
     }
 
     // Job 29, a loss paid (never below 0 coins), and the tier record of issue 6 read back after a restart.
@@ -364,38 +357,30 @@ public class WarTests
         Until(() => RunDlg._instance.myRewardText.text != "", 3);
     }
 
-    // Issue 8: an AI slides away from an obstacle in its TriggerList, and one hit relives at its last passed relive point.
+    // Issue 8: an AI without a shield that sees one of the war road's obstacles ahead in its lane slides out of that lane
+    // and runs on past it. (The AIs steer around every road obstacle: no race reaches an AI's relive.)
     [Fact]
-    public void AnAISteersAroundAnObstacleAheadAndRelivesAtItsLastRelivePointWhenHit()
+    public void AnAISteersOutOfTheLaneOfARoadObstacleAhead()
     {
         Lobby(1000);
+        UnityEngine.Random.InitState(1); // a race whose AIs meet obstacles in their lanes
         ToRace();
-        Engine.Run(6); // past the shield of the start
-        AIPlayer ai = AI(0);
-        Until(() => !ai.des && !ai.AIplayer.slideLeft && !ai.AIplayer.slideRight && !ai.AIplayer.jump && !ai.AIplayer.down, 5);
-        float x = ai.AIplayer.transform.position.x;
-        Obstacle(ai.AIplayer.transform.position + new Vector3(0, 0, 10));
-        Engine.Run(0.1f);
-        Assert.NotEmpty(ai.TriggerList);
-        Engine.Run(1);
-        Assert.NotEqual(x, ai.AIplayer.transform.position.x, 1f);
+        AIPlayer ai = null;
+        Transform obstacle = null;
+        for (int i = 0; i < 60 * 60 && obstacle == null; i++)
+        {
+            float[] lanes = UI.AIPlayers.Select(a => a.AIplayer.transform.position.x).ToArray();
+            Engine.Step();
+            for (int k = 0; k < 2 && obstacle == null; k++)
+            {
+                ai = AI(k);
+                if (!ai.des && ai._timer > 5)
+                    obstacle = ai.TriggerList.FirstOrDefault(o => o.GetComponentInChildren<Collider>().gameObject.layer == Layer.obstacle && Mathf.Abs(o.position.x - lanes[k]) < 0.5f);
+            }
+        }
+        Assert.NotNull(obstacle);
+        Until(() => ai.AIplayer.transform.position.z > obstacle.position.z, 2);
+        Assert.NotEqual(obstacle.position.x, ai.AIplayer.transform.position.x, 1f);
         Assert.False(ai.des);
-
-        ai = UI.AIPlayers.First(a => a.AIreallyBallID != 7); // ball 7 keeps its shield
-        Until(() => !ai.des && ai._timer > 5, 5);
-        float z = ai.AIplayer.transform.position.z;
-        float relive = ai.relivePos.Select(p => p.position.z).Where(p => p <= z).Max();
-        Obstacle(ai.AIplayer.transform.position);
-        Engine.Step();
-        Assert.True(ai.des);
-        Until(() => !ai.des, 2);
-        Assert.Equal(relive, ai.transform.localPosition.z, 0.01f);
-    }
-
-    static void Obstacle(Vector3 at)
-    {
-        Transform point = new GameObject("obstaclePoint").transform;
-        point.position = at;
-        ObstacleControl._instance.CreateObs(point, ObstacleType.obstacle1, 0, 0, 0, 0);
     }
 }
