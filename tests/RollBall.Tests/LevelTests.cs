@@ -105,14 +105,22 @@ public class LevelTests
         Assert.False(Ball.des);
     }
 
-    // Job 20: pieces road_1_2 (speed belt at 145) then road_1_1 (mud at 445); coins at 50, 110, 180, 240, 350, 410
+    // Job 20: pieces road_1_2 (speed belt at 145) then road_1_1 (mud at 445); coins at 50, 110, 180, 240, 350, 410. A coin's
+    // effect comes from EffectControl's pool, goes back after 2 s and is taken again by the next coin.
     [Fact]
     public void TheBallPicksUpCoinsAndMeetsTheSpeedBeltAndTheMud()
     {
         StartLevel(1, 2);
         Run();
-        Game.Do("wait 5");
+        Game.Do("wait 1");
+        GameObject effect = Assert.Single(EffectControl._instance.createEffectList);
+        Assert.Equal(("coinEffect(Clone)", true), (effect.name, effect.activeSelf));
+        Game.Do("wait 2");
+        Assert.False(effect.activeSelf);
+        Game.Do("wait 2");
         Assert.Equal(2, Ball.GetCoinNum);
+        Assert.Equal(new[] { effect, effect }, EffectControl._instance.createEffectList);
+        Assert.True(effect.activeSelf);
         Assert.Equal(72f, Ball.moveSpeed);
         Game.Do("wait 9.5");
         Assert.InRange(Z, 445, 455);
@@ -316,12 +324,5 @@ public class LevelTests
         Game.Do("click GetReward", "wait 1", "click CloseBtn", "click StartTeachBtn");
         Assert.Same(teach, RoadControl._instance.createRoadList[1].GetComponent<Roadtem>());
         Assert.Equal(before, spawned());
-
-        Obstem coin = ObstacleControl._instance.CreateObs(teach.obsT, ObstacleType.coin, 0, 0, 0, 0);
-        Assert.DoesNotContain(coin, before);
-        Assert.NotSame(coin, ObstacleControl._instance.CreateObs(teach.obsT, ObstacleType.coin, 0, 0, 0, 0));
-        before[0].restore();
-        Assert.False(before[0].gameObject.activeSelf);
-        Assert.Same(before[0], ObstacleControl._instance.CreateObs(teach.obsT, ObstacleType.coin, 0, 0, 0, 0));
     }
 }

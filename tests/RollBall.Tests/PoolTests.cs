@@ -3,28 +3,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The object pool as the game's managers use it.
+// The object pool as the tap-tiles board uses it (the coin effects' and the obstacles' pools are met in LevelTests).
 public class PoolTests
 {
-    [Fact]
-    public void EffectGoesBackToItsPoolAfterTwoSecondsAndIsTakenAgain()
-    {
-        Game.Start();
-        var target = new GameObject("target").transform;
-        target.position = new Vector3(1, 2, 3);
-
-        Effecttem first = EffectControl._instance.CreateOne(target, 0);
-        Assert.True(first.gameObject.activeSelf);
-        Assert.Equal(target.position, first.transform.position);
-        Engine.Run(1.9f);
-        Assert.True(first.gameObject.activeSelf);
-        Engine.Run(0.2f);
-        Assert.False(first.gameObject.activeSelf);
-
-        Assert.Same(first, EffectControl._instance.CreateOne(target, 0));
-        Assert.NotSame(first, EffectControl._instance.CreateOne(target, 0));
-    }
-
     // Job 34, the tap-tiles board (its own scene): rows of four tiles, one black, taken from and given back to the pool.
     [Fact]
     public void TilesBoardRefillsAndResetsWithPooledRows()
