@@ -8,13 +8,13 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Linear, OutQuad, InOutSine }
+    public enum Ease { OutQuad, InOutSine }
 
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+    public enum RotateMode { Fast }
 
     public enum PathType { Linear, CatmullRom }
 
-    public enum PathMode { Ignore, Full3D, TopDown2D, Sidescroller2D }
+    public enum PathMode { Full3D }
 
     public static class DOTween
     {
@@ -154,7 +154,6 @@ namespace DG.Tweening
         {
             switch (ease)
             {
-                case Ease.Linear: return t;
                 case Ease.InOutSine: return -(Mathf.Cos(Mathf.PI * t) - 1f) / 2f;
                 default: return 1f - (1f - t) * (1f - t);
             }

@@ -30,10 +30,7 @@ namespace DG.Tweening
                 () =>
                 {
                     from = target.eulerAngles;
-                    if (mode == RotateMode.Fast)
-                        to = from + new Vector3(ShortWay(endValue.x - from.x), ShortWay(endValue.y - from.y), ShortWay(endValue.z - from.z));
-                    else if (mode != RotateMode.FastBeyond360)
-                        to = from + endValue;
+                    to = from + new Vector3(ShortWay(endValue.x - from.x), ShortWay(endValue.y - from.y), ShortWay(endValue.z - from.z));
                 },
                 t => target.rotation = Quaternion.Euler(Vector3.LerpUnclamped(from, to, t))));
         }

@@ -44,11 +44,8 @@ namespace UnityEngine
         [NonSerialized] Dictionary<string, float> playingUntil = new Dictionary<string, float>();
         // Stand-in only: the scene gives a clip's length; a clip with none plays for 0 s.
         public void AddClip(string clipName, float length) => lengths[clipName] = length;
-        public bool Play(string clipName)
-        {
+        public void Play(string clipName) =>
             playingUntil[clipName] = Time.time + (lengths.TryGetValue(clipName, out float l) ? l : 0f);
-            return true;
-        }
         public void Stop() => playingUntil.Clear();
         public void Stop(string clipName) => playingUntil.Remove(clipName);
         public bool IsPlaying(string clipName) =>
@@ -57,10 +54,9 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        // Recorded, no state machine.
-        public readonly List<string> triggers = new List<string>();
+        // No state machine: a trigger is taken and nothing plays.
         public float speed { get; set; } = 1f;
-        public void SetTrigger(string trigger) => triggers.Add(trigger);
+        public void SetTrigger(string trigger) { }
     }
 
     public class AudioClip : Object

@@ -44,7 +44,6 @@ namespace UnityEngine
             try { m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { arg }); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
-        internal bool Has(string method) => Find(GetType(), method) != null;
 
         static MethodInfo Find(Type type, string name)
         {

@@ -7,12 +7,11 @@ using System.Text.Json;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None = 0, A = 97, D = 100, S = 115, W = 119, Escape = 27 }
+    public enum KeyCode { None = 0, A = 97, D = 100, W = 119 }
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }

@@ -23,7 +23,6 @@ namespace UnityEngine.Events
     {
         List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction call) => calls.Add(call);
-        public void RemoveListener(UnityAction call) => calls.Remove(call);
         public override void RemoveAllListeners() => calls.Clear();
         public void Invoke() { foreach (UnityAction a in calls.ToArray()) a(); }
         internal override UnityEventBase Copy(Func<object, object> map) { var e = (UnityEvent)MemberwiseClone(); e.calls = calls.ConvertAll(a => Repoint(a, map)); return e; }
@@ -33,7 +32,6 @@ namespace UnityEngine.Events
     {
         List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => calls.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
         public override void RemoveAllListeners() => calls.Clear();
         public void Invoke(T0 arg) { foreach (UnityAction<T0> a in calls.ToArray()) a(arg); }
         internal override UnityEventBase Copy(Func<object, object> map) { var e = (UnityEvent<T0>)MemberwiseClone(); e.calls = calls.ConvertAll(a => Repoint(a, map)); return e; }
@@ -45,35 +43,24 @@ namespace UnityEngine.EventSystems
     public interface IEventSystemHandler { }
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
-    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
 
     public class BaseEventData { }
-    public class PointerEventData : BaseEventData
-    {
-        public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
-    }
+    public class PointerEventData : BaseEventData { }
 
     public class UIBehaviour : MonoBehaviour { }
 
     // Stand-in only: what a finger does on an object, for the host and the tests.
     public static class Pointer
     {
-        public static void Press(GameObject target)
-        {
-            foreach (IPointerDownHandler h in target.GetComponents<IPointerDownHandler>()) h.OnPointerDown(new PointerEventData());
-        }
-
         // A drag by `dx` screen units: ScrollRects move with it, then the handlers hear its end.
         public static void Drag(GameObject target, float dx)
         {
-            var data = new PointerEventData { delta = new Vector2(dx, 0) };
+            var data = new PointerEventData();
             foreach (IBeginDragHandler h in target.GetComponents<IBeginDragHandler>()) h.OnBeginDrag(data);
             UI.ScrollRect scroll = target.GetComponent<UI.ScrollRect>();
             if (scroll != null)
                 scroll.horizontalNormalizedPosition = Mathf.Clamp01(scroll.horizontalNormalizedPosition - dx / scroll.contentWidth);
-            foreach (IDragHandler h in target.GetComponents<IDragHandler>()) h.OnDrag(data);
             foreach (IEndDragHandler h in target.GetComponents<IEndDragHandler>()) h.OnEndDrag(data);
         }
     }
