@@ -51,7 +51,7 @@ public static partial class GameScene
         Buttons(main.transform, ui.onBtnLisenter,
             "MatchBtn", "StartPointBtn", "StartTeachBtn", "RankingBtn1", "NoMatchBtn");
         GameObject pager = Obj("PointScroll", main.transform, false);
-        pager.AddComponent<ScrollRect>().contentWidth = 1000f;
+        pager.AddComponent<ScrollRect>();
         ScrollRectPointControl points = pager.AddComponent<ScrollRectPointControl>();
         points.sensitivity = 0.1f;
         points.NoRankBtn = Child<Button>(main.transform, "RankingBtn1").gameObject; // 教学关时盖住排行按钮
