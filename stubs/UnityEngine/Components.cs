@@ -98,14 +98,9 @@ namespace UnityEngine
 
     public class Animator : ClipPlayer
     {
-        // Recorded, no state machine: a trigger plays the clip of its name.
-        public readonly List<string> triggers = new List<string>();
+        // No state machine: a trigger plays the clip of its name.
         public float speed { get; set; } = 1f;
-        public void SetTrigger(string trigger)
-        {
-            triggers.Add(trigger);
-            Play(trigger);
-        }
+        public void SetTrigger(string trigger) => Play(trigger);
     }
 
     public class AudioClip : Object

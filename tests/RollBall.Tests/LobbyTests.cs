@@ -10,8 +10,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 2-10: the lobby (daily reward, settings, avatar, nickname, rankings, level choice, tips, exit), and the
-// ranking server (started in-process) as SetDlg and RankingsDlg reach it through Net.
+// Jobs 2-10: the lobby (daily reward, settings, avatar, nickname, rankings, level choice, tips, exit), job 32's sound
+// through the settings, and the ranking server (started in-process) as SetDlg and RankingsDlg reach it through Net.
 public class LobbyTests
 {
     // The Game scene with the day's reward taken, the lobby on screen.
@@ -21,12 +21,13 @@ public class LobbyTests
         Game.Do("click GetReward", "wait 1", "click CloseBtn", "wait 1");
     }
 
-    // The app closed and started again on the same save.
-    static void Restart()
+    // A level-1 run to its result: a death in the left lane, the relive skipped. On a new save this is the second
+    // game (the first start counts one), whose result opens SetTip.
+    static void DieInLevel1()
     {
-        Engine.Step();
-        Host.Start("Game");
-        Engine.Run(0.5f);
+        GameData._instance.SetInt("currentPointID", 1);
+        GameData._instance.SetInt("MaxPointID", 1);
+        Game.Do("click StartPointBtn", "click CloseCondition", "wait 3.7", "press A", "wait 9.5", "click SkipBtn", "wait 0.2");
     }
 
     // Frames run until `done` (a server's answer arrives off the frame loop), or for 1 s of real time.
@@ -80,7 +81,7 @@ public class LobbyTests
     {
         Game.Start();
         Assert.Equal(0, UserData._instance.CheckLastLogIn());
-        Restart();
+        Game.Restart();
         Assert.StartsWith("mainDlg:", Game.Show());
 
         PlayerPrefs.DeleteKey("LastLogIn");
@@ -88,7 +89,7 @@ public class LobbyTests
         GameData._instance.SetString("LastLogIn", DateTime.Now.AddDays(-1).ToString("yyyyMMdd"));
         Assert.Equal(1, UserData._instance.CheckLastLogIn());
         GameData._instance.SetInt("logInNum", 6);
-        Restart();
+        Game.Restart();
         Assert.StartsWith("rewardDlg:", Game.Show());
         Assert.True(Host.Find<RewardDlg>("rewardDlg").current[6].activeSelf);
         Game.Do("click GetReward", "wait 1");
@@ -109,21 +110,30 @@ public class LobbyTests
         Assert.Equal(150, GameData._instance.GetInt("Coin"));
     }
 
+    // Job 4, and job 32: a click's clip by name on a pooled audio item; the items go back to the pool after 5 s and are taken again.
     [Fact]
     public void SettingsSaveMusicSoundAndShockAndMuteTheAudio()
     {
         Lobby();
         AudioSource music = AudioManager.Instance.GetComponents<AudioSource>()[0];
-        int Effects() => Engine.Active().Count(g => g.GetComponent<AudioItem>() != null);
-        Game.Do("toggle SetBtn", "click BgmBtnOff", "click SoundBtnOff", "click ShockBtnOff");
+        AudioItem[] Effects() => Engine.Active().Select(g => g.GetComponent<AudioItem>()).Where(a => a != null).ToArray();
+        Game.Do("toggle SetBtn");
+        AudioItem[] pooled = Effects();
+        Assert.Equal("Btn", Assert.Single(pooled, a => a.audioSource.isPlaying).audioSource.clip.name);
+        Game.Do("wait 5.5");
+        Assert.Empty(Effects());
+
+        Game.Do("click BgmBtnOff", "click SoundBtnOff", "click ShockBtnOff");
         Assert.Equal((1, 1, 1), (GameData._instance.GetInt("Music"), GameData._instance.GetInt("Sound"), GameData._instance.GetInt("Shock")));
         Assert.False(music.isPlaying);
-        int effects = Effects();
+        AudioItem[] taken = Effects(); // the clicks before the sound went off
+        Assert.Equal(2, taken.Length);
+        Assert.All(taken, a => Assert.Contains(a, pooled));
         Game.Do("click BgmBtnOn", "click SoundBtnOn");
-        Assert.Equal(effects, Effects());
+        Assert.Equal(2, Effects().Length);
         Assert.True(music.isPlaying);
         Game.Do("click ShockBtnOn");
-        Assert.Equal(effects + 1, Effects());
+        Assert.Equal(3, Effects().Length);
         Assert.Equal((0, 0, 0), (GameData._instance.GetInt("Music"), GameData._instance.GetInt("Sound"), GameData._instance.GetInt("Shock")));
     }
 
@@ -151,7 +161,9 @@ public class LobbyTests
         Assert.Contains("tipMsg=修改成功！", Game.Show());
         Assert.Equal("Ann", GameData._instance.GetString("PlayerID"));
 
-        UIControl._instance.ShowTips(TipsId.SetTip);
+        Game.Do("click StartWarBtn");
+        DieInLevel1();
+        Assert.Contains("SetTip: ", Game.Show());
         Game.Do("type InputField Bea", "click UploadNameBtn");
         Settle(() => GameData._instance.GetString("PlayerID") == "Bea");
         Assert.Contains("SetTip: tipMsg=修改成功！", Game.Show());
@@ -212,15 +224,16 @@ public class LobbyTests
     {
         Lobby();
         Server(false, out _);
-        GameData._instance.SetInt("currentPointID", 1);
         GameData._instance.SetFloat("point_1", 45.5f);
         GameData._instance.SetInt("pointrankIndex_1", 7);
-        Game.Do("click StartPointBtn");
-        UIControl._instance.ShowDlg(DlgId.resultDlg); // as the end of a level does
+        DieInLevel1();
         Settle();
-        Assert.Equal(("", ""), (ResultDlg._instance.MyRank.text, ResultDlg._instance.FirstName.text));
+        string result = Game.Show();
+        Assert.Contains("resultDlg: ", result);
+        Assert.Contains("currentPointText=第1关, currentUseTimes=本局游戏在", result);
+        Assert.Contains("currentPointTimes=45.5`S\n", result); // the last text shown: no ranking names, scores or rank
 
-        Game.Do("toggle RankingBtn");
+        Game.Do("click GetBtn", "toggle RankingBtn");
         Settle();
         RankingsDlg rankings = RankingsDlg._instance;
         Assert.Equal(("7", "45.5`S", "500+"), (rankings.myPointRankT.text, rankings.myPointScore.text, rankings.myWarRankT.text));
