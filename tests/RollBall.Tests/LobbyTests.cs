@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Net;
@@ -110,7 +111,8 @@ public class LobbyTests
         Assert.Equal(150, GameData._instance.GetInt("Coin"));
     }
 
-    // Job 4, and job 32: a click's clip by name on a pooled audio item; the items go back to the pool after 5 s and are taken again.
+    // Job 4, and job 32: a click's clip by name on a pooled audio item; the items go back to the pool after 5 s and are taken
+    // again; the countdown's voices.
     [Fact]
     public void SettingsSaveMusicSoundAndShockAndMuteTheAudio()
     {
@@ -135,6 +137,13 @@ public class LobbyTests
         Game.Do("click ShockBtnOn");
         Assert.Equal(3, Effects().Length);
         Assert.Equal((0, 0, 0), (GameData._instance.GetInt("Music"), GameData._instance.GetInt("Sound"), GameData._instance.GetInt("Shock")));
+
+        // the 3-2-1 countdown's voices, played by its clip's events
+        Game.Do("click StartWarBtn", "click StartPointBtn", "click CloseCondition");
+        var voices = new List<string>();
+        for (int i = 0; i < 200; i++, Engine.Step())
+            voices.AddRange(Effects().Select(a => a.audioSource).Where(a => a.isPlaying && a.clip.name.StartsWith("VO_") && !voices.Contains(a.clip.name)).Select(a => a.clip.name));
+        Assert.Equal(new[] { "VO_3", "VO_2", "VO_Go" }, voices);
     }
 
     [Fact]
