@@ -28,6 +28,7 @@ public class LobbyTests
     {
         GameData._instance.SetInt("currentPointID", 1);
         GameData._instance.SetInt("MaxPointID", 1);
+        UnityEngine.Random.InitState(1); // no trial-skin offer over the pass condition
         Game.Do("click StartPointBtn", "click CloseCondition", "wait 3.7", "press A", "wait 9.5", "click SkipBtn", "wait 0.2");
     }
 
@@ -90,14 +91,17 @@ public class LobbyTests
         GameData._instance.SetString("LastLogIn", DateTime.Now.AddDays(-1).ToString("yyyyMMdd"));
         Assert.Equal(1, UserData._instance.CheckLastLogIn());
         GameData._instance.SetInt("logInNum", 6);
+        GameData._instance.SetInt("getReward", 1); // yesterday's was taken
         Game.Restart();
         Assert.StartsWith("rewardDlg:", Game.Show());
+        Game.Do("toggle SetBtn", "toggle RewardBtn"); // left unclaimed and back: the new day's is still there
         Assert.True(Host.Find<RewardDlg>("rewardDlg").current[6].activeSelf);
         Game.Do("click GetReward", "wait 1");
         Assert.Contains("OpenBoxTip: RewardT=皮肤碎片5", Game.Show());
         Game.Do("click CloseBtn", "wait 1");
         Assert.Equal(5, GameData._instance.GetInt("Skin"));
         Assert.Equal(7, GameData._instance.GetInt("logInNum"));
+        Assert.Throws<ArgumentException>(() => Game.Do("toggle RewardBtn", "click GetReward"));
     }
 
     [Fact]
@@ -139,7 +143,7 @@ public class LobbyTests
         Assert.Equal((0, 0, 0), (GameData._instance.GetInt("Music"), GameData._instance.GetInt("Sound"), GameData._instance.GetInt("Shock")));
 
         // the 3-2-1 countdown's voices, played by its clip's events
-        Game.Do("click StartWarBtn", "click StartPointBtn", "click CloseCondition");
+        Game.Do("click StartWarBtn", "click StartPointBtn"); // the tutorial: no pass condition, the countdown starts
         var voices = new List<string>();
         for (int i = 0; i < 200; i++, Engine.Step())
             voices.AddRange(Effects().Select(a => a.audioSource).Where(a => a.isPlaying && a.clip.name.StartsWith("VO_") && !voices.Contains(a.clip.name)).Select(a => a.clip.name));

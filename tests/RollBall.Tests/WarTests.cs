@@ -153,6 +153,7 @@ public class WarTests
             Assert.True(ai.transform.localPosition.z > 60 && ai.AISpeed > 10);
         }
         Assert.True(RunDlg._instance.MyValue.sliderValue > 0);
+        foreach (string name in new[] { "ReturnBtn", "BgmBtnOff" }) Assert.Throws<ArgumentException>(() => Host.Find<Button>(name)); // the pause menu's
         Assert.Equal((int)(AI(0).transform.localPosition.z - Player._instance.transform.localPosition.z) + "米", RunDlg._instance.toAI1distance.text);
 
         Until(() => UI.isEnd && !UI.isGame, 120);
@@ -339,6 +340,36 @@ public class WarTests
         Game.Do("click RestartBtn");
         Assert.Equal("matchDlg", Shown());
         Assert.Equal(coins - 200, UserData._instance.CoinNum);
+    }
+
+    // Jobs 20, 28, the race's pick-ups: speeding in the middle lane the player takes the batteries (3 a piece, at 20-60)
+    // and its yellow eggs; in the left lane another colour's egg blows the ball up and it relives on the road after the
+    // countdown; at 15 batteries the UFO carries it at y 10 over the end line, which finishes the race.
+    [Fact]
+    public void BatteriesFlyTheUfoOverTheFinishAndAnotherColoursEggRelivesTheBall()
+    {
+        Lobby(1000);
+        UnityEngine.Random.InitState(4); // pieces 11, 13, 12, 13, 11, 12 from z 20, each 200 long; eggs at 130 of 11 and 13
+        ToRace();
+        Player me = Player._instance;
+        Input.Hold(KeyCode.W, true);
+        Until(() => me.transform.localPosition.z > 200, 10);
+        Assert.Equal((3, 1), (me.player.dianchiNum, me.player.EggNum));
+        Game.Do("press A"); // the second piece's batteries are missed, its red egg hit
+        Until(() => me.des, 3);
+        Assert.Equal(350, me.transform.localPosition.z, 1f);
+        Until(() => !me.des, 5);
+        Assert.True(me.player._rotateControlBall.gameObject.activeInHierarchy);
+        Assert.Equal((0f, 320f), (me.player._slideControlObj.localPosition.x, me.transform.localPosition.z));
+
+        Until(() => me.isUse, 30); // the last piece's second battery
+        Assert.Equal(1080, me.transform.localPosition.z, 5f);
+        Assert.Contains("trackStatistics event_11", com.cloud.sdk.controls.SDKController.Calls);
+        Until(() => me.player.isFnish, 5);
+        Input.Hold(KeyCode.W, false);
+        Assert.Equal(10f, me.transform.localPosition.y, 1f);
+        Until(() => RunDlg._instance.myRewardText.text != "", 10);
+        Assert.Equal("对战第一名+30积分", RunDlg._instance.myRewardText.text);
     }
 
     // Job 31

@@ -45,6 +45,12 @@ public static partial class GameScene
         return panel;
     }
 
+    // 只在某块UI打开时才能点的按钮移进那块UI
+    static void Into(GameObject ui, Transform dlg, params string[] buttons)
+    {
+        foreach (string name in buttons) Child<Button>(dlg, name).transform.SetParent(ui.transform, false);
+    }
+
     static GameObject MainDialog(Transform canvas)
     {
         MainDlg main = Wire(Add<MainDlg>("mainDlg", canvas));
@@ -75,6 +81,13 @@ public static partial class GameScene
         // 终点结算UI：排名、段位、积分、星星和去结算按钮
         foreach (Component c in new Component[] { Child<Button>(run.transform, "ToResultBtn"), run.myRankImage, run.myLevelImage, run.myLevelText, run.myScoreSlider, run.myScoreText, run.myRewardText, run.isFnishText })
             c.transform.SetParent(run.resultUI.transform, false);
+        Into(run.PauseUI, run.transform, "BgmBtnOff", "BgmBtnOn", "SoundBtnOff", "SoundBtnOn", "ShockBtnOff", "ShockBtnOn", "GoOnBtn", "ReturnBtn");
+        Into(run.teachUI, run.transform, "CloseBtn");
+        // 对战中的文字放进各自显示、隐藏的那块UI
+        run.useTimes.transform.SetParent(run.useTime.transform, false);
+        run.myText.transform.SetParent(run.Myword.transform, false);
+        run.AI1text.transform.SetParent(run.AI1word.transform, false);
+        run.AI2text.transform.SetParent(run.AI2word.transform, false);
         run.AI1value = Wire(Add<SliderValue>("AI1value", run.transform));
         run.AI2value = Wire(Add<SliderValue>("AI2value", run.transform));
         run.MyValue = Wire(Add<SliderValue>("MyValue", run.transform));
@@ -222,11 +235,12 @@ public static partial class GameScene
         CheckpointRunDlg run = Panel<CheckpointRunDlg>(canvas, "checkpointRunDlg", "BgmBtnOff", "BgmBtnOn", "SoundBtnOff", "SoundBtnOn",
             "ShockBtnOff", "ShockBtnOn", "CloseBtn", "PauseBtn", "GoOnBtn", "ReturnBtn", "FeidieBtn", "HuzhaoBtn",
             "GetFeidieBtn", "GetHuzhaoBtn", "WatchTryBtn", "CloseTryBtn");
-        foreach (string name in new[] { "BgmBtnOff", "BgmBtnOn", "SoundBtnOff", "SoundBtnOn", "ShockBtnOff", "ShockBtnOn", "GoOnBtn", "ReturnBtn" })
-            Child<Button>(run.transform, name).transform.SetParent(run.PauseUI.transform, false);
-        foreach (string name in new[] { "WatchTryBtn", "CloseTryBtn" }) Child<Button>(run.transform, name).transform.SetParent(run.TrySkinUI.transform, false);
+        Into(run.PauseUI, run.transform, "BgmBtnOff", "BgmBtnOn", "SoundBtnOff", "SoundBtnOn", "ShockBtnOff", "ShockBtnOn", "GoOnBtn", "ReturnBtn");
+        Into(run.TrySkinUI, run.transform, "WatchTryBtn", "CloseTryBtn");
+        Into(run.teachUI, run.transform, "CloseBtn");
         run.daojishi = player.daojishi.GetComponent<Animation>();
-        Button(run.transform, "CloseCondition", run.CloseCondition);
+        Button(run.passCondition.transform, "CloseCondition", run.CloseCondition);
+        run.toHide = new List<GameObject> { run.passCondition }; // 试用皮肤弹出时藏起、关掉后再显示
         return run.gameObject;
     }
 

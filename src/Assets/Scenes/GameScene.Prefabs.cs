@@ -131,8 +131,8 @@ public static partial class GameScene
         roads.roadtemStart_Checkpoint = Road("road_start", 30f);
         roads.roadtemStart_Warmode = Road("road_start_pvp", 30f);
         roads.roadtemEnd = Road("road_end", 40f);
-        Feature(roads.roadtemEnd, "endJump", Layer.endJump, 5f, height: 16f); // 换道时跳起的球也要碰到终点
-        Feature(roads.roadtemEnd, "endLine", Layer.end, 30f, height: 16f).AddComponent<Animator>();
+        Feature(roads.roadtemEnd, "endJump", Layer.endJump, 5f, height: 24f); // 换道时跳起的球、飞碟上的球（y约10）也要碰到终点
+        Feature(roads.roadtemEnd, "endLine", Layer.end, 30f, height: 24f).AddComponent<Animator>();
         roads.teachRoadtem = Road("road_teach", 300f,
             (ObstacleType.coin, 0, 10), (ObstacleType.obstacle1, 0, 70), (ObstacleType.coin, -4, 70), (ObstacleType.obstacle1, -4, 130),
             (ObstacleType.coin, 0, 130), (ObstacleType.jiasudai, 0, 170), (ObstacleType.obstacle1, 4, 230), (ObstacleType.coin, 0, 230),

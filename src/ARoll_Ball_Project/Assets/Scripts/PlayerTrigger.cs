@@ -1334,7 +1334,7 @@ public class PlayerTrigger : MonoBehaviour
             ballBoom.SetActive(true);
 
             StartCoroutine(PlayBoom());
-            this.gameObject.SetActive(false);
+            _rotateControlBall.gameObject.SetActive(false);
             Player._instance.FeidieJiasu_Xian.SetActive(false);
             Feidie.gameObject.SetActive(false);
             Player._instance.zhaozi.SetActive(false);
@@ -1383,7 +1383,7 @@ public class PlayerTrigger : MonoBehaviour
             ballBoom.SetActive(true);
 
             StartCoroutine(PlayBoom());
-            this.gameObject.SetActive(false);
+            _rotateControlBall.gameObject.SetActive(false);
             Player._instance.FeidieJiasu_Xian.SetActive(false);
             Feidie.gameObject.SetActive(false);
             Player._instance.zhaozi.SetActive(false);
@@ -1432,7 +1432,7 @@ public class PlayerTrigger : MonoBehaviour
             ballBoom.SetActive(true);
 
             StartCoroutine(PlayBoom());
-            this.gameObject.SetActive(false);
+            _rotateControlBall.gameObject.SetActive(false);
             Player._instance.FeidieJiasu_Xian.SetActive(false);
             Feidie.gameObject.SetActive(false);
             Player._instance.zhaozi.SetActive(false);

@@ -45,6 +45,7 @@ public class RewardDlg : MonoBehaviour
         if (UserData._instance.CheckLastLogIn() == 1)
         {
             getReward = 0;
+            GameData._instance.SetInt("getReward", getReward);
             Debug.LogError("今天第一次登陆..." + _logInNum);
             _logInNum++;
             GameData._instance.SetInt("logInNum", _logInNum);
