@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using Xunit;
 
 // Runs the game as the host does (its scenes, frames and typed commands), on a fresh save folder.
 static class Game
@@ -27,6 +28,12 @@ static class Game
     public static void Do(params string[] commands)
     {
         foreach (string command in commands) Host.Do(command, TextWriter.Null);
+    }
+
+    // Buttons that are not on screen now
+    public static void Closed(params string[] buttons)
+    {
+        foreach (string name in buttons) Assert.Throws<ArgumentException>(() => Host.Find<UnityEngine.UI.Button>(name));
     }
 
     public static string Show()

@@ -32,12 +32,6 @@ public class LevelTests
     // The pass condition closed, the 3-2-1 countdown, and the first half second of the run, in which keys are not read.
     static void Run() => Game.Do("click CloseCondition", "wait 3.7");
 
-    // Buttons that are not on screen now
-    static void Closed(params string[] buttons)
-    {
-        foreach (string name in buttons) Assert.Throws<ArgumentException>(() => Host.Find<UnityEngine.UI.Button>(name));
-    }
-
     // Job 18
     [Fact]
     public void StartingALevelBuildsItsPiecesAndTheBallRunsAfterTheCountdownWithTheChosenProp()
@@ -48,7 +42,7 @@ public class LevelTests
         Assert.All(roads.Skip(1).Take(6), name => Assert.StartsWith("road_1_", name));
         Assert.Equal(DlgId.checkpointRunDlg, Shown);
         Assert.True(Hud.TrySkinUI.activeSelf);
-        Closed("CloseCondition"); // hidden under the offer
+        Game.Closed("CloseCondition"); // hidden under the offer
 
         Game.Do("click WatchTryBtn", "wait 0.1");
         Assert.Equal(10, UserData._instance.reallyBallID);
@@ -280,9 +274,9 @@ public class LevelTests
     {
         StartLevel(1, 1);
         Run();
-        Closed("CloseCondition", "CloseBtn");
+        Game.Closed("CloseCondition", "CloseBtn");
         Game.Do("click PauseBtn");
-        Closed("CloseCondition", "CloseBtn");
+        Game.Closed("CloseCondition", "CloseBtn");
         float z = Z;
         string time = Hud.gameTime.text;
         Game.Do("click BgmBtnOff", "wait 1");

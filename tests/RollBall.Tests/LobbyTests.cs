@@ -264,7 +264,7 @@ public class LobbyTests
         Game.Do("drag PointScroll left", "wait 1");
         Assert.Equal(1, GameData._instance.GetInt("currentPointID"));
         Assert.Equal("mainDlg: currentPointTimes=最佳纪录：45.5秒, btnShowT=地狱模式, currentPointT=第1关\ncoins=50 fragments=0\n", Game.Show());
-        Assert.Throws<ArgumentException>(() => Host.Find<Button>("RankingBtn1"));
+        Game.Closed("RankingBtn1");
 
         Game.Do("drag PointScroll left", "wait 1");
         Assert.Equal(1, GameData._instance.GetInt("currentPointID"));

@@ -72,7 +72,7 @@ public class WarTests
         Assert.Equal("新手", Host.Find<Text>("myLevel").text);
         ReadyDlg ready = Host.Find<ReadyDlg>("readyDlg");
         Assert.Equal(7, ready._levelInfo.childCount);
-        Assert.Throws<ArgumentException>(() => Host.Find<Button>("leftBtn")); // the lowest tier
+        Game.Closed("leftBtn"); // the lowest tier
         Game.Do("click rightBtn", "wait 1");
         Assert.Equal(-400f, ready._levelInfo.localPosition.x, 1f);
         Game.Do("click leftBtn", "wait 1");
@@ -153,7 +153,7 @@ public class WarTests
             Assert.True(ai.transform.localPosition.z > 60 && ai.AISpeed > 10);
         }
         Assert.True(RunDlg._instance.MyValue.sliderValue > 0);
-        foreach (string name in new[] { "ReturnBtn", "BgmBtnOff" }) Assert.Throws<ArgumentException>(() => Host.Find<Button>(name)); // the pause menu's
+        Game.Closed("ReturnBtn", "BgmBtnOff"); // the pause menu's
         Assert.Equal((int)(AI(0).transform.localPosition.z - Player._instance.transform.localPosition.z) + "米", RunDlg._instance.toAI1distance.text);
 
         Until(() => UI.isEnd && !UI.isGame, 120);
@@ -213,7 +213,7 @@ public class WarTests
         Assert.Equal(RunDlg._instance.AI2Name.text, result.Second_ID.text);
         Assert.StartsWith("(我自己)", result.Third_ID.text);
         Assert.Equal("-200", result.CoinNumT.text);
-        Assert.Throws<ArgumentException>(() => Host.Find<Button>("GetSuccessBtn"));
+        Game.Closed("GetSuccessBtn");
 
         Game.Do("click PayFailedBtn");
         Assert.Equal(0, UserData._instance.CoinNum);
@@ -266,7 +266,7 @@ public class WarTests
         Race(place: 1);
         Game.Do("click ToResultBtn");
         Assert.StartsWith("(我自己)", MatchResultDlg._instance.First_ID.text);
-        Assert.Throws<ArgumentException>(() => Host.Find<Button>("PayFailedBtn"));
+        Game.Closed("PayFailedBtn");
         int coins = UserData._instance.CoinNum; // 800 and the coins picked up on the way
         UnityEngine.Random.InitState(1); // the AIs ask again after 3 s, both
         Game.Do("click GetSuccessBtn", "wait 1");
