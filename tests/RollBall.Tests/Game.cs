@@ -1,5 +1,7 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -34,6 +36,17 @@ static class Game
     public static void Closed(params string[] buttons)
     {
         foreach (string name in buttons) Assert.Throws<ArgumentException>(() => Host.Find<UnityEngine.UI.Button>(name));
+    }
+
+    // Frames run until `done` (a server's answer arrives off the frame loop), or for 1 s of real time.
+    public static void Settle(Func<bool> done = null)
+    {
+        var clock = Stopwatch.StartNew();
+        while (done == null ? clock.ElapsedMilliseconds < 1000 : !done() && clock.ElapsedMilliseconds < 10000)
+        {
+            Engine.Step();
+            Thread.Sleep(5);
+        }
     }
 
     public static string Show()

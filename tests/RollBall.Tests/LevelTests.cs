@@ -212,6 +212,7 @@ public class LevelTests
             Game.Do("hold W 42", "wait 2");
         }
         finally { Environment.SetEnvironmentVariable("ROLLBALL_SERVER", null); }
+        Game.Settle(() => ResultDlg._instance.MyRank.text == "1");
         Assert.Equal(DlgId.resultDlg, Shown);
         float time = GameData._instance.GetFloat("point_1", 0);
         Assert.InRange(time, 20, 45);

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
 using System.Text;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -30,17 +28,6 @@ public class LobbyTests
         GameData._instance.SetInt("MaxPointID", 1);
         UnityEngine.Random.InitState(1); // no trial-skin offer over the pass condition
         Game.Do("click StartPointBtn", "click CloseCondition", "wait 3.7", "press A", "wait 9.5", "click SkipBtn", "wait 0.2");
-    }
-
-    // Frames run until `done` (a server's answer arrives off the frame loop), or for 1 s of real time.
-    static void Settle(Func<bool> done = null)
-    {
-        var clock = Stopwatch.StartNew();
-        while (done == null ? clock.ElapsedMilliseconds < 1000 : !done() && clock.ElapsedMilliseconds < 10000)
-        {
-            Engine.Step();
-            Thread.Sleep(5);
-        }
     }
 
     // The game pointed at a free loopback port: with `serve`, the ranking server listens there.
@@ -158,7 +145,7 @@ public class LobbyTests
         Game.Do("toggle SetBtn", "click CheckTouxiang3");
         Assert.Equal(3, GameData._instance.GetInt("TouxiangID"));
         Assert.True(Host.Find<SetDlg>("setDlg").checkImage[3].activeSelf);
-        Settle();
+        Game.Settle();
         Post(url, "{\"rpc\":104,\"deviceID\":\"" + MyDevice + "\",\"type\":1,\"score\":40}");
         Assert.Contains("\"avatarID\":3", Post(url, "{\"rpc\":105,\"deviceID\":\"x\",\"type\":1,\"rankStart\":0,\"rankCount\":1}"));
     }
@@ -170,7 +157,7 @@ public class LobbyTests
         Lobby();
         using GameServer server = Server(true, out string url);
         Game.Do("toggle SetBtn", "type InputField Ann", "click UploadNameBtn");
-        Settle(() => Host.Find<SetDlg>("setDlg").Tip.activeSelf);
+        Game.Settle(() => Host.Find<SetDlg>("setDlg").Tip.activeSelf);
         Assert.Contains("tipMsg=修改成功！", Game.Show());
         Assert.Equal("Ann", GameData._instance.GetString("PlayerID"));
 
@@ -178,7 +165,7 @@ public class LobbyTests
         DieInLevel1();
         Assert.Contains("SetTip: ", Game.Show());
         Game.Do("type InputField Bea", "click UploadNameBtn");
-        Settle(() => GameData._instance.GetString("PlayerID") == "Bea");
+        Game.Settle(() => GameData._instance.GetString("PlayerID") == "Bea");
         Assert.Contains("SetTip: tipMsg=修改成功！", Game.Show());
         Post(url, "{\"rpc\":104,\"deviceID\":\"" + MyDevice + "\",\"type\":1,\"score\":40}");
         Assert.Contains("\"nickName\":\"Bea\"", Post(url, "{\"rpc\":105,\"deviceID\":\"x\",\"type\":1,\"rankStart\":0,\"rankCount\":1}"));
@@ -195,7 +182,7 @@ public class LobbyTests
         Game.Do("click CloseBtn", "type InputField abcdefghij", "click UploadNameBtn");
         Assert.Contains("tipMsg=昵称过长!", Game.Show());
         Game.Do("click CloseBtn", "type InputField abcdefghi", "click UploadNameBtn");
-        Settle();
+        Game.Settle();
         Assert.DoesNotContain("tipMsg", Game.Show());
         Assert.Equal(old, GameData._instance.GetString("PlayerID"));
     }
@@ -218,7 +205,7 @@ public class LobbyTests
 
         Game.Do("toggle RankingBtn");
         RankingsDlg rankings = RankingsDlg._instance;
-        Settle(() => rankings.pointRankParent.childCount == 3 && rankings.warRankParent.childCount == 2);
+        Game.Settle(() => rankings.pointRankParent.childCount == 3 && rankings.warRankParent.childCount == 2);
         Assert.Equal("1,Cid,38`S,2,,40`S,3,Bob,42.5`S", Texts(rankings.pointRankParent));
         Assert.Equal((2, "2"), (GameData._instance.GetInt("pointrankIndex_1"), rankings.myPointRankT.text));
         Assert.Equal(("关卡(1)排行", "40`S"), (rankings._currentPointT.text, rankings.myPointScore.text));
@@ -240,14 +227,14 @@ public class LobbyTests
         GameData._instance.SetFloat("point_1", 45.5f);
         GameData._instance.SetInt("pointrankIndex_1", 7);
         DieInLevel1();
-        Settle();
+        Game.Settle();
         string result = Game.Show();
         Assert.Contains("resultDlg: ", result);
         Assert.Contains("currentPointText=第1关, currentUseTimes=本局游戏在", result);
         Assert.Contains("currentPointTimes=45.5`S\n", result); // the last text shown: no ranking names, scores or rank
 
         Game.Do("click GetBtn", "toggle RankingBtn");
-        Settle();
+        Game.Settle();
         RankingsDlg rankings = RankingsDlg._instance;
         Assert.Equal(("7", "45.5`S", "500+"), (rankings.myPointRankT.text, rankings.myPointScore.text, rankings.myWarRankT.text));
         Assert.Equal(0, rankings.pointRankParent.childCount + rankings.warRankParent.childCount);
