@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using com.cloud.sdk.controls;
 using UnityEngine;
 using Xunit;
@@ -201,8 +199,7 @@ public class LevelTests
     [Fact]
     public void TheFinishShowsTheTimeSavesAndUploadsTheRecordUnlocksTheNextLevelAndCreditsTheCoins()
     {
-        int port;
-        using (var probe = new TcpListener(IPAddress.Loopback, 0)) { probe.Start(); port = ((IPEndPoint)probe.LocalEndpoint).Port; probe.Stop(); }
+        int port = Game.FreePort();
         using var server = GameServer.Start(port);
         Environment.SetEnvironmentVariable("ROLLBALL_SERVER", "http://127.0.0.1:" + port + "/");
         try

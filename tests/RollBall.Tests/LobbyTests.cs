@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
@@ -33,10 +31,7 @@ public class LobbyTests
     // The game pointed at a free loopback port: with `serve`, the ranking server listens there.
     static GameServer Server(bool serve, out string url)
     {
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
+        int port = Game.FreePort();
         url = "http://127.0.0.1:" + port + "/";
         Net._Instance.url = url;
         return serve ? GameServer.Start(port) : null;

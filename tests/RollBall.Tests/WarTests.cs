@@ -1,11 +1,8 @@
 using System;
 using System.Linq;
-using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Text;
 using System.Text.Json.Nodes;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -200,7 +197,7 @@ public class WarTests
     [Fact]
     public void MatchResultShowsThePodiumTakesTheLossAndSavesAndUploadsTheTier()
     {
-        int port = FreePort();
+        int port = Game.FreePort();
         using GameServer server = GameServer.Start(port);
         Lobby(150, tier: 2, stars: 2, score: 20);
         Net._Instance.url = "http://127.0.0.1:" + port + "/";
@@ -223,12 +220,7 @@ public class WarTests
         Assert.Equal(tier, (GameData._instance.GetInt("MyLevelIndex"), GameData._instance.GetInt("MyLevelStartNum"), GameData._instance.GetInt("MyLevelScore")));
         Assert.Equal(tier, (GameData._instance.GetInt("LocalLevelIndex"), GameData._instance.GetInt("LocalStarNum"), GameData._instance.GetInt("LocalScore")));
         JsonNode mine = null;
-        for (int i = 0; i < 100 && mine == null; i++)
-        {
-            Engine.Step();
-            Thread.Sleep(10);
-            mine = WarRanking(port)["rankLists"].AsArray().FirstOrDefault();
-        }
+        Game.Settle(() => (mine = WarRanking(port)["rankLists"].AsArray().FirstOrDefault()) != null);
         Assert.Equal(tier, ((int)mine["level"], (int)mine["starsNum"], (int)mine["score"]));
 
         Game.Do("click ReturnBtn");
@@ -239,15 +231,6 @@ public class WarTests
         Assert.Equal(tier, (record.LevelIndex, record.StartNum, record.Score));
         Game.Do("click MatchBtn");
         Assert.Equal(my.currentLevelName, Host.Find<Text>("myLevel").text);
-    }
-
-    static int FreePort()
-    {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-        return port;
     }
 
     static JsonNode WarRanking(int port)
