@@ -151,7 +151,7 @@ public class LevelTests
         Game.Do("wait 1.5");
         Assert.Equal(DlgId.reliveDlg, Shown);
         Assert.Contains("disToEnd=本关已完成11%", Game.Show());
-        Assert.Throws<ArgumentException>(() => Game.Do("click AgainBtn")); // the tutorial's restart, not a level's
+        Game.Closed("AgainBtn"); // the tutorial's restart, not a level's
 
         Game.Do("click ReliveBtn", "wait 0.1");
         Assert.Equal(DlgId.checkpointRunDlg, Shown);

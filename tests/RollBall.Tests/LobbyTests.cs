@@ -55,7 +55,8 @@ public class LobbyTests
         Game.Do("click CloseBtn", "wait 1");
         Assert.Equal(50, UserData._instance.CoinNum);
         Assert.Equal(50, GameData._instance.GetInt("Coin"));
-        Assert.Throws<ArgumentException>(() => Game.Do("toggle RewardBtn", "click GetReward")); // taken: the button is gone
+        Game.Do("toggle RewardBtn");
+        Game.Closed("GetReward"); // taken: the button is gone
         Assert.Equal(50, UserData._instance.CoinNum);
     }
 
@@ -83,7 +84,8 @@ public class LobbyTests
         Game.Do("click CloseBtn", "wait 1");
         Assert.Equal(5, GameData._instance.GetInt("Skin"));
         Assert.Equal(7, GameData._instance.GetInt("logInNum"));
-        Assert.Throws<ArgumentException>(() => Game.Do("toggle RewardBtn", "click GetReward"));
+        Game.Do("toggle RewardBtn");
+        Game.Closed("GetReward");
     }
 
     [Fact]
