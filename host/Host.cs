@@ -27,7 +27,7 @@ public static class Host
         {
             if (line.Trim() == "quit") break;
             try { Do(line, Console.Out); }
-            catch (ArgumentException e) { Console.WriteLine(e.Message); }
+            catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is FormatException) { Console.WriteLine(e.Message); }
         }
         PlayerPrefs.Save();
     }
@@ -62,8 +62,9 @@ public static class Host
             case "drag": Pointer.Drag(Find<Transform>(w[1]).gameObject, w[2] == "left" ? -50 : 50); break;
             case "press": Input.Press(Key(w[1])); break;
             case "hold":
+                float seconds = float.Parse(w[2]);
                 Input.Hold(Key(w[1]), true);
-                Engine.Run(float.Parse(w[2]));
+                Engine.Run(seconds);
                 Input.Hold(Key(w[1]), false);
                 break;
             case "swipe":

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -31,5 +33,20 @@ public class StartTests
         Assert.StartsWith("rewardDlg:", Game.Show());
         Assert.Equal(3, RoadControl._instance.createRoadList.Count);
         Assert.True(Player._instance.relivePos.Count > 0);
+    }
+
+    [Fact]
+    public void TheHostGoesOnAfterACommandWithoutItsArgumentOrWithABadDuration()
+    {
+        Game.NewSave();
+        TextReader input = Console.In;
+        TextWriter output = Console.Out;
+        var screen = new StringWriter();
+        Console.SetIn(new StringReader("wait 3\nclick\nwait x\nhold W x\nwait 1\nshow\nquit\n"));
+        Console.SetOut(screen);
+        try { Host.Main(new string[0]); }
+        finally { Console.SetIn(input); Console.SetOut(output); }
+        Assert.Contains("rewardDlg:", screen.ToString());
+        Assert.False(Input.GetKey(KeyCode.W));
     }
 }

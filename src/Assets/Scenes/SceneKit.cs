@@ -39,7 +39,7 @@ public static class SceneKit
     {
         foreach (Transform t in parent)
         {
-            if (t.gameObject.name == name) return t.gameObject.GetComponent<T>() ?? t.gameObject.AddComponent<T>();
+            if (t.gameObject.name == name) return t.gameObject.GetComponent<T>() != null ? t.gameObject.GetComponent<T>() : t.gameObject.AddComponent<T>();
         }
         return Add<T>(name, parent);
     }
