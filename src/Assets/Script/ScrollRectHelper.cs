@@ -41,8 +41,8 @@ public class ScrollRectHelper : MonoBehaviour, IBeginDragHandler, IEndDragHandle
     private void OnEnable()
     {
         RoleConfig = ConfigList._instance.RoleConfig;
-        AddPos();
         ShowNowPlayer();
+        AddPos();
         CheckInfo();
     }
     void ListPageValueInit()
@@ -59,7 +59,7 @@ public class ScrollRectHelper : MonoBehaviour, IBeginDragHandler, IEndDragHandle
     }
     public IEnumerator ToTarPage(int tarIndex)
     {
-        m_targetPos = tarIndex;
+        m_targetPos = listPageValue[tarIndex];
         smooting = highSpeed;
         yield return null;
         smooting = normalSpeed;
@@ -134,6 +134,8 @@ public class ScrollRectHelper : MonoBehaviour, IBeginDragHandler, IEndDragHandle
     {
         nowindex = (int)Mathf.Clamp(nowindex - 1, 0, pageIndex);
         m_targetPos = listPageValue[Convert.ToInt32(nowindex)];
+        TypeDlg._instance.pageIndex = nowindex;
+        RefreshPage();
     }
     /// <summary>
     /// 右侧按钮被按下
@@ -142,6 +144,8 @@ public class ScrollRectHelper : MonoBehaviour, IBeginDragHandler, IEndDragHandle
     {
         nowindex = (int)Mathf.Clamp(nowindex + 1, 0, pageIndex);
         m_targetPos = listPageValue[Convert.ToInt32(nowindex)];
+        TypeDlg._instance.pageIndex = nowindex;
+        RefreshPage();
     }
     public void RefreshPage()
     {

@@ -53,7 +53,7 @@ public class ScrollRectHelper1 : MonoBehaviour, IBeginDragHandler, IEndDragHandl
     }
     public IEnumerator ToTarPage(int tarIndex)
     {
-        m_targetPos = tarIndex;
+        m_targetPos = listPageValue[tarIndex];
         smooting = highSpeed;
         yield return null;
         smooting = normalSpeed;
@@ -79,6 +79,10 @@ public class ScrollRectHelper1 : MonoBehaviour, IBeginDragHandler, IEndDragHandl
     }
     public void OnEndDrag(PointerEventData eventData)
     {
+        if (RotaryTable.Instance.operation)
+        {
+            return;
+        }
         isDrag = false;
         endDragPos = sRect.horizontalNormalizedPosition;
         endDragPos = endDragPos > beginDragPos ? endDragPos + sensitivity : endDragPos - sensitivity;//结束拖拽的时候按照滑动的方向加sensitivity页，这样有翻页的效果
@@ -105,6 +109,8 @@ public class ScrollRectHelper1 : MonoBehaviour, IBeginDragHandler, IEndDragHandl
     {
         nowindex = (int)Mathf.Clamp(nowindex - 1, 0, pageIndex);
         m_targetPos = listPageValue[Convert.ToInt32(nowindex)];
+        TypeDlg._instance.pageIndex = nowindex;
+        RefreshPage();
     }
     /// <summary>
     /// 右侧按钮被按下
@@ -113,6 +119,8 @@ public class ScrollRectHelper1 : MonoBehaviour, IBeginDragHandler, IEndDragHandl
     {
         nowindex = (int)Mathf.Clamp(nowindex + 1, 0, pageIndex);
         m_targetPos = listPageValue[Convert.ToInt32(nowindex)];
+        TypeDlg._instance.pageIndex = nowindex;
+        RefreshPage();
     }
     public void RefreshPage()
     {

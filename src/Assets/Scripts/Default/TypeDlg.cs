@@ -191,7 +191,7 @@ public class TypeDlg : MonoBehaviour
         else
         {
             ShowPlayer.transform.localPosition = new Vector3(0, 540, 0);
-            ShowPlayer.transform.localRotation = new Quaternion(0, 0, 0, 0);
+            ShowPlayer.transform.localRotation = Quaternion.identity;
             isRotate = false;
         }
     }

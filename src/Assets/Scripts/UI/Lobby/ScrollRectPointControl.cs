@@ -92,7 +92,7 @@ public class ScrollRectPointControl : MonoBehaviour, IBeginDragHandler, IEndDrag
     /// <returns></returns>
     public IEnumerator ToTarPage(int tarIndex)
     {
-        m_targetPos = tarIndex;
+        m_targetPos = listPageValue[tarIndex];
         smooting = highSpeed;
         yield return null;
         smooting = normalSpeed;
@@ -198,6 +198,9 @@ public class ScrollRectPointControl : MonoBehaviour, IBeginDragHandler, IEndDrag
     {
         nowindex = (int)Mathf.Clamp(nowindex - 1, 0, pageIndex);
         m_targetPos = listPageValue[System.Convert.ToInt32(nowindex)];
+        GameData._instance.SetInt("currentPointID", nowindex);
+        NoRankBtn.SetActive(nowindex == 0);
+        ShowNowPoint();
     }
 
     /// <summary>
@@ -205,8 +208,11 @@ public class ScrollRectPointControl : MonoBehaviour, IBeginDragHandler, IEndDrag
     /// </summary>
     public void BtnRightGo()
     {
-        nowindex = (int)Mathf.Clamp(nowindex + 1, 0, pageIndex);
+        nowindex = (int)Mathf.Clamp(nowindex + 1, 0, System.Math.Min(pageIndex, GameData._instance.GetInt("MaxPointID")));
         m_targetPos = listPageValue[System.Convert.ToInt32(nowindex)];
+        GameData._instance.SetInt("currentPointID", nowindex);
+        NoRankBtn.SetActive(nowindex == 0);
+        ShowNowPoint();
     }
 
     public void ShowNowPoint()
