@@ -377,9 +377,9 @@ public class RunDlg : MonoBehaviour
 
         if (!UIControl._instance.isEnd && !UIControl._instance.isStart)
         {
-            timer += step;
-            num0 = (int)(timer / 60);
-            int hundredths = (int)(timer % 60 * 100 / 60); //一秒60帧，秒内的帧数换成两位小数
+            timer += Time.deltaTime;
+            num0 = (int)timer;
+            int hundredths = (int)(timer % 1 * 100); //秒的小数部分换成两位小数
 
 
 

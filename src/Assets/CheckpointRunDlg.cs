@@ -504,10 +504,10 @@ public class CheckpointRunDlg : MonoBehaviour
         pointSliderT.text = intValue + "%";
         if (!Player._instance.des && !UIControl._instance.isEnd && !UIControl._instance.isStart && Time.timeScale == 1)
         {
-            timer += step;
+            timer += Time.deltaTime * 60;
             num0 = (int)(timer / 60);
             //取两位的小数秒
-            int hundredths = (int)(timer % 60 * 100 / 60); //一秒60帧，秒内的帧数换成两位小数
+            int hundredths = (int)(timer % 60 * 100 / 60); //timer按一秒60计，秒内的计数换成两位小数
             if (hundredths < 10)
             {
                 str2 = "0" + hundredths.ToString();

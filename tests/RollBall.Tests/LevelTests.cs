@@ -102,7 +102,7 @@ public class LevelTests
         Assert.NotEqual("00:00", Hud.gameTime.text);
         Assert.Equal((int)(Z / Hud.Distance * 100) + "%", Hud.pointSliderT.text);
         Assert.False(Ball.des);
-        // the clock counts frames, 60 a second, in hundredths that never go back
+        // the clock counts game time in sixtieths of a second, shown in hundredths that never go back
         for (int i = 0; i < 120; i++)
         {
             float last = Hud._fNum;
