@@ -368,8 +368,17 @@ public class WarTests
         for (int i = 0; i < 3; i++) Assert.InRange(racers[i].localPosition.z - before[i], 500f, 510f);
         Assert.True(UI.isGame);
 
+        // Issue 28 #11: away 55 s, into the next clock minute, still moves the racers on
+        while (DateTime.Now.Second < 5) System.Threading.Thread.Sleep(100);
+        before = racers.Select(r => r.localPosition.z).ToArray();
         Game.Do("pause");
-        GameData._instance.SetString("SetTime", DateTime.Now.AddMinutes(-2).ToShortTimeString()); // went away 2 minutes ago
+        GameData._instance.SetString("SetTime", DateTime.Parse(GameData._instance.GetString("SetTime")).AddSeconds(-55).ToString("o"));
+        Game.Do("resume");
+        Assert.True(UI.isGame);
+        Assert.True(racers[0].localPosition.z - before[0] >= 200f);
+
+        Game.Do("pause");
+        GameData._instance.SetString("SetTime", DateTime.Now.AddMinutes(-2).ToString("o")); // went away 2 minutes ago
         Game.Do("resume");
         Assert.False(UI.isGame);
         Assert.True(Player._instance.player.isFnish && AI(0).isAIEnd && AI(1).isAIEnd);

@@ -149,18 +149,18 @@ public class UIControl : MonoBehaviour
 
 	public void SetDateTime()
 	{
-		GameData._instance.SetString("SetTime", DateTime.Now.ToShortTimeString());
+		GameData._instance.SetString("SetTime", DateTime.Now.ToString("o"));
 	}
 
 	public void GetDateTime()
 	{
 		DateTime now = DateTime.Now;
-		DateTime dateTime = DateTime.Parse(GameData._instance.GetString("SetTime", DateTime.Now.ToShortTimeString()));
+		DateTime dateTime = DateTime.Parse(GameData._instance.GetString("SetTime", DateTime.Now.ToString("o")));
 		TimeSpan timeSpan = now - dateTime;
 		int num = 0;
-		if (timeSpan.Minutes > 0 && timeSpan.Minutes < 60)
+		if (timeSpan.TotalMinutes >= 1)
 		{
-			num += timeSpan.Minutes * 60;
+			num += (int)timeSpan.TotalMinutes * 60;
 		}
 		if (timeSpan.Seconds > 0 && timeSpan.Seconds < 60)
 		{
@@ -212,7 +212,7 @@ public class UIControl : MonoBehaviour
 			{
 				AIPlayers[0].transform.localPosition = new Vector3(0f, 0f, localPosition2.z + 200f);
 			}
-			else
+			else if (isGame)
 			{
 				Player._instance.player.isFnish = true;
 				AIPlayers[0].des = true;
@@ -240,6 +240,10 @@ public class UIControl : MonoBehaviour
 			if (localPosition3.z <= z - 500f)
 			{
 				AIPlayers[1].transform.localPosition = new Vector3(0f, 0f, localPosition3.z + 200f);
+				return;
+			}
+			if (!isGame)
+			{
 				return;
 			}
 			Player._instance.player.isFnish = true;
