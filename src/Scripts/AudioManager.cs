@@ -78,7 +78,7 @@ public class AudioManager : MonoBehaviour
         if (playBg2 && bg1 != null)
         {
             string bgName = "BG02_2";
-            playTime += Time.fixedDeltaTime;
+            playTime += Time.unscaledDeltaTime;
 
             if (playTime >= bg1.clip.length)
             {
