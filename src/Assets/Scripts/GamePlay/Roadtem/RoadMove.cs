@@ -35,10 +35,12 @@ public class RoadMove : MonoBehaviour
 
     private void Update()
     {
+        //玩家或任一AI在检测距离内，每帧只走一次
+        bool isNear = Mathf.Abs(transform.position.z - Player._instance.transform.position.z) <= distance;
         for (int i = 0; i < UIControl._instance.AIPlayers.Count; i++)
+            isNear |= Mathf.Abs(transform.position.z - UIControl._instance.AIPlayers[i].transform.position.z) <= distance;
+        if (isNear)
         {
-            if (Mathf.Abs(transform.position.z - Player._instance.transform.position.z) > distance&& Mathf.Abs(transform.position.z - UIControl._instance.AIPlayers[i].transform.position.z) > distance)
-                continue;
             _time += Time.deltaTime;
             if (_time <= .2f)
             {
