@@ -159,7 +159,7 @@ public class AIPlayer : MonoBehaviour
             }
         }
 
-        int num = (int) (transform.localPosition.z / AIUseTimes * 10f);
+        int num = AIUseTimes > 0 ? (int) (transform.localPosition.z / AIUseTimes * 10f) : 0;
         AISpeed = num / 10 + (num % 10) * 0.1f;
 
         //被玩家的道具击中,显示AI镜头

@@ -476,7 +476,7 @@ public class Player : MonoBehaviour
             }
         }
 
-        int num = (int) (transform.localPosition.z / myUseTimes * 10f);
+        int num = myUseTimes > 0 ? (int) (transform.localPosition.z / myUseTimes * 10f) : 0;
         MySpeed = num / 10 + (num % 10) * 0.1f;
         if (des)
         {
