@@ -209,8 +209,8 @@ public class MatchResultDlg : MonoBehaviour
 
             FirstImage.sprite = Mysprite;
             First.mainTexture = Player._instance.ballMaterial.mainTexture;
-            First_ID.text = ("(我自己)" + "t" + GameData._instance.GetString("PlayerID", string.Empty)).Replace('t', '\n');
-            FirstID.text = ("(我自己)" + "t" + GameData._instance.GetString("PlayerID", string.Empty)).Replace('t', '\n');
+            First_ID.text = "(我自己)" + "\n" + GameData._instance.GetString("PlayerID", string.Empty);
+            FirstID.text = "(我自己)" + "\n" + GameData._instance.GetString("PlayerID", string.Empty);
             FirstSpeed.text = Player._instance.MySpeed.ToString() + "米/秒";
             FirstTouxiangID.sprite = UserData._instance._touxiangSprites[Player._instance.TouxiangID];
             FirstTouxiangKuang.sprite = UserData._instance._LevelTouxiangSprites[UserData._instance.MyLevelInfo.LevelIndex];
@@ -245,8 +245,8 @@ public class MatchResultDlg : MonoBehaviour
 
             FirstImage.sprite = Mysprite;
             First.mainTexture = Player._instance.ballMaterial.mainTexture;
-            First_ID.text = ("(我自己)" + "t" + GameData._instance.GetString("PlayerID", string.Empty)).Replace('t', '\n');
-            FirstID.text = ("(我自己)" + "t" + GameData._instance.GetString("PlayerID", string.Empty)).Replace('t', '\n');
+            First_ID.text = "(我自己)" + "\n" + GameData._instance.GetString("PlayerID", string.Empty);
+            FirstID.text = "(我自己)" + "\n" + GameData._instance.GetString("PlayerID", string.Empty);
             FirstSpeed.text = Player._instance.MySpeed.ToString() + "米/秒";
             FirstTouxiangID.sprite = UserData._instance._touxiangSprites[Player._instance.TouxiangID];
             FirstTouxiangKuang.sprite = UserData._instance._LevelTouxiangSprites[UserData._instance.MyLevelInfo.LevelIndex];
@@ -302,8 +302,8 @@ public class MatchResultDlg : MonoBehaviour
 
             ThirdImage.sprite = Mysprite;
             Third.mainTexture = Player._instance.ballMaterial.mainTexture;
-            Third_ID.text = ("(我自己)" + "t" + GameData._instance.GetString("PlayerID", string.Empty)).Replace('t', '\n');
-            ThirdID.text = ("(我自己)" + "t" + GameData._instance.GetString("PlayerID", string.Empty)).Replace('t', '\n');
+            Third_ID.text = "(我自己)" + "\n" + GameData._instance.GetString("PlayerID", string.Empty);
+            ThirdID.text = "(我自己)" + "\n" + GameData._instance.GetString("PlayerID", string.Empty);
             ThirdSpeed.text = Player._instance.MySpeed.ToString() + "米/秒";
             ThirdTouxiangID.sprite = UserData._instance._touxiangSprites[Player._instance.TouxiangID];
             ThirdTouxiangKuang.sprite = UserData._instance._LevelTouxiangSprites[UserData._instance.MyLevelInfo.LevelIndex];
@@ -329,8 +329,8 @@ public class MatchResultDlg : MonoBehaviour
             
             SecondImage.sprite = Mysprite;
             Second.mainTexture = Player._instance.ballMaterial.mainTexture;
-            Second_ID.text = ("(我自己)" + "t" + GameData._instance.GetString("PlayerID", string.Empty)).Replace('t', '\n');
-            SecondID.text = ("(我自己)" + "t" + GameData._instance.GetString("PlayerID", string.Empty)).Replace('t', '\n');
+            Second_ID.text = "(我自己)" + "\n" + GameData._instance.GetString("PlayerID", string.Empty);
+            SecondID.text = "(我自己)" + "\n" + GameData._instance.GetString("PlayerID", string.Empty);
             SecondSpeed.text = Player._instance.MySpeed.ToString() + "米/秒";
             SecondTouxiangID.sprite = UserData._instance._touxiangSprites[Player._instance.TouxiangID];
             SecondTouxiangKuang.sprite = UserData._instance._LevelTouxiangSprites[UserData._instance.MyLevelInfo.LevelIndex];
@@ -365,8 +365,8 @@ public class MatchResultDlg : MonoBehaviour
 
             SecondImage.sprite = Mysprite;
             Second.mainTexture = Player._instance.ballMaterial.mainTexture;
-            Second_ID.text = ("(我自己)" + "t" + GameData._instance.GetString("PlayerID", string.Empty)).Replace('t', '\n');
-            SecondID.text = ("(我自己)" + "t" + GameData._instance.GetString("PlayerID", string.Empty)).Replace('t', '\n');
+            Second_ID.text = "(我自己)" + "\n" + GameData._instance.GetString("PlayerID", string.Empty);
+            SecondID.text = "(我自己)" + "\n" + GameData._instance.GetString("PlayerID", string.Empty);
             SecondSpeed.text = Player._instance.MySpeed.ToString() + "米/秒";
             SecondTouxiangID.sprite = UserData._instance._touxiangSprites[Player._instance.TouxiangID];
             SecondTouxiangKuang.sprite = UserData._instance._LevelTouxiangSprites[UserData._instance.MyLevelInfo.LevelIndex];
@@ -411,8 +411,8 @@ public class MatchResultDlg : MonoBehaviour
            
             ThirdImage.sprite = Mysprite;
             Third.mainTexture = Player._instance.ballMaterial.mainTexture;
-            Third_ID.text = ("(我自己)" + "t" + GameData._instance.GetString("PlayerID", string.Empty)).Replace('t', '\n');
-            ThirdID.text = ("(我自己)" + "t" + GameData._instance.GetString("PlayerID", string.Empty)).Replace('t', '\n');
+            Third_ID.text = "(我自己)" + "\n" + GameData._instance.GetString("PlayerID", string.Empty);
+            ThirdID.text = "(我自己)" + "\n" + GameData._instance.GetString("PlayerID", string.Empty);
             ThirdSpeed.text = Player._instance.MySpeed.ToString() + "米/秒";
             ThirdTouxiangID.sprite = UserData._instance._touxiangSprites[Player._instance.TouxiangID];
             ThirdTouxiangKuang.sprite = UserData._instance._LevelTouxiangSprites[UserData._instance.MyLevelInfo.LevelIndex];
@@ -616,6 +616,13 @@ public class MatchResultDlg : MonoBehaviour
             case "CloseBtn"://点击关闭按钮 关闭AI界面，玩家是否再战没有选择
                 break;
             case "AcceptBtn":
+                //再战前先检查金币
+                if (UserData._instance.CoinNum < 200)
+                {
+                    Debug.LogError("金币不足...");
+                    UIControl._instance.ShowTips(TipsId.CoinTip);//提示金币不足
+                    return;
+                }
                 AgainBtn.enabled = false;
                 if (AI1.isAgain && AI2.isAgain)
                 {
@@ -694,7 +701,8 @@ public class MatchResultDlg : MonoBehaviour
             againBtnText.text = (waitAItime + "秒t等待接受").Replace('t', '\n');
         }
         waitAItime = 30;
-        againBtnText.text = "对方拒绝";
+        if (!AI1.isAgain && !AI2.isAgain)
+            againBtnText.text = "对方拒绝";
         
     }
 

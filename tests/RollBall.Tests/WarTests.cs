@@ -263,6 +263,20 @@ public class WarTests
         Assert.True(AI(0).gameObject.activeSelf && AI(1).gameObject.activeSelf);
     }
 
+    // Job 30: the AIs' invitation accepted with too few coins shows CoinTip and takes nothing.
+    [Fact]
+    public void AnInvitationAcceptedWithTooFewCoinsShowsCoinTip()
+    {
+        Lobby(150);
+        Race(place: 3, entry: "WatchStartBtn");
+        Game.Do("click ToResultBtn");
+        UnityEngine.Random.InitState(1); // the AIs ask again after 3 s, both
+        Game.Do("click PayFailedBtn", "wait 4", "click AcceptBtn");
+        Assert.Equal(0, UserData._instance.CoinNum);
+        Assert.Equal("matchResultDlg", Shown());
+        Assert.Contains("CoinTip", Game.Show());
+    }
+
     // Job 30
     [Fact]
     public void ARematchBothAIsAcceptStartsTheNextRaceWithThemForTwoHundredCoins()
