@@ -240,6 +240,11 @@ public class RankingsDlg : MonoBehaviour
 
     private void CreateWarItem()
     {
+        foreach (var item in warItemList)
+        {
+            Destroy(item);
+        }
+        warItemList.Clear();
         for (int i = 0; i < _WarRankList.Count; i++)
         {
             GameObject item = Instantiate(warRankItem);
@@ -376,7 +381,7 @@ public class RankingsDlg : MonoBehaviour
                     {
                         rankData.score = 0;
                     }
-                    if (rankList[i]["level"] != null)
+                    if (rankList[i]["level"] != null && int.Parse(rankList[i]["level"].ToString()) < UserData._instance._LevelInfoList.Count-1)
                     {
                         rankData.level = int.Parse(rankList[i]["level"].ToString());
                     }
@@ -403,7 +408,7 @@ public class RankingsDlg : MonoBehaviour
                     _WarRankList.Add(rankData);
                 }
 
-                if (warRankParent.transform.childCount<1)
+                if (warItemList.Count != _WarRankList.Count)
                 {
                     CreateWarItem();
                 }

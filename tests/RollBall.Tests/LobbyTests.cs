@@ -214,6 +214,14 @@ public class LobbyTests
         Game.Do("click pointRankBtn");
         Assert.True(rankings.pointRankView.activeSelf);
         Assert.False(rankings.warRankView.activeSelf);
+
+        // reopened after a third device's tier record: the longer war list is shown in full
+        Game.Do("toggle SetBtn");
+        Post(url, "{\"rpc\":104,\"deviceID\":\"dan\",\"type\":0,\"level\":3,\"starsNum\":1,\"score\":10}");
+        Game.Do("toggle RankingBtn");
+        Game.Settle(() => rankings.warRankParent.childCount == 3);
+        Game.Do("click warRankBtn");
+        Assert.Equal("1,,黄金,1,2,Bob,白银,3,3,Cid,青铜,1", Texts(rankings.warRankParent));
     }
 
     [Fact]
