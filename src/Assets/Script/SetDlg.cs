@@ -153,7 +153,6 @@ public class SetDlg : MonoBehaviour
         {
             if (result != null)
             {
-                result = "1";
                 if (result.ToString() == "1")
                 {
                     tipMsg.text = "修改成功！";

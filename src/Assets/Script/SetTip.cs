@@ -100,7 +100,6 @@ public class SetTip : MonoBehaviour
         {
             if (result != null)
             {
-                result = "1";
                 if (result.ToString() == "1")
                 {
                     tipMsg.text = "修改成功！";
