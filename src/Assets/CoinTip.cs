@@ -23,12 +23,10 @@ public class CoinTip : MonoBehaviour
         {
             //点击提示框X号
             case "ReturnBtn":
-                AudioManager.Instance.PlayAudioEffect("Btn");
                 gameObject.SetActive(false);
                 break;
             //点击看视频获得金币按钮
             case "WatchBtn":
-                AudioManager.Instance.PlayAudioEffect("Btn");
                 SDKTool._instan.ShowAd(AdType.Video.ToString(), "1", delegate {
                     UIControl._instance.ShowTips(TipsId.OpenBoxTip);
                     OpenBoxTip._instance.addNum = 200;

@@ -39,7 +39,7 @@ public class Net : MonoBehaviour
     /// </summary>
     public IEnumerator Send(string json, Action<string> callback)
     {
-        UnityWebRequest request = UnityWebRequest.Post(url, json, "application/json");
+        using UnityWebRequest request = UnityWebRequest.Post(url, json, "application/json");
         yield return request.SendWebRequest();
         if (request.result == UnityWebRequest.Result.Success)
         {

@@ -43,7 +43,7 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequestAsyncOperation : AsyncOperation { }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         public enum Result { InProgress, Success, ConnectionError, ProtocolError }
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
@@ -59,6 +59,9 @@ namespace UnityEngine.Networking
         }
 
         public static UnityWebRequest Post(string url, string postData, string contentType) => new UnityWebRequest(url, "POST", postData);
+
+        // Releases the request (Unity frees its native handlers here).
+        public void Dispose() => request.Dispose();
 
         // The request runs off the frame loop; the operation completes at the end of a frame once it has answered.
         public UnityWebRequestAsyncOperation SendWebRequest()

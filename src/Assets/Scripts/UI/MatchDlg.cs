@@ -96,10 +96,10 @@ public class MatchDlg : MonoBehaviour
             }
             AI1._dIndex = b;
             AI1._AIInfo._LevelIndex = (b);
-            int randomBallID = UnityEngine.Random.Range(0, UserData._instance.ballTexture.Count - 1);
+            int randomBallID = UnityEngine.Random.Range(0, UserData._instance.ballTexture.Count);
             while (randomBallID == GameData._instance.GetInt("reallyBallID"))
             {
-                randomBallID = UnityEngine.Random.Range(0, UserData._instance.ballTexture.Count - 1);
+                randomBallID = UnityEngine.Random.Range(0, UserData._instance.ballTexture.Count);
             }
             UIControl._instance.AIPlayers[0].AIreallyBallID = randomBallID;
             UIControl._instance.AIPlayers[0].AIplayer.ballBoom.GetComponentInChildren<ParticleSystem>().startColor = (UserData._instance.ballBoomColors[randomBallID]);
@@ -136,10 +136,10 @@ public class MatchDlg : MonoBehaviour
             }
             UIControl._instance.AIPlayers[1]._dIndex = c;
             UIControl._instance.AIPlayers[1]._AIInfo._LevelIndex = (c);
-            int randomBallID = UnityEngine.Random.Range(0, UserData._instance.ballTexture.Count - 1);
+            int randomBallID = UnityEngine.Random.Range(0, UserData._instance.ballTexture.Count);
             while (randomBallID == GameData._instance.GetInt("reallyBallID") || randomBallID == UIControl._instance.AIPlayers[0].AIreallyBallID)
             {
-                randomBallID = UnityEngine.Random.Range(0, UserData._instance.ballTexture.Count - 1);
+                randomBallID = UnityEngine.Random.Range(0, UserData._instance.ballTexture.Count);
             }
             UIControl._instance.AIPlayers[1].AIreallyBallID = randomBallID;
             UIControl._instance.AIPlayers[1].AIplayer.ballBoom.GetComponentInChildren<ParticleSystem>().startColor = (UserData._instance.ballBoomColors[randomBallID]);
