@@ -72,11 +72,6 @@ namespace LitJson
             }
         }
 
-        public static implicit operator JsonData(string value)
-        {
-            return new JsonData(JsonValue.Create(value));
-        }
-
         // The plain value: numbers as written, strings without quotes, true/false; objects and arrays as JSON text.
         public override string ToString()
         {

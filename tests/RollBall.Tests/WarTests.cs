@@ -382,7 +382,7 @@ public class WarTests
         for (int i = 0; i < 3; i++) Assert.InRange(racers[i].localPosition.z - before[i], 500f, 510f);
         Assert.True(UI.isGame);
 
-        // Issue 28 #11: away 55 s, into the next clock minute, still moves the racers on
+        // away 55 s, into the next clock minute: the racers still move on
         while (DateTime.Now.Second < 5) System.Threading.Thread.Sleep(100);
         before = racers.Select(r => r.localPosition.z).ToArray();
         Game.Do("pause");
