@@ -752,6 +752,9 @@ public class RunDlg : MonoBehaviour
                             else//晋级新的段位
                             {
                                 Debug.LogError("升一段...");
+                                UserData._instance.currentLevel += 1;
+                                UserData._instance.maxScore = UserData._instance._LevelInfoList[UserData._instance.currentLevel + 1].Score;
+                                UserData._instance.maxStarNum = UserData._instance._LevelInfoList[UserData._instance.currentLevel + 1].StartNum;
                                 UserData._instance.currentScore = 0;
                                 myScoreText.text = UserData._instance.currentScore + "/" + UserData._instance.maxScore;
                                 myScoreSlider.value = (float)UserData._instance.currentScore / (float)UserData._instance.maxScore;
@@ -764,7 +767,6 @@ public class RunDlg : MonoBehaviour
                                     }
                                     else starList[i].SetActive(false);
                                 }
-                                UserData._instance.currentLevel += 1;
                                 myLevelImage.sprite = UserData._instance._LevelSprites[UserData._instance.currentLevel];
 
                                 UserData._instance.currentLevelName = UserData._instance._LevelInfoList[UserData._instance.currentLevel + 1].Name;
@@ -845,6 +847,9 @@ public class RunDlg : MonoBehaviour
                             else//晋级新的段位
                             {
                                 Debug.LogError("升一段...");
+                                UserData._instance.currentLevel += 1;
+                                UserData._instance.maxScore = UserData._instance._LevelInfoList[UserData._instance.currentLevel + 1].Score;
+                                UserData._instance.maxStarNum = UserData._instance._LevelInfoList[UserData._instance.currentLevel + 1].StartNum;
                                 UserData._instance.currentScore = 0;
                                 myScoreText.text = UserData._instance.currentScore + "/" + UserData._instance.maxScore;
                                 myScoreSlider.value = (float)UserData._instance.currentScore / (float)UserData._instance.maxScore;
@@ -857,7 +862,6 @@ public class RunDlg : MonoBehaviour
                                     }
                                     else starList[i].SetActive(false);
                                 }
-                                UserData._instance.currentLevel += 1;
                                 myLevelImage.sprite = UserData._instance._LevelSprites[UserData._instance.currentLevel];
 
                                 UserData._instance.currentLevelName = UserData._instance._LevelInfoList[UserData._instance.currentLevel + 1].Name;
@@ -1084,7 +1088,7 @@ public class RunDlg : MonoBehaviour
                         else
                         {
                             Debug.LogError("掉一颗星...");
-                            UserData._instance.currentScore = UserData._instance.maxScore - Mathf.Abs(UserData._instance.currentScore + Player._instance.myScore);//从满值减去...
+                            UserData._instance.currentScore = UserData._instance.maxScore - Mathf.Abs(UserData._instance.currentScore);//从满值减去...
                             myScoreText.text = UserData._instance.currentScore + "/" + UserData._instance.maxScore;
                             myScoreSlider.value = (float)UserData._instance.currentScore / (float)UserData._instance.maxScore;
                             UserData._instance.currentStarNum -= 1;//掉一颗星

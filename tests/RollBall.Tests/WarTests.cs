@@ -165,7 +165,7 @@ public class WarTests
     }
 
     // The points: +30 first, -10 second, -20 third; +15 when the player alone has finished, -10 when not finished. The
-    // first case's +45 takes 青铜 with all 3 stars past its 40 points: LevelUpTip shows 白银.
+    // first case's +45 takes 青铜 with all 3 stars past its 40 points: LevelUpTip shows 白银, the 40 left count to its 50.
     [Fact]
     public void RacePointsGoByPlaceAndFinish()
     {
@@ -176,8 +176,20 @@ public class WarTests
         Assert.Contains("LevelUpTip: levelName=白银", Game.Show());
         Assert.Equal(2, UserData._instance.currentLevel);
         Assert.Equal("白银", RunDlg._instance.myLevelText.text);
+        Assert.Equal((0, 40, "40/50"), (UserData._instance.currentStarNum, UserData._instance.currentScore, RunDlg._instance.myScoreText.text));
         Ends(10, false, true, -30, "对战第三名-20积分", "未完成-10积分");
         Ends(25, true, true, -10, "对战第二名-10积分", null);
+    }
+
+    // A penalty past 0 takes one star once: 5 of the 30 to 0, then 25 from 白银's full 50
+    [Fact]
+    public void APenaltyPastZeroTakesAStarAndTheRestFromTheFullScore()
+    {
+        Lobby(1000, tier: 2, stars: 2, score: 5);
+        ToRace();
+        Ends(10, false, true, -30, "对战第三名-20积分", "未完成-10积分");
+        Engine.Run(1);
+        Assert.Equal((2, 1, 25, "25/50"), (UserData._instance.currentLevel, UserData._instance.currentStarNum, UserData._instance.currentScore, RunDlg._instance.myScoreText.text));
     }
 
     static void Ends(float mine, bool iFinished, bool aiFinished, int points, string place, string finish)
