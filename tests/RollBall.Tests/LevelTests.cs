@@ -320,7 +320,8 @@ public class LevelTests
         Assert.True(Ball.daojishi.activeSelf);
     }
 
-    // Issue 5, the pool as RoadControl and ObstacleControl use it: a rebuilt road takes back the same obstacles
+    // Issue 5, the pool as RoadControl and ObstacleControl use it: a rebuilt road takes back the same obstacles, and lists
+    // only them
     [Fact]
     public void RebuiltRoadsReuseTheirObstaclesFromThePool()
     {
@@ -334,5 +335,6 @@ public class LevelTests
         Game.Do("click GetReward", "wait 1", "click CloseBtn", "click StartTeachBtn");
         Assert.Same(teach, RoadControl._instance.createRoadList[1].GetComponent<Roadtem>());
         Assert.Equal(before, spawned());
+        Assert.Equal(before, teach.obsList);
     }
 }

@@ -44,6 +44,7 @@ public class Roadtem : Pooled_BehaviorUnit
         {
             obsList[i].restore();
         }
+        obsList = new List<Obstem>();
         obsTransList = new List<Transform>();
         base.restore();
     }
