@@ -228,7 +228,8 @@ public class LevelTests
         Assert.StartsWith("road_2_", RoadControl._instance.createRoadList[1].name);
     }
 
-    // A slower time keeps the record and shows no tip; the finish still unlocks the next level
+    // A slower time keeps the record and shows no tip; the finish still unlocks the next level. On the way, at z 600, the
+    // road's colour change has come to rest on one of its colours.
     [Fact]
     public void ASlowerFinishKeepsTheBestTime()
     {
@@ -243,6 +244,8 @@ public class LevelTests
         Assert.DoesNotContain("NewRewardTip", shown);
         Assert.Equal(20.5f, GameData._instance.GetFloat("point_1", 0));
         Assert.Equal(2, GameData._instance.GetInt("MaxPointID"));
+        Color road = MaterialControl._instance.roadMaterial.color;
+        Assert.Contains(MaterialControl._instance.colorList, c => (c.r, c.g, c.b) == (road.r, road.g, road.b));
     }
 
     // Job 23: without speeding up the 60 s of level 1 run out before the end

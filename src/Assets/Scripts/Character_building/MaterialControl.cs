@@ -114,11 +114,11 @@ public class MaterialControl : MonoBehaviour
         {
             if (currentSceneColor != changeSceneColor)
             {
-                if (currentSceneColor.r < changeSceneColor.r)
+                if (currentSceneColor.r < changeSceneColor.r - changeValue)
                 {
                     currentSceneColor.r += changeValue;
                 }
-                else if (currentSceneColor.r > changeSceneColor.r)
+                else if (currentSceneColor.r > changeSceneColor.r + changeValue)
                 {
                     currentSceneColor.r -= changeValue;
                 }
@@ -126,11 +126,11 @@ public class MaterialControl : MonoBehaviour
                 {
                     currentSceneColor.r = changeSceneColor.r;
                 }
-                if (currentSceneColor.g < changeSceneColor.g)
+                if (currentSceneColor.g < changeSceneColor.g - changeValue)
                 {
                     currentSceneColor.g += changeValue;
                 }
-                else if (currentSceneColor.g > changeSceneColor.g)
+                else if (currentSceneColor.g > changeSceneColor.g + changeValue)
                 {
                     currentSceneColor.g -= changeValue;
                 }
@@ -138,11 +138,11 @@ public class MaterialControl : MonoBehaviour
                 {
                     currentSceneColor.g = changeSceneColor.g;
                 }
-                if (currentSceneColor.b < changeSceneColor.b)
+                if (currentSceneColor.b < changeSceneColor.b - changeValue)
                 {
                     currentSceneColor.b += changeValue;
                 }
-                else if (currentSceneColor.b > changeSceneColor.b)
+                else if (currentSceneColor.b > changeSceneColor.b + changeValue)
                 {
                     currentSceneColor.b -= changeValue;
                 }
@@ -155,11 +155,11 @@ public class MaterialControl : MonoBehaviour
             }
             if (currentColor != changeColor)
             {
-                if (currentColor.r < changeColor.r)
+                if (currentColor.r < changeColor.r - changeValue)
                 {
                     currentColor.r += changeValue;
                 }
-                else if (currentColor.r > changeColor.r)
+                else if (currentColor.r > changeColor.r + changeValue)
                 {
                     currentColor.r -= changeValue;
                 }
@@ -167,11 +167,11 @@ public class MaterialControl : MonoBehaviour
                 {
                     currentColor.r = changeColor.r;
                 }
-                if (currentColor.g < changeColor.g)
+                if (currentColor.g < changeColor.g - changeValue)
                 {
                     currentColor.g += changeValue;
                 }
-                else if (currentColor.g > changeColor.g)
+                else if (currentColor.g > changeColor.g + changeValue)
                 {
                     currentColor.g -= changeValue;
                 }
@@ -179,11 +179,11 @@ public class MaterialControl : MonoBehaviour
                 {
                     currentColor.g = changeColor.g;
                 }
-                if (currentColor.b < changeColor.b)
+                if (currentColor.b < changeColor.b - changeValue)
                 {
                     currentColor.b += changeValue;
                 }
-                else if (currentColor.b > changeColor.b)
+                else if (currentColor.b > changeColor.b + changeValue)
                 {
                     currentColor.b -= changeValue;
                 }
@@ -197,11 +197,11 @@ public class MaterialControl : MonoBehaviour
             }
             if (currentEmission != changeEmission)
             {
-                if (currentEmission.r < changeEmission.r)
+                if (currentEmission.r < changeEmission.r - changeValue)
                 {
                     currentEmission.r += changeValue;
                 }
-                else if (currentEmission.r > changeEmission.r)
+                else if (currentEmission.r > changeEmission.r + changeValue)
                 {
                     currentEmission.r -= changeValue;
                 }
@@ -209,11 +209,11 @@ public class MaterialControl : MonoBehaviour
                 {
                     currentEmission.r = changeEmission.r;
                 }
-                if (currentEmission.g < changeEmission.g)
+                if (currentEmission.g < changeEmission.g - changeValue)
                 {
                     currentEmission.g += changeValue;
                 }
-                else if (currentEmission.g > changeEmission.g)
+                else if (currentEmission.g > changeEmission.g + changeValue)
                 {
                     currentEmission.g -= changeValue;
                 }
@@ -221,11 +221,11 @@ public class MaterialControl : MonoBehaviour
                 {
                     currentEmission.g = changeEmission.g;
                 }
-                if (currentEmission.b < changeEmission.b)
+                if (currentEmission.b < changeEmission.b - changeValue)
                 {
                     currentEmission.b += changeValue;
                 }
-                else if (currentEmission.b > changeEmission.b)
+                else if (currentEmission.b > changeEmission.b + changeValue)
                 {
                     currentEmission.b -= changeValue;
                 }
@@ -233,9 +233,9 @@ public class MaterialControl : MonoBehaviour
                 {
                     currentEmission.b = changeEmission.b;
                 }
-                roadMaterial.SetColor("_Emission", currentEmission);
-                pianMaterial.SetColor("_Emission", currentEmission);
-                taxianMaterial.SetColor("_Emission", currentEmission);
+                roadMaterial.SetColor("_EmissionColor", currentEmission);
+                pianMaterial.SetColor("_EmissionColor", currentEmission);
+                taxianMaterial.SetColor("_EmissionColor", currentEmission);
             }
             if (currentSceneColor == changeSceneColor && currentColor == changeColor && currentEmission == changeEmission)
             {
