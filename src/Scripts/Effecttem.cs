@@ -32,6 +32,7 @@ public class Effecttem : Pooled_BehaviorUnit
     //实例结束时执行
     public override void restore()
     {
+        t = 0;
         base.restore();
     }
 

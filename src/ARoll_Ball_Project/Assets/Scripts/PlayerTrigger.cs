@@ -226,12 +226,20 @@ public class PlayerTrigger : MonoBehaviour
                 Player._instance.isSpeedDown = false;
                 Player._instance.isSpeedDownOver = false;
 
-                AudioManager.Instance.PlayAudioEffect("jiasu");
+                if (isPlaying == false)
+                {
+                    AudioManager.Instance.PlayAudioEffect("jiasu");
+                    isPlaying = true;
+                }
             }
             else
 
             {
                 Player._instance.isClickOnce = false;
+                if (Input.touchCount == 0)
+                {
+                    isPlaying = false;
+                }
             }
         }
         
@@ -1685,6 +1693,7 @@ public class PlayerTrigger : MonoBehaviour
                             coin0.gameObject.layer = Layer.coin;
                             coin0.transform.GetChild(0).gameObject.layer = Layer.coin;
                             coin0.transform.parent = null;
+                            mySequence.Kill();
                             coin0.transform.localScale = new Vector3(1, 1, 1);
 
                             coin0.restore();
@@ -1792,6 +1801,7 @@ public class PlayerTrigger : MonoBehaviour
                             coin0.gameObject.layer = Layer.coin;
                             coin0.transform.GetChild(0).gameObject.layer = Layer.coin;
                             coin0.transform.parent = null;
+                            mySequence.Kill();
                             coin0.transform.localScale = new Vector3(1, 1, 1);
 
                             coin0.restore();

@@ -263,7 +263,6 @@ public class ResultDlg : MonoBehaviour
     /// </summary>
     public void onBtnLisenter(Button button)
     {
-        AudioManager.Instance.PlayAudioEffect("Btn");
         switch (button.name)
         {
             //任意金币开启
@@ -472,6 +471,8 @@ public class ResultDlg : MonoBehaviour
             JsonData rankLists = jsonData["msgs"]["rankLists"];
             if (rankLists != null)
             {
+                FirstName.text = SecondName.text = ThirdName.text = string.Empty;
+                FirstScore.text = SecondScore.text = ThirdScore.text = string.Empty;
                 if (rankLists.Count == 0)
                 {
                     return;

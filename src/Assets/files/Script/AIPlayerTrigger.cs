@@ -1139,6 +1139,7 @@ public class AIPlayerTrigger : MonoBehaviour
                     tailObj.SetActive(false);
                     jiasuEffect.SetActive(false);
                     ballBoom.SetActive(true);
+                    other.gameObject.GetComponent<Obstem>().restore();
                     StartCoroutine(AIPlayer.ReliveAI());
                     _rotateControlBall.gameObject.SetActive(false);
                     AIPlayer.zhaozi.SetActive(false);

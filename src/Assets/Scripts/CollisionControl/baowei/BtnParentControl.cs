@@ -74,7 +74,7 @@ public class BtnParentControl : MonoBehaviour {
             baowei.transform.localPosition = new Vector3(0, posY, 0);
            
             posY += 180f;
-            baowei.transform.localRotation = new Quaternion(0, 0, 0,0 );
+            baowei.transform.localRotation = Quaternion.identity;
             createBtnList.Add(baowei.gameObject);
             
         }
@@ -100,7 +100,7 @@ public class BtnParentControl : MonoBehaviour {
             baowei.transform.localPosition = new Vector3(0, posY, 0);
            
             posY += 180f;
-            baowei.transform.localRotation = new Quaternion(0, 0, 0, 0);
+            baowei.transform.localRotation = Quaternion.identity;
             createBtnList.Add(baowei.gameObject);
 
 
