@@ -69,7 +69,7 @@ public class EffectControl : BaseBehavior
         tuhao.gameObject.SetActive(true);
         tuhao.transform.position = target.position;
         tuhao.transform.localScale = new Vector3(1f, 1f, 1f);
-        createEffectList.Add(tuhao.gameObject);
+        if (!createEffectList.Contains(tuhao.gameObject)) createEffectList.Add(tuhao.gameObject);
         return tuhao;
     }
 }

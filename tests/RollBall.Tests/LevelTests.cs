@@ -126,7 +126,7 @@ public class LevelTests
         Assert.False(effect.activeSelf);
         Game.Do("wait 2");
         Assert.Equal(2, Ball.GetCoinNum);
-        Assert.Equal(new[] { effect, effect }, EffectControl._instance.createEffectList);
+        Assert.Equal(new[] { effect }, EffectControl._instance.createEffectList);
         Assert.True(effect.activeSelf);
         Assert.Equal(72f, Ball.moveSpeed);
         Game.Do("wait 9.5");
@@ -245,6 +245,7 @@ public class LevelTests
         Assert.Equal(20.5f, GameData._instance.GetFloat("point_1", 0));
         Assert.Equal(2, GameData._instance.GetInt("MaxPointID"));
         Color road = MaterialControl._instance.roadMaterial.color;
+        Assert.False(MaterialControl._instance.isChangeColor);
         Assert.Contains(MaterialControl._instance.colorList, c => (c.r, c.g, c.b) == (road.r, road.g, road.b));
     }
 

@@ -88,6 +88,8 @@ public static partial class GameScene
         material.colorList = new List<Color> { Color.red, Color.yellow, Color.white };
         material.emissionList = new List<Color> { Color.red, Color.yellow, Color.white };
         material.sceneColorList = new List<Color> { Color.black, Color.white, Color.red };
+        material.defaultColor = material.emissionColor = Color.white;
+        material.sceneDefaultColor = Color.black;
 
         SDKTool sdk = Wire(Add<SDKTool>("SDKTool", root));
 
