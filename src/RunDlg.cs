@@ -191,7 +191,6 @@ public class RunDlg : MonoBehaviour
     public Text coinText;
     [Header("游戏次数")]
     public int gameTimes;
-    float step;
     int num0;
 
     string str1 = string.Empty;
@@ -203,7 +202,6 @@ public class RunDlg : MonoBehaviour
 
     void Start()
     {
-        step = 1;
         PauseUI.SetActive(false);
         ButtonObj.SetActive(false);
         diamond_Coin.SetActive(false);

@@ -129,7 +129,6 @@ public class CheckpointRunDlg : MonoBehaviour
 
     [Header("整段道路的长度")]
     public float Distance;
-    private float step;
     public int num0 = 0;
     public float _fNum = 0;
     private String str1 = String.Empty;
@@ -149,7 +148,6 @@ public class CheckpointRunDlg : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        step = 1;
         PauseUI.SetActive(false);
         ButtonObj.SetActive(false);
         diamond_Coin.SetActive(false);
