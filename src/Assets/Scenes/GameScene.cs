@@ -91,7 +91,7 @@ public static partial class GameScene
         material.defaultColor = material.emissionColor = Color.white;
         material.sceneDefaultColor = Color.black;
 
-        SDKTool sdk = Wire(Add<SDKTool>("SDKTool", root));
+        Wire(Add<SDKTool>("SDKTool", root));
 
         EffectControl effects = Add<EffectControl>("EffectControl", root);
         foreach (string name in new[] { "tiaobanEffect", "coinEffect", "boomEffect" })
@@ -103,8 +103,7 @@ public static partial class GameScene
 
         ObstacleControl obstacles = Add<ObstacleControl>("ObstacleControl", root);
         obstacles.obsPrefabList = Obstacles();
-        RoadControl roads = Add<RoadControl>("RoadControl", root);
-        Roads(roads);
+        Roads(Add<RoadControl>("RoadControl", root));
     }
 
     static Player BuildPlayer(Transform root, Transform canvas)
