@@ -11,7 +11,7 @@ namespace DG.Tweening
     {
         public static TweenerCore<Vector3, Vector3, VectorOptions> DOScale(this Transform target, Vector3 endValue, float duration)
         {
-            Vector3 from = new Vector3(0f, 0f, 0f);
+            Vector3 from = Vector3.zero;
             return DOTween.Play(new TweenerCore<Vector3, Vector3, VectorOptions>(target, duration,
                 () => from = target.localScale,
                 t => target.localScale = Vector3.LerpUnclamped(from, endValue, t)));
@@ -24,7 +24,7 @@ namespace DG.Tweening
 
         public static TweenerCore<Quaternion, Vector3, QuaternionOptions> DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
-            Vector3 from = new Vector3(0f, 0f, 0f);
+            Vector3 from = Vector3.zero;
             Vector3 to = endValue;
             return DOTween.Play(new TweenerCore<Quaternion, Vector3, QuaternionOptions>(target, duration,
                 () =>
