@@ -4,7 +4,7 @@ using com.cloud.sdk.controls;
 using UnityEngine;
 using Xunit;
 
-// Jobs 18-25, level mode: the ball runs the road built from the level's pieces (coins and pick-ups in the middle
+// Level mode: the ball runs the road built from the level's pieces (coins and pick-ups in the middle
 // lane, obstacles in the side lanes at 60 and 190 of each piece of 300; the first piece starts at z 20) and meets them
 // through the triggers.
 public class LevelTests
@@ -30,7 +30,6 @@ public class LevelTests
     // The pass condition closed, the 3-2-1 countdown, and the first half second of the run, in which keys are not read.
     static void Run() => Game.Do("click CloseCondition", "wait 3.7");
 
-    // Job 18
     [Fact]
     public void StartingALevelBuildsItsPiecesAndTheBallRunsAfterTheCountdownWithTheChosenProp()
     {
@@ -77,7 +76,7 @@ public class LevelTests
         Assert.True(Ball.des);
     }
 
-    // Job 19, and lane changes stop at the outer lanes
+    // Lane changes stop at the outer lanes
     [Fact]
     public void KeysAndSwipesChangeLaneUpToTheOuterLanesAndHoldingWSpeedsUp()
     {
@@ -112,7 +111,7 @@ public class LevelTests
         }
     }
 
-    // Job 20: pieces road_1_2 (speed belt at 145) then road_1_1 (mud at 445); coins at 50, 110, 180, 240, 350, 410. A coin's
+    // Pieces road_1_2 (speed belt at 145) then road_1_1 (mud at 445); coins at 50, 110, 180, 240, 350, 410. A coin's
     // effect comes from EffectControl's pool, goes back after 2 s and is taken again by the next coin.
     [Fact]
     public void TheBallPicksUpCoinsAndMeetsTheSpeedBeltAndTheMud()
@@ -138,7 +137,7 @@ public class LevelTests
         Assert.Contains("coinText=6", Game.Show());
     }
 
-    // Job 21: in the left lane the start shield takes the obstacle at 80, the one at 210 kills; the relive point before it is 170
+    // In the left lane the start shield takes the obstacle at 80, the one at 210 kills; the relive point before it is 170
     [Fact]
     public void AHitGoesToReliveAndAVideoContinuesFromTheLastRelivePoint()
     {
@@ -146,7 +145,7 @@ public class LevelTests
         Run();
         Game.Do("wait 1", "press A", "wait 7");
         Assert.True(Ball.des);
-        Assert.Contains("getVibrations 100 True", SDKController.Calls); // job 33: the hit vibrates through the SDK
+        Assert.Contains("getVibrations 100 True", SDKController.Calls); // the hit vibrates through the SDK
         Assert.Equal(DlgId.checkpointRunDlg, Shown);
         Game.Do("wait 1.5");
         Assert.Equal(DlgId.reliveDlg, Shown);
@@ -195,7 +194,6 @@ public class LevelTests
         Assert.Equal(DlgId.mainDlg, Shown);
     }
 
-    // Job 22
     [Fact]
     public void TheFinishShowsTheTimeSavesAndUploadsTheRecordUnlocksTheNextLevelAndCreditsTheCoins()
     {
@@ -249,7 +247,7 @@ public class LevelTests
         Assert.Contains(MaterialControl._instance.colorList, c => (c.r, c.g, c.b) == (road.r, road.g, road.b));
     }
 
-    // Job 23: without speeding up the 60 s of level 1 run out before the end
+    // Without speeding up the 60 s of level 1 run out before the end
     [Fact]
     public void FiveSecondsBeforeTheLimitACountdownShowsAndAtTheLimitTheRunEnds()
     {
@@ -270,7 +268,6 @@ public class LevelTests
         Assert.Equal(1, GameData._instance.GetInt("MaxPointID"));
     }
 
-    // Job 24
     [Fact]
     public void PauseStopsTheRunGoOnCountsDownAndReturnGoesToTheLobby()
     {
@@ -299,7 +296,7 @@ public class LevelTests
         Assert.Equal(0f, Z);
     }
 
-    // Job 25: the teach panels stop the game until the asked move; a death restarts the tutorial
+    // The teach panels stop the game until the asked move; a death restarts the tutorial
     [Fact]
     public void TheTutorialWaitsForTheAskedMoveAndRestartsAfterADeath()
     {
@@ -324,7 +321,7 @@ public class LevelTests
         Assert.True(Ball.daojishi.activeSelf);
     }
 
-    // Issue 5, the pool as RoadControl and ObstacleControl use it: a rebuilt road takes back the same obstacles, and lists
+    // The pool as RoadControl and ObstacleControl use it: a rebuilt road takes back the same obstacles, and lists
     // only them
     [Fact]
     public void RebuiltRoadsReuseTheirObstaclesFromThePool()

@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 1: the start, through the Loading and Game scenes as the host joins them.
+// The start, through the Loading and Game scenes as the host joins them.
 public class StartTests
 {
     [Fact]

@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 2-10: the lobby (daily reward, settings, avatar, nickname, rankings, level choice, tips, exit), job 32's sound
+// The lobby (daily reward, settings, avatar, nickname, rankings, level choice, tips, exit), the sound
 // through the settings, and the ranking server (started in-process) as SetDlg and RankingsDlg reach it through Net.
 public class LobbyTests
 {
@@ -99,7 +99,7 @@ public class LobbyTests
         Assert.Equal(150, GameData._instance.GetInt("Coin"));
     }
 
-    // Job 4, and job 32: a click's clip by name on a pooled audio item; the items go back to the pool after 5 s and are taken
+    // A click's clip by name on a pooled audio item; the items go back to the pool after 5 s and are taken
     // again; the countdown's voices.
     [Fact]
     public void SettingsSaveMusicSoundAndShockAndMuteTheAudio()

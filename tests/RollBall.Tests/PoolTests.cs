@@ -6,7 +6,7 @@ using Xunit;
 // The object pool as the tap-tiles board uses it (the coin effects' and the obstacles' pools are met in LevelTests).
 public class PoolTests
 {
-    // Job 34, the tap-tiles board (its own scene): rows of four tiles, one black, taken from and given back to the pool.
+    // The tap-tiles board (its own scene): rows of four tiles, one black, taken from and given back to the pool.
     [Fact]
     public void TilesBoardRefillsAndResetsWithPooledRows()
     {

@@ -3,7 +3,7 @@ using com.cloud.sdk.controls;
 using UnityEngine;
 using Xunit;
 
-// Jobs 11-17: the skin shop (toggle "TypeBtn"), its wheel and props, and coins by video, through the Game scene.
+// The skin shop (toggle "TypeBtn"), its wheel and props, and coins by video, through the Game scene.
 public class ShopTests
 {
     static void OpenShop(int coins = 0, int fragments = 0)
@@ -16,7 +16,7 @@ public class ShopTests
 
     static bool Owned(int id) => GameData._instance.GetBool("Player" + id) && ConfigList._instance.RoleConfig.GetInfo(id).Have == 1;
 
-    // Job 11: an owned skin is selected and saved, and the ball wears it; an unowned one is only previewed.
+    // An owned skin is selected and saved, and the ball wears it; an unowned one is only previewed.
     [Fact]
     public void ClickingAnOwnedSkinSelectsItAndDressesTheBall()
     {
@@ -29,7 +29,7 @@ public class ShopTests
         Assert.Same(UserData._instance.ballTexture[2], UserData._instance.ball.mainTexture);
     }
 
-    // Job 12: too few coins -> CoinTip and nothing bought; enough -> coins - Price, owned under both names, selected.
+    // Too few coins -> CoinTip and nothing bought; enough -> coins - Price, owned under both names, selected.
     [Fact]
     public void BuyingASkinTakesItsPriceOrShowsCoinTip()
     {
@@ -47,7 +47,7 @@ public class ShopTests
         Assert.Equal(1, UserData._instance.reallyBallID);
     }
 
-    // Job 13: too few fragments -> NoSkinTip, whose video gives 5 fragments by OpenBoxTip; 10 unlock the skin.
+    // Too few fragments -> NoSkinTip, whose video gives 5 fragments by OpenBoxTip; 10 unlock the skin.
     [Fact]
     public void UnlockingASkinTakesTenFragmentsOrShowsNoSkinTip()
     {
@@ -68,7 +68,7 @@ public class ShopTests
         Assert.Equal(3, UserData._instance.chooseBallID);
     }
 
-    // Job 14: in random mode each return to the lobby dresses the ball in an owned skin, a bought one included.
+    // In random mode each return to the lobby dresses the ball in an owned skin, a bought one included.
     [Fact]
     public void RandomModePicksOnlyOwnedSkinsOnEachReturnToTheLobby()
     {
@@ -88,7 +88,7 @@ public class ShopTests
         Assert.Equal(new HashSet<int> { 0, 1 }, picked);
     }
 
-    // Job 15: the wheel lands on a skin, takes 1800 coins, and the won skin is selected, then owned under both names and
+    // The wheel lands on a skin, takes 1800 coins, and the won skin is selected, then owned under both names and
     // shown owned after a restart, where no other skin but the first is owned.
     [Fact]
     public void WheelTakes1800CoinsAndGivesTheLandedSkin()
@@ -110,7 +110,7 @@ public class ShopTests
         Assert.False(Host.Find<TypeBallBtn>("皮肤" + won).notHave.activeSelf);
     }
 
-    // Job 16: props for 100 coins (too few -> CoinTip) or a video; a video gives a fragment through OpenBoxTip.
+    // Props for 100 coins (too few -> CoinTip) or a video; a video gives a fragment through OpenBoxTip.
     [Fact]
     public void PropsAreBoughtWithCoinsOrVideosAndAFragmentByVideo()
     {
@@ -127,7 +127,7 @@ public class ShopTests
         Assert.Equal(1, GameData._instance.GetInt("Skin"));
     }
 
-    // Job 17 and the SDK stand-in: CoinTip "WatchBtn" -> a video -> OpenBoxTip with 200 coins, credited on its close.
+    // The SDK stand-in: CoinTip "WatchBtn" -> a video -> OpenBoxTip with 200 coins, credited on its close.
     [Fact]
     public void CoinTipVideoGives200CoinsThroughOpenBoxTip()
     {

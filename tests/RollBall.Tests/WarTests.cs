@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 26-31, war mode: ready, matchmaking, the race against the two AI balls, the match result, the rematch, the
+// War mode: ready, matchmaking, the race against the two AI balls, the match result, the rematch, the
 // app in the background; the AIPlayer's rules and the tier record across a restart. Through the Game scene.
 public class WarTests
 {
@@ -59,7 +59,6 @@ public class WarTests
 
     static string Shown() => UI.dlgList[(int)UI.GetDlgId()].name;
 
-    // Job 26
     [Fact]
     public void ReadyShowsTheTierLadderAndStartRankBtnPaysTheEntry()
     {
@@ -100,7 +99,6 @@ public class WarTests
         Assert.Equal(150, UserData._instance.CoinNum);
     }
 
-    // Job 27
     [Fact]
     public void MatchmakingPicksTwoNamedOpponentsCountsDownBuildsTheWarTrackAndOpensTheRace()
     {
@@ -135,7 +133,7 @@ public class WarTests
             }
     }
 
-    // Job 28, and the AIPlayers of issue 8 started by UIControl.StartGame: they run forward and get a speed.
+    // The AIPlayers started by UIControl.StartGame run forward and get a speed.
     [Fact]
     public void RaceRunsThePlayerAndBothAIsToTheEndAndScoresThePlaceBySpeed()
     {
@@ -205,7 +203,7 @@ public class WarTests
         if (finish != null) Assert.Equal(finish, RunDlg._instance.isFnishText.text);
     }
 
-    // Job 29, a loss paid (never below 0 coins), and the tier record of issue 6 read back after a restart.
+    // A loss paid (never below 0 coins), and the tier record read back after a restart.
     [Fact]
     public void MatchResultShowsThePodiumTakesTheLossAndSavesAndUploadsTheTier()
     {
@@ -253,7 +251,7 @@ public class WarTests
         return JsonNode.Parse(answer.Content.ReadAsStringAsync().Result)["msgs"];
     }
 
-    // Job 29's win, then job 30's invitation from the AIs accepted.
+    // A win, then the AIs' invitation accepted.
     [Fact]
     public void AWinPaysThreeHundredThenAnAIsInvitationIsAccepted()
     {
@@ -275,7 +273,7 @@ public class WarTests
         Assert.True(AI(0).gameObject.activeSelf && AI(1).gameObject.activeSelf);
     }
 
-    // Job 30: the AIs' invitation accepted with too few coins shows CoinTip and takes nothing.
+    // The AIs' invitation accepted with too few coins shows CoinTip and takes nothing.
     [Fact]
     public void AnInvitationAcceptedWithTooFewCoinsShowsCoinTip()
     {
@@ -289,7 +287,6 @@ public class WarTests
         Assert.Contains("CoinTip", Game.Show());
     }
 
-    // Job 30
     [Fact]
     public void ARematchBothAIsAcceptStartsTheNextRaceWithThemForTwoHundredCoins()
     {
@@ -351,7 +348,7 @@ public class WarTests
         Assert.Equal(coins - 200, UserData._instance.CoinNum);
     }
 
-    // Jobs 20, 28, the race's pick-ups: speeding in the middle lane the player takes the batteries (3 a piece, at 20-60)
+    // The race's pick-ups: speeding in the middle lane the player takes the batteries (3 a piece, at 20-60)
     // and its yellow eggs; in the left lane another colour's egg blows the ball up and it relives on the road after the
     // countdown; at 15 batteries the UFO carries it at y 10 over the end line, which finishes the race.
     [Fact]
@@ -381,7 +378,6 @@ public class WarTests
         Assert.Equal("对战第一名+30积分", RunDlg._instance.myRewardText.text);
     }
 
-    // Job 31
     [Fact]
     public void BackgroundUnderAMinuteMovesTheRacersOnLongerEndsTheRace()
     {
@@ -411,7 +407,7 @@ public class WarTests
         Until(() => RunDlg._instance.myRewardText.text != "", 3);
     }
 
-    // Issue 8: an AI without a shield that sees one of the war road's obstacles ahead in its lane slides out of that lane
+    // An AI without a shield that sees one of the war road's obstacles ahead in its lane slides out of that lane
     // and runs on past it. (The AIs steer around every road obstacle: no race reaches an AI's relive.)
     [Fact]
     public void AnAISteersOutOfTheLaneOfARoadObstacleAhead()
