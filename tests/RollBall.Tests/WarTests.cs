@@ -30,7 +30,7 @@ public class WarTests
 
     static void Until(Func<bool> done, float seconds)
     {
-        for (int i = 0; i < seconds * 60 && !done(); i++) Engine.Step();
+        for (int i = 0; i < seconds / Engine.FrameTime && !done(); i++) Engine.Step();
         Assert.True(done());
     }
 
@@ -417,7 +417,7 @@ public class WarTests
         ToRace();
         AIPlayer ai = null;
         Transform obstacle = null;
-        for (int i = 0; i < 60 * 60 && obstacle == null; i++)
+        for (int i = 0; i < 60 / Engine.FrameTime && obstacle == null; i++)
         {
             float[] lanes = UI.AIPlayers.Select(a => a.AIplayer.transform.position.x).ToArray();
             Engine.Step();
