@@ -46,9 +46,9 @@ public static partial class GameScene
     }
 
     // 只在某块UI打开时才能点的按钮移进那块UI
-    static void Into(GameObject ui, Transform dlg, params string[] buttons)
+    static void Into(GameObject part, Transform dlg, params string[] buttons)
     {
-        foreach (string name in buttons) Child<Button>(dlg, name).transform.SetParent(ui.transform, false);
+        foreach (string name in buttons) Child<Button>(dlg, name).transform.SetParent(part.transform, false);
     }
 
     static GameObject MainDialog(Transform canvas)
