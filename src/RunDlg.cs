@@ -191,10 +191,10 @@ public class RunDlg : MonoBehaviour
     public Text coinText;
     [Header("游戏次数")]
     public int gameTimes;
-    int num0;
+    int wholeSeconds;
 
-    string str1 = string.Empty;
-    string str2 = string.Empty;
+    string secondsText = string.Empty;
+    string hundredthsText = string.Empty;
     private void Awake()
     {
         _instance = this;
@@ -376,7 +376,7 @@ public class RunDlg : MonoBehaviour
         if (!UIControl._instance.isEnd && !UIControl._instance.isStart)
         {
             timer += Time.deltaTime;
-            num0 = (int)timer;
+            wholeSeconds = (int)timer;
             int hundredths = (int)(timer % 1 * 100); //秒的小数部分换成两位小数
 
 
@@ -384,24 +384,24 @@ public class RunDlg : MonoBehaviour
 
             if (hundredths < 10)
             {
-                str2 = "0" + hundredths.ToString();
+                hundredthsText = "0" + hundredths.ToString();
             }
             else
             {
-                str2 = hundredths.ToString();
+                hundredthsText = hundredths.ToString();
             }
 
-            if (num0 < 10)
+            if (wholeSeconds < 10)
             {
-                str1 = "0" + num0.ToString();
+                secondsText = "0" + wholeSeconds.ToString();
             }
             else
             {
-                str1 = num0.ToString();
+                secondsText = wholeSeconds.ToString();
             }
 
-            gameTime.text = str1 + ":" + str2;
-            useTimes.text = str1 + ":" + str2;
+            gameTime.text = secondsText + ":" + hundredthsText;
+            useTimes.text = secondsText + ":" + hundredthsText;
 
         }
         coinText.text = UserData._instance.CoinNum.ToString();
