@@ -129,10 +129,10 @@ public class CheckpointRunDlg : MonoBehaviour
 
     [Header("整段道路的长度")]
     public float Distance;
-    public int num0 = 0;
+    public int wholeSeconds = 0;
     public float _fNum = 0;
-    private String str1 = String.Empty;
-    private String str2 = String.Empty;
+    private String secondsText = String.Empty;
+    private String hundredthsText = String.Empty;
     private int lastNum;
 
     private int currentPointID;
@@ -174,7 +174,7 @@ public class CheckpointRunDlg : MonoBehaviour
             RoadControl._instance.CreateEnd();
             UIControl._instance.ShowDlg(DlgId.checkpointRunDlg);
             timer = 0;
-            num0 = 0;
+            wholeSeconds = 0;
             _fNum = 0;
             gameTime.text = "00:00";
             UIControl._instance.HideAIPlayer();
@@ -227,7 +227,7 @@ public class CheckpointRunDlg : MonoBehaviour
         UIControl._instance.timerAnim.gameObject.transform.localScale = new Vector3(1, 1, 1);
         passTeachUI.SetActive(false);
 
-        lastNum = UserData._instance.TimeLimits[currentPointID] - num0;
+        lastNum = UserData._instance.TimeLimits[currentPointID] - wholeSeconds;
         lastTime.text = lastNum + "";
         print(lastNum);
         passTimeT.text = lastNum + "";
@@ -503,28 +503,28 @@ public class CheckpointRunDlg : MonoBehaviour
         if (!Player._instance.des && !UIControl._instance.isEnd && !UIControl._instance.isStart && Time.timeScale == 1)
         {
             timer += Time.deltaTime * 60;
-            num0 = (int)(timer / 60);
+            wholeSeconds = (int)(timer / 60);
             //取两位的小数秒
             int hundredths = (int)(timer % 60 * 100 / 60); //timer按一秒60计，秒内的计数换成两位小数
             if (hundredths < 10)
             {
-                str2 = "0" + hundredths.ToString();
+                hundredthsText = "0" + hundredths.ToString();
             }
             else
             {
-                str2 = hundredths.ToString();
+                hundredthsText = hundredths.ToString();
             }
-            if (num0 < 10)
+            if (wholeSeconds < 10)
             {
-                str1 = "0" + num0;
+                secondsText = "0" + wholeSeconds;
             }
             else
             {
-                str1 = num0.ToString();
+                secondsText = wholeSeconds.ToString();
             }
-            gameTime.text = str1 + ":" + str2;
-            _fNum = num0 + float.Parse(str2) * 0.01f;
-            lastNum = UserData._instance.TimeLimits[currentPointID] - num0;
+            gameTime.text = secondsText + ":" + hundredthsText;
+            _fNum = wholeSeconds + float.Parse(hundredthsText) * 0.01f;
+            lastNum = UserData._instance.TimeLimits[currentPointID] - wholeSeconds;
             lastTime.text = lastNum + "";
             passTimeT.text = lastNum + "";
             if (lastNum <= 10)

@@ -148,7 +148,7 @@ public class ResultDlg : MonoBehaviour
         beishu = 0;
 
         CheckpointRunDlg._instance.timer = 0;
-        CheckpointRunDlg._instance.num0 = 0;
+        CheckpointRunDlg._instance.wholeSeconds = 0;
         CheckpointRunDlg._instance._fNum = 0f;
         ball.gameObject.SetActive(false);
         UIControl._instance.timerAnim.gameObject.SetActive(false);

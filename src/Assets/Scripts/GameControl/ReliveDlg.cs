@@ -115,7 +115,7 @@ public class ReliveDlg : MonoBehaviour
                 RoadControl._instance.CreateEnd();
                 UIControl._instance.ShowDlg(DlgId.checkpointRunDlg);
                 CheckpointRunDlg._instance.timer = 0;
-                CheckpointRunDlg._instance.num0 = 0;
+                CheckpointRunDlg._instance.wholeSeconds = 0;
                 CheckpointRunDlg._instance._fNum = 0;
                 CheckpointRunDlg._instance.gameTime.text = "00:00";
 

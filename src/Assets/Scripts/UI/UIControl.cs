@@ -475,7 +475,7 @@ public class UIControl : MonoBehaviour
                 }
                 ShowDlg(DlgId.checkpointRunDlg);
                 CheckpointRunDlg._instance.timer = 0f;
-                CheckpointRunDlg._instance.num0 = 0;
+                CheckpointRunDlg._instance.wholeSeconds = 0;
                 CheckpointRunDlg._instance._fNum = 0f;
                 CheckpointRunDlg._instance.gameTime.text = "00:00";
                 HideAIPlayer();
@@ -490,7 +490,7 @@ public class UIControl : MonoBehaviour
                 RoadControl._instance.CreateEnd();
                 ShowDlg(DlgId.checkpointRunDlg);
                 CheckpointRunDlg._instance.timer = 0f;
-                CheckpointRunDlg._instance.num0 = 0;
+                CheckpointRunDlg._instance.wholeSeconds = 0;
                 CheckpointRunDlg._instance._fNum = 0f;
                 CheckpointRunDlg._instance.gameTime.text = "00:00";
                 HideAIPlayer();
