@@ -130,7 +130,7 @@ public class CheckpointRunDlg : MonoBehaviour
     [Header("整段道路的长度")]
     public float Distance;
     public int wholeSeconds = 0;
-    public float _fNum = 0;
+    public float elapsedSeconds = 0;
     private String secondsText = String.Empty;
     private String hundredthsText = String.Empty;
     private int lastNum;
@@ -175,7 +175,7 @@ public class CheckpointRunDlg : MonoBehaviour
             UIControl._instance.ShowDlg(DlgId.checkpointRunDlg);
             timer = 0;
             wholeSeconds = 0;
-            _fNum = 0;
+            elapsedSeconds = 0;
             gameTime.text = "00:00";
             UIControl._instance.HideAIPlayer();
         }
@@ -523,7 +523,7 @@ public class CheckpointRunDlg : MonoBehaviour
                 secondsText = wholeSeconds.ToString();
             }
             gameTime.text = secondsText + ":" + hundredthsText;
-            _fNum = wholeSeconds + float.Parse(hundredthsText) * 0.01f;
+            elapsedSeconds = wholeSeconds + float.Parse(hundredthsText) * 0.01f;
             lastNum = UserData._instance.TimeLimits[currentPointID] - wholeSeconds;
             lastTime.text = lastNum + "";
             passTimeT.text = lastNum + "";

@@ -105,10 +105,10 @@ public class LevelTests
         // the clock counts game time in sixtieths of a second, shown in hundredths that never go back
         for (int i = 0; i < 120; i++)
         {
-            float last = Hud._fNum;
+            float last = Hud.elapsedSeconds;
             Engine.Step();
-            Assert.True(Hud._fNum >= last);
-            Assert.InRange(Hud.timer / 60 - Hud._fNum, -0.0001f, 0.0101f);
+            Assert.True(Hud.elapsedSeconds >= last);
+            Assert.InRange(Hud.timer / 60 - Hud.elapsedSeconds, -0.0001f, 0.0101f);
         }
     }
 

@@ -461,7 +461,7 @@ public class Player : MonoBehaviour
             {
                 if (!UIControl._instance.isStart)
                 {
-                    myUseTimes = CheckpointRunDlg._instance._fNum;
+                    myUseTimes = CheckpointRunDlg._instance.elapsedSeconds;
                 }
             }
         }

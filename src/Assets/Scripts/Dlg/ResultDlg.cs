@@ -149,7 +149,7 @@ public class ResultDlg : MonoBehaviour
 
         CheckpointRunDlg._instance.timer = 0;
         CheckpointRunDlg._instance.wholeSeconds = 0;
-        CheckpointRunDlg._instance._fNum = 0f;
+        CheckpointRunDlg._instance.elapsedSeconds = 0f;
         ball.gameObject.SetActive(false);
         UIControl._instance.timerAnim.gameObject.SetActive(false);
 

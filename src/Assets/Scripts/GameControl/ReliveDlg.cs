@@ -116,7 +116,7 @@ public class ReliveDlg : MonoBehaviour
                 UIControl._instance.ShowDlg(DlgId.checkpointRunDlg);
                 CheckpointRunDlg._instance.timer = 0;
                 CheckpointRunDlg._instance.wholeSeconds = 0;
-                CheckpointRunDlg._instance._fNum = 0;
+                CheckpointRunDlg._instance.elapsedSeconds = 0;
                 CheckpointRunDlg._instance.gameTime.text = "00:00";
 
                 //隐藏机器人

@@ -476,7 +476,7 @@ public class UIControl : MonoBehaviour
                 ShowDlg(DlgId.checkpointRunDlg);
                 CheckpointRunDlg._instance.timer = 0f;
                 CheckpointRunDlg._instance.wholeSeconds = 0;
-                CheckpointRunDlg._instance._fNum = 0f;
+                CheckpointRunDlg._instance.elapsedSeconds = 0f;
                 CheckpointRunDlg._instance.gameTime.text = "00:00";
                 HideAIPlayer();
                 break;
@@ -491,7 +491,7 @@ public class UIControl : MonoBehaviour
                 ShowDlg(DlgId.checkpointRunDlg);
                 CheckpointRunDlg._instance.timer = 0f;
                 CheckpointRunDlg._instance.wholeSeconds = 0;
-                CheckpointRunDlg._instance._fNum = 0f;
+                CheckpointRunDlg._instance.elapsedSeconds = 0f;
                 CheckpointRunDlg._instance.gameTime.text = "00:00";
                 HideAIPlayer();
                 break;
