@@ -441,7 +441,7 @@ public class PlayerTrigger : MonoBehaviour
             }
         }
 
-        if ((int)UIControl._instance.gameMode == 0 && isEndShow == false)
+        if (UIControl._instance.gameMode == GameMode.Checkpoint && isEndShow == false)
         {
             if (Player._instance.myUseTimes >= (UserData._instance.TimeLimits[UserData._instance.currentPointID] - 5))
             {
@@ -1082,7 +1082,7 @@ public class PlayerTrigger : MonoBehaviour
             isOff = false;
         }
 
-        if (other.gameObject.layer == Layer.prop && other.tag == "praise" && (int)UIControl._instance.gameMode == 0 && CheckpointRunDlg._instance.praise.gameObject.activeInHierarchy == false)
+        if (other.gameObject.layer == Layer.prop && other.tag == "praise" && UIControl._instance.gameMode == GameMode.Checkpoint && CheckpointRunDlg._instance.praise.gameObject.activeInHierarchy == false)
         {
             isInPraise = true;
             obsV = other.transform.parent.position;
@@ -1275,7 +1275,7 @@ public class PlayerTrigger : MonoBehaviour
 
         if (other.gameObject.layer == Layer.coin)
         {
-            if ((int)UIControl._instance.gameMode == 0)
+            if (UIControl._instance.gameMode == GameMode.Checkpoint)
             {
                 if (UserData._instance.reallyBallID == 10 || UserData._instance.reallyBallID == 6)
                 {
@@ -1463,7 +1463,7 @@ public class PlayerTrigger : MonoBehaviour
             AudioManager.Instance.PlayAudioEffect("caidai");
 
             var pointID = GameData._instance.GetInt("currentPointID", 0);
-            if ((int)UIControl._instance.gameMode == 0)
+            if (UIControl._instance.gameMode == GameMode.Checkpoint)
             {
                 if (pointID == 0)
                 {
@@ -1481,7 +1481,7 @@ public class PlayerTrigger : MonoBehaviour
             anima.Play("FlattenBall");
             End.SetActive(true);
 
-            if ((int)UIControl._instance.gameMode == 0)
+            if (UIControl._instance.gameMode == GameMode.Checkpoint)
             {
                 StartCoroutine(LoadEndinpoint());
             }
