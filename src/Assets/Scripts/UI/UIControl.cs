@@ -157,21 +157,21 @@ public class UIControl : MonoBehaviour
 		DateTime now = DateTime.Now;
 		DateTime dateTime = DateTime.Parse(GameData._instance.GetString("SetTime", DateTime.Now.ToString("o")));
 		TimeSpan timeSpan = now - dateTime;
-		int num = 0;
+		int awaySeconds = 0;
 		if (timeSpan.TotalMinutes >= 1)
 		{
-			num += (int)timeSpan.TotalMinutes * 60;
+			awaySeconds += (int)timeSpan.TotalMinutes * 60;
 		}
 		if (timeSpan.Seconds > 0 && timeSpan.Seconds < 60)
 		{
-			num += timeSpan.Seconds;
+			awaySeconds += timeSpan.Seconds;
 		}
-		if (num < 60)
+		if (awaySeconds < 60)
 		{
-			RunDlg._instance.timer += num;
-			Player._instance.myUseTimes += (float)num;
-			AIPlayers[0].AIUseTimes += (float)num;
-			AIPlayers[1].AIUseTimes += (float)num;
+			RunDlg._instance.timer += awaySeconds;
+			Player._instance.myUseTimes += (float)awaySeconds;
+			AIPlayers[0].AIUseTimes += (float)awaySeconds;
+			AIPlayers[1].AIUseTimes += (float)awaySeconds;
 			float z = RoadControl._instance.roadEndPosfList[RoadControl._instance.roadEndPosfList.Count - 1].transform.position.z;
 			Vector3 localPosition = Player._instance.transform.localPosition;
 			Vector3 localPosition2 = AIPlayers[0].transform.localPosition;
