@@ -169,9 +169,9 @@ public class UIControl : MonoBehaviour
 		if (awaySeconds < 60)
 		{
 			RunDlg._instance.timer += awaySeconds;
-			Player._instance.myUseTimes += (float)awaySeconds;
-			AIPlayers[0].AIUseTimes += (float)awaySeconds;
-			AIPlayers[1].AIUseTimes += (float)awaySeconds;
+			Player._instance.myUseTimes += awaySeconds;
+			AIPlayers[0].AIUseTimes += awaySeconds;
+			AIPlayers[1].AIUseTimes += awaySeconds;
 			float z = RoadControl._instance.roadEndPosfList[RoadControl._instance.roadEndPosfList.Count - 1].transform.position.z;
 			Vector3 localPosition = Player._instance.transform.localPosition;
 			Vector3 localPosition2 = AIPlayers[0].transform.localPosition;
