@@ -172,17 +172,17 @@ public class UIControl : MonoBehaviour
 			Player._instance.myUseTimes += awaySeconds;
 			AIPlayers[0].AIUseTimes += awaySeconds;
 			AIPlayers[1].AIUseTimes += awaySeconds;
-			float z = RoadControl._instance.roadEndPosfList[RoadControl._instance.roadEndPosfList.Count - 1].transform.position.z;
-			Vector3 localPosition = Player._instance.transform.localPosition;
-			Vector3 localPosition2 = AIPlayers[0].transform.localPosition;
-			Vector3 localPosition3 = AIPlayers[1].transform.localPosition;
-			if (localPosition.z <= z - 1000f)
+			float endZ = RoadControl._instance.roadEndPosfList[RoadControl._instance.roadEndPosfList.Count - 1].transform.position.z;
+			Vector3 playerPosition = Player._instance.transform.localPosition;
+			Vector3 ai1Position = AIPlayers[0].transform.localPosition;
+			Vector3 ai2Position = AIPlayers[1].transform.localPosition;
+			if (playerPosition.z <= endZ - 1000f)
 			{
-				Player._instance.transform.localPosition = new Vector3(0f, 0f, localPosition.z + 500f);
+				Player._instance.transform.localPosition = new Vector3(0f, 0f, playerPosition.z + 500f);
 			}
-			else if (localPosition.z <= z - 500f)
+			else if (playerPosition.z <= endZ - 500f)
 			{
-				Player._instance.transform.localPosition = new Vector3(0f, 0f, localPosition.z + 200f);
+				Player._instance.transform.localPosition = new Vector3(0f, 0f, playerPosition.z + 200f);
 			}
 			else
 			{
@@ -204,13 +204,13 @@ public class UIControl : MonoBehaviour
 					RunDlg._instance.Refresh();
 				}));
 			}
-			if (localPosition2.z <= z - 1000f)
+			if (ai1Position.z <= endZ - 1000f)
 			{
-				AIPlayers[0].transform.localPosition = new Vector3(0f, 0f, localPosition2.z + 500f);
+				AIPlayers[0].transform.localPosition = new Vector3(0f, 0f, ai1Position.z + 500f);
 			}
-			else if (localPosition2.z <= z - 500f)
+			else if (ai1Position.z <= endZ - 500f)
 			{
-				AIPlayers[0].transform.localPosition = new Vector3(0f, 0f, localPosition2.z + 200f);
+				AIPlayers[0].transform.localPosition = new Vector3(0f, 0f, ai1Position.z + 200f);
 			}
 			else if (isGame)
 			{
@@ -232,14 +232,14 @@ public class UIControl : MonoBehaviour
 					RunDlg._instance.Refresh();
 				}));
 			}
-			if (localPosition3.z <= z - 1000f)
+			if (ai2Position.z <= endZ - 1000f)
 			{
-				AIPlayers[1].transform.localPosition = new Vector3(0f, 0f, localPosition3.z + 500f);
+				AIPlayers[1].transform.localPosition = new Vector3(0f, 0f, ai2Position.z + 500f);
 				return;
 			}
-			if (localPosition3.z <= z - 500f)
+			if (ai2Position.z <= endZ - 500f)
 			{
-				AIPlayers[1].transform.localPosition = new Vector3(0f, 0f, localPosition3.z + 200f);
+				AIPlayers[1].transform.localPosition = new Vector3(0f, 0f, ai2Position.z + 200f);
 				return;
 			}
 			if (!isGame)
