@@ -292,7 +292,7 @@ public class UIControl : MonoBehaviour
 		{
 			SetDateTime();
 		}
-		else if (dlgList[1].activeInHierarchy)
+		else if (dlgList[(int)DlgId.runDlg].activeInHierarchy)
 		{
 			GetDateTime();
 		}
