@@ -133,17 +133,17 @@ public class UIControl : MonoBehaviour
 
 	public void ShowAIPlayer()
 	{
-		foreach (AIPlayer aIPlayer in AIPlayers)
+		foreach (AIPlayer aiPlayer in AIPlayers)
 		{
-			aIPlayer.gameObject.SetActive(true);
+			aiPlayer.gameObject.SetActive(true);
 		}
 	}
 
 	public void HideAIPlayer()
 	{
-		foreach (AIPlayer aIPlayer in AIPlayers)
+		foreach (AIPlayer aiPlayer in AIPlayers)
 		{
-			aIPlayer.gameObject.SetActive(false);
+			aiPlayer.gameObject.SetActive(false);
 		}
 	}
 
