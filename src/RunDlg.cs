@@ -732,7 +732,7 @@ public class RunDlg : MonoBehaviour
                                 Debug.LogError("已经最高段位满星满积分...");
                                 UserData._instance.currentScore = UserData._instance.maxScore;
                                 myScoreText.text = UserData._instance.currentScore + "/" + UserData._instance.maxScore;
-                                myScoreSlider.value = (float)UserData._instance.currentScore / (float)UserData._instance.maxScore;
+                                myScoreSlider.value = (float)UserData._instance.currentScore / UserData._instance.maxScore;
                                 UserData._instance.currentStarNum = UserData._instance.maxStarNum;
                                 for (int i = 0; i < starList.Count; i++)
                                 {
@@ -755,7 +755,7 @@ public class RunDlg : MonoBehaviour
                                 UserData._instance.maxStarNum = UserData._instance._LevelInfoList[UserData._instance.currentLevel + 1].StartNum;
                                 UserData._instance.currentScore = 0;
                                 myScoreText.text = UserData._instance.currentScore + "/" + UserData._instance.maxScore;
-                                myScoreSlider.value = (float)UserData._instance.currentScore / (float)UserData._instance.maxScore;
+                                myScoreSlider.value = (float)UserData._instance.currentScore / UserData._instance.maxScore;
                                 UserData._instance.currentStarNum = 0;
                                 for (int i = 0; i < starList.Count; i++)
                                 {
@@ -781,7 +781,7 @@ public class RunDlg : MonoBehaviour
                             AudioManager.Instance.PlayAudioEffect("getstar");
                             UserData._instance.currentScore = 0;
                             myScoreText.text = UserData._instance.currentScore + "/" + UserData._instance.maxScore;
-                            myScoreSlider.value = (float)UserData._instance.currentScore / (float)UserData._instance.maxScore;
+                            myScoreSlider.value = (float)UserData._instance.currentScore / UserData._instance.maxScore;
                             UserData._instance.currentStarNum += 1;
                             for (int i = 0; i < starList.Count; i++)
                             {
@@ -800,7 +800,7 @@ public class RunDlg : MonoBehaviour
                     else
                     {
                         myScoreText.text = UserData._instance.currentScore + "/" + UserData._instance.maxScore;
-                        myScoreSlider.value = (float)UserData._instance.currentScore / (float)UserData._instance.maxScore;
+                        myScoreSlider.value = (float)UserData._instance.currentScore / UserData._instance.maxScore;
                         for (int i = 0; i < starList.Count; i++)
                         {
                             if (i < UserData._instance.currentStarNum)
@@ -825,7 +825,7 @@ public class RunDlg : MonoBehaviour
                                 Debug.LogError("已经最高段位满星满积分...");
                                 UserData._instance.currentScore = UserData._instance.maxScore;
                                 myScoreText.text = UserData._instance.currentScore + "/" + UserData._instance.maxScore;
-                                myScoreSlider.value = (float)UserData._instance.currentScore / (float)UserData._instance.maxScore;
+                                myScoreSlider.value = (float)UserData._instance.currentScore / UserData._instance.maxScore;
                                 UserData._instance.currentStarNum = UserData._instance.maxStarNum;
                                 for (int i = 0; i < starList.Count; i++)
                                 {
@@ -850,7 +850,7 @@ public class RunDlg : MonoBehaviour
                                 UserData._instance.maxStarNum = UserData._instance._LevelInfoList[UserData._instance.currentLevel + 1].StartNum;
                                 UserData._instance.currentScore = 0;
                                 myScoreText.text = UserData._instance.currentScore + "/" + UserData._instance.maxScore;
-                                myScoreSlider.value = (float)UserData._instance.currentScore / (float)UserData._instance.maxScore;
+                                myScoreSlider.value = (float)UserData._instance.currentScore / UserData._instance.maxScore;
                                 UserData._instance.currentStarNum = 0;
                                 for (int i = 0; i < starList.Count; i++)
                                 {
@@ -876,7 +876,7 @@ public class RunDlg : MonoBehaviour
                             AudioManager.Instance.PlayAudioEffect("getstar");
                             UserData._instance.currentScore = 0;
                             myScoreText.text = UserData._instance.currentScore + "/" + UserData._instance.maxScore;
-                            myScoreSlider.value = (float)UserData._instance.currentScore / (float)UserData._instance.maxScore;
+                            myScoreSlider.value = (float)UserData._instance.currentScore / UserData._instance.maxScore;
                             UserData._instance.currentStarNum += 1;
                             for (int i = 0; i < starList.Count; i++)
                             {
@@ -896,7 +896,7 @@ public class RunDlg : MonoBehaviour
                     {
                         //加积分
                         myScoreText.text = UserData._instance.currentScore + "/" + UserData._instance.maxScore;
-                        myScoreSlider.value = (float)UserData._instance.currentScore / (float)UserData._instance.maxScore;
+                        myScoreSlider.value = (float)UserData._instance.currentScore / UserData._instance.maxScore;
                         for (int i = 0; i < starList.Count; i++)
                         {
                             if (i < UserData._instance.currentStarNum)
@@ -921,7 +921,7 @@ public class RunDlg : MonoBehaviour
                     Player._instance.myScore = 0;
                     isChangeScore = false;
                     myScoreText.text = UserData._instance.currentScore + "/" + UserData._instance.maxScore;
-                    myScoreSlider.value = (float)UserData._instance.currentScore / (float)UserData._instance.maxScore;
+                    myScoreSlider.value = (float)UserData._instance.currentScore / UserData._instance.maxScore;
                     for (int i = 0; i < starList.Count; i++)
                     {
                         if (i < UserData._instance.currentStarNum)
@@ -951,7 +951,7 @@ public class RunDlg : MonoBehaviour
                                 Debug.LogError("最低段位无星无积分...");
                                 UserData._instance.currentScore = 0;
                                 myScoreText.text = UserData._instance.currentScore + "/" + UserData._instance.maxScore;
-                                myScoreSlider.value = (float)UserData._instance.currentScore / (float)UserData._instance.maxScore;
+                                myScoreSlider.value = (float)UserData._instance.currentScore / UserData._instance.maxScore;
                                 UserData._instance.currentStarNum = 0;
                                 for (int i = 0; i < starList.Count; i++)
                                 {
@@ -985,7 +985,7 @@ public class RunDlg : MonoBehaviour
                                 }
                                 UserData._instance.currentScore = UserData._instance.maxScore - Mathf.Abs(UserData._instance.currentScore + Player._instance.myScore);//从满值减去...
                                 myScoreText.text = UserData._instance.currentScore + "/" + UserData._instance.maxScore;
-                                myScoreSlider.value = (float)UserData._instance.currentScore / (float)UserData._instance.maxScore;
+                                myScoreSlider.value = (float)UserData._instance.currentScore / UserData._instance.maxScore;
                                 myLevelImage.sprite = UserData._instance._LevelSprites[UserData._instance.currentLevel];
 
                                 UserData._instance.currentLevelName = UserData._instance._LevelInfoList[UserData._instance.currentLevel + 1].Name;
@@ -997,7 +997,7 @@ public class RunDlg : MonoBehaviour
                             Debug.LogError("掉一颗星...");
                             UserData._instance.currentScore = UserData._instance.maxScore - Mathf.Abs(UserData._instance.currentScore + Player._instance.myScore);//从满值减去...
                             myScoreText.text = UserData._instance.currentScore + "/" + UserData._instance.maxScore;
-                            myScoreSlider.value = (float)UserData._instance.currentScore / (float)UserData._instance.maxScore;
+                            myScoreSlider.value = (float)UserData._instance.currentScore / UserData._instance.maxScore;
                             UserData._instance.currentStarNum -= 1;//掉一颗星
                             for (int i = 0; i < starList.Count; i++)
                             {
@@ -1017,7 +1017,7 @@ public class RunDlg : MonoBehaviour
                     else
                     {
                         myScoreText.text = UserData._instance.currentScore + "/" + UserData._instance.maxScore;
-                        myScoreSlider.value = (float)UserData._instance.currentScore / (float)UserData._instance.maxScore;
+                        myScoreSlider.value = (float)UserData._instance.currentScore / UserData._instance.maxScore;
                         for (int i = 0; i < starList.Count; i++)
                         {
                             if (i < UserData._instance.currentStarNum)
@@ -1043,7 +1043,7 @@ public class RunDlg : MonoBehaviour
                                 Debug.LogError("最低段位无星无积分...");
                                 UserData._instance.currentScore = 0;
                                 myScoreText.text = UserData._instance.currentScore + "/" + UserData._instance.maxScore;
-                                myScoreSlider.value = (float)UserData._instance.currentScore / (float)UserData._instance.maxScore;
+                                myScoreSlider.value = (float)UserData._instance.currentScore / UserData._instance.maxScore;
                                 UserData._instance.currentStarNum = 0;
                                 for (int i = 0; i < starList.Count; i++)
                                 {
@@ -1076,7 +1076,7 @@ public class RunDlg : MonoBehaviour
                                 }
                                 UserData._instance.currentScore = UserData._instance.maxScore;
                                 myScoreText.text = UserData._instance.currentScore + "/" + UserData._instance.maxScore;
-                                myScoreSlider.value = (float)UserData._instance.currentScore / (float)UserData._instance.maxScore;
+                                myScoreSlider.value = (float)UserData._instance.currentScore / UserData._instance.maxScore;
                                 myLevelImage.sprite = UserData._instance._LevelSprites[UserData._instance.currentLevel];
 
                                 UserData._instance.currentLevelName = UserData._instance._LevelInfoList[UserData._instance.currentLevel + 1].Name;
@@ -1088,7 +1088,7 @@ public class RunDlg : MonoBehaviour
                             Debug.LogError("掉一颗星...");
                             UserData._instance.currentScore = UserData._instance.maxScore - Mathf.Abs(UserData._instance.currentScore);//从满值减去...
                             myScoreText.text = UserData._instance.currentScore + "/" + UserData._instance.maxScore;
-                            myScoreSlider.value = (float)UserData._instance.currentScore / (float)UserData._instance.maxScore;
+                            myScoreSlider.value = (float)UserData._instance.currentScore / UserData._instance.maxScore;
                             UserData._instance.currentStarNum -= 1;//掉一颗星
                             for (int i = 0; i < starList.Count; i++)
                             {
@@ -1108,7 +1108,7 @@ public class RunDlg : MonoBehaviour
                     else
                     {
                         myScoreText.text = UserData._instance.currentScore + "/" + UserData._instance.maxScore;
-                        myScoreSlider.value = (float)UserData._instance.currentScore / (float)UserData._instance.maxScore;
+                        myScoreSlider.value = (float)UserData._instance.currentScore / UserData._instance.maxScore;
                         for (int i = 0; i < starList.Count; i++)
                         {
                             if (i < UserData._instance.currentStarNum)
