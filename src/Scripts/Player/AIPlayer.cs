@@ -159,8 +159,8 @@ public class AIPlayer : MonoBehaviour
             }
         }
 
-        int num = AIUseTimes > 0 ? (int) (transform.localPosition.z / AIUseTimes * 10f) : 0;
-        AISpeed = num / 10 + (num % 10) * 0.1f;
+        int speedTenths = AIUseTimes > 0 ? (int) (transform.localPosition.z / AIUseTimes * 10f) : 0;
+        AISpeed = speedTenths / 10 + (speedTenths % 10) * 0.1f;
 
         //被玩家的道具击中,显示AI镜头
         if (isGetProp)

@@ -476,8 +476,8 @@ public class Player : MonoBehaviour
             }
         }
 
-        int num = myUseTimes > 0 ? (int) (transform.localPosition.z / myUseTimes * 10f) : 0;
-        MySpeed = num / 10 + (num % 10) * 0.1f;
+        int speedTenths = myUseTimes > 0 ? (int) (transform.localPosition.z / myUseTimes * 10f) : 0;
+        MySpeed = speedTenths / 10 + (speedTenths % 10) * 0.1f;
         if (des)
         {
             return;
