@@ -80,7 +80,7 @@ public class AIPlayerTrigger : MonoBehaviour
     public float slideStep = 0.25f;
     [Header("向正前方检测障碍物的距离")]
     public float distance=15;
-    private int num;
+    private int roll;
     public Transform tiaodianTransf;
 
     // Start is called before the first frame update
@@ -123,8 +123,8 @@ public class AIPlayerTrigger : MonoBehaviour
             addTimer += Time.deltaTime;
             if (addTimer >= 3.0f)
             {
-                num = Random.Range(0, 2);
-                if (num == 0)
+                roll = Random.Range(0, 2);
+                if (roll == 0)
                 {
                     addTimer = 0.0f;
                     AIPlayer.isClickOnce = true;
@@ -132,8 +132,8 @@ public class AIPlayerTrigger : MonoBehaviour
             }
             if (!isTiaobanJump && !isTiaobanDown)
             {
-                num = Random.Range(0, 100);
-                if (num <= 1)
+                roll = Random.Range(0, 100);
+                if (roll <= 1)
                 {
                     if (!slideLeft)
                     {
@@ -150,7 +150,7 @@ public class AIPlayerTrigger : MonoBehaviour
                         }
                     }
                 }
-                else if (num <= 3)
+                else if (roll <= 3)
                 {
                     if (!slideLeft)
                     {
@@ -199,8 +199,8 @@ public class AIPlayerTrigger : MonoBehaviour
                 }
                 else if (t[0].position.x <= 0.2f)
                 {
-                    num = Random.Range(0, 2);
-                    if (num == 0)
+                    roll = Random.Range(0, 2);
+                    if (roll == 0)
                     {
                         if (!slideLeft)
                         {
@@ -345,8 +345,8 @@ public class AIPlayerTrigger : MonoBehaviour
                     }
                     else if (ff.position.x <= 0.2f)
                     {
-                        num = Random.Range(0, 2);
-                        if (num == 0)
+                        roll = Random.Range(0, 2);
+                        if (roll == 0)
                         {
                             if (!slideLeft)
                             {
@@ -1059,20 +1059,20 @@ public class AIPlayerTrigger : MonoBehaviour
             if (other.gameObject.tag == ("prop"))
             {//如果碰到道具触发器
                 AIPlayer.randomNum = Random.Range(0, 2);
-                num = Random.Range(0, 100);
-                if (num <= 20)
+                roll = Random.Range(0, 100);
+                if (roll <= 20)
                 {
                     _AIprop = PropType.Qipao;
                 }
-                else if (num <= 40)
+                else if (roll <= 40)
                 {
                     _AIprop = PropType.Moshui;
                 }
-                else if (num <= 60)
+                else if (roll <= 60)
                 {
                     _AIprop = PropType.Niba;
                 }
-                else if (num <= 80)
+                else if (roll <= 80)
                 {
                     _AIprop = PropType.Huzhao;
                 }

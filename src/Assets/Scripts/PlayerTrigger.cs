@@ -155,7 +155,7 @@ public class PlayerTrigger : MonoBehaviour
 
     public bool isEndShow;
     public Transform tiaodianTransf;
-    private int num;
+    private int roll;
 
     void Start()
     {
@@ -1201,27 +1201,27 @@ public class PlayerTrigger : MonoBehaviour
 
         if (other.gameObject.layer == Layer.prop && other.gameObject.tag == "prop")
         {
-            num = Random.Range(0, 100);
+            roll = Random.Range(0, 100);
 
-            if (num <= 20)
+            if (roll <= 20)
             {
                 _prop = PropType.Qipao;
                 RunDlg._instance.PropObj.SetActive(true);
                 RunDlg._instance.propImage.sprite = RunDlg._instance.propSprites[(int)_prop];
             }
-            else if (num <= 40)
+            else if (roll <= 40)
             {
                 _prop = PropType.Moshui;
                 RunDlg._instance.PropObj.SetActive(true);
                 RunDlg._instance.propImage.sprite = RunDlg._instance.propSprites[(int)_prop];
             }
-            else if (num <= 60)
+            else if (roll <= 60)
             {
                 _prop = PropType.Niba;
                 RunDlg._instance.PropObj.SetActive(true);
                 RunDlg._instance.propImage.sprite = RunDlg._instance.propSprites[(int)_prop];
             }
-            else if (num <= 80)
+            else if (roll <= 80)
             {
                 _prop = PropType.Huzhao;
                 RunDlg._instance.PropObj.SetActive(true);
