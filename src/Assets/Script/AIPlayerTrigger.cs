@@ -113,8 +113,8 @@ public class AIPlayerTrigger : MonoBehaviour
         {
             return;
         }
-        var t = AIPlayer.TriggerList;
-        if (t.Count == 0)
+        var obstacles = AIPlayer.TriggerList;
+        if (obstacles.Count == 0)
         {
             if (isOff)
             {
@@ -169,11 +169,11 @@ public class AIPlayerTrigger : MonoBehaviour
                 }
             }
         }
-        else if (t.Count == 1)
+        else if (obstacles.Count == 1)
         {
             if (transform.position.x <= -3.8f)
             {
-                if (t[0].position.x <= -3.8f)
+                if (obstacles[0].position.x <= -3.8f)
                 {
                     if (!slideLeft)
                     {
@@ -193,11 +193,11 @@ public class AIPlayerTrigger : MonoBehaviour
             }
             else if (transform.position.x <= 0.2f)
             {
-                if (t[0].position.x <= -3.8f)
+                if (obstacles[0].position.x <= -3.8f)
                 {
                     return; ;
                 }
-                else if (t[0].position.x <= 0.2f)
+                else if (obstacles[0].position.x <= 0.2f)
                 {
                     roll = Random.Range(0, 2);
                     if (roll == 0)
@@ -239,11 +239,11 @@ public class AIPlayerTrigger : MonoBehaviour
             }
             else
             {
-                if (t[0].position.x <= -3.8f)
+                if (obstacles[0].position.x <= -3.8f)
                 {
                     return;
                 }
-                else if (t[0].position.x <= 0.2f)
+                else if (obstacles[0].position.x <= 0.2f)
                 {
                     return; ;
                 }
@@ -266,10 +266,10 @@ public class AIPlayerTrigger : MonoBehaviour
                 }
             }
         }
-        else if (t.Count > 1)
+        else if (obstacles.Count > 1)
         {
-            Transform ee = t[t.Count - 1];
-            Transform ff = t[t.Count - 2];
+            Transform ee = obstacles[obstacles.Count - 1];
+            Transform ff = obstacles[obstacles.Count - 2];
             if (transform.position.x <= -3.8f)
             {
                 if (ee.position.x <= -3.8f || ff.position.x <= -3.8f)
