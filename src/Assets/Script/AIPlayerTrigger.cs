@@ -268,11 +268,11 @@ public class AIPlayerTrigger : MonoBehaviour
         }
         else if (obstacles.Count > 1)
         {
-            Transform ee = obstacles[obstacles.Count - 1];
-            Transform ff = obstacles[obstacles.Count - 2];
+            Transform farthest = obstacles[obstacles.Count - 1];
+            Transform nextFarthest = obstacles[obstacles.Count - 2];
             if (transform.position.x <= -3.8f)
             {
-                if (ee.position.x <= -3.8f || ff.position.x <= -3.8f)
+                if (farthest.position.x <= -3.8f || nextFarthest.position.x <= -3.8f)
                 {
                     if (!slideLeft)
                     {
@@ -296,13 +296,13 @@ public class AIPlayerTrigger : MonoBehaviour
             }
             else if (transform.position.x <= 0.2f)
             {
-                if (ee.position.x <= -3.8f)
+                if (farthest.position.x <= -3.8f)
                 {
-                    if (ff.position.x <= -3.8f)
+                    if (nextFarthest.position.x <= -3.8f)
                     {
                         return;
                     }
-                    else if (ff.position.x <= 0.2f)
+                    else if (nextFarthest.position.x <= 0.2f)
                     {
                         if (!slideLeft)
                         {
@@ -324,9 +324,9 @@ public class AIPlayerTrigger : MonoBehaviour
                         return;
                     }
                 }
-                else if (ee.position.x <= 0.2f)
+                else if (farthest.position.x <= 0.2f)
                 {
-                    if (ff.position.x <= -3.8f)
+                    if (nextFarthest.position.x <= -3.8f)
                     {
                         if (!slideLeft)
                         {
@@ -343,7 +343,7 @@ public class AIPlayerTrigger : MonoBehaviour
                             }
                         }
                     }
-                    else if (ff.position.x <= 0.2f)
+                    else if (nextFarthest.position.x <= 0.2f)
                     {
                         roll = Random.Range(0, 2);
                         if (roll == 0)
@@ -402,11 +402,11 @@ public class AIPlayerTrigger : MonoBehaviour
                 }
                 else
                 {
-                    if (ff.position.x <= -3.8f)
+                    if (nextFarthest.position.x <= -3.8f)
                     {
                         return;
                     }
-                    else if (ff.position.x <= 0.2f)
+                    else if (nextFarthest.position.x <= 0.2f)
                     {
                         if (!slideLeft)
                         {
@@ -431,7 +431,7 @@ public class AIPlayerTrigger : MonoBehaviour
             }
             else
             {
-                if (ee.position.x >= 3.8f || ff.position.x >= 3.8f)
+                if (farthest.position.x >= 3.8f || nextFarthest.position.x >= 3.8f)
                 {
                     if (!slideLeft)
                     {
