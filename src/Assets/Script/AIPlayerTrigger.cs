@@ -608,11 +608,11 @@ public class AIPlayerTrigger : MonoBehaviour
                                             if (EggNum >= 1)
                                             {//如果你有蛋
                                                 EggNum--;
-                                                var m = ObstacleControl._instance.CreateObs(transform, (ObstacleType)(AIPlayer.ballType - Layer.greenBall + (int)ObstacleType.greenBall), 0, 0, 0, 0);
-                                                m._prop = _propType.AI;
-                                                m.transform.parent = null;
-                                                m.transform.localPosition = new Vector3(m.transform.localPosition.x, m.transform.localPosition.y - 0.8f, m.transform.localPosition.z - 2);
-                                                UserData._instance.obsList.Add(m);
+                                                var egg = ObstacleControl._instance.CreateObs(transform, (ObstacleType)(AIPlayer.ballType - Layer.greenBall + (int)ObstacleType.greenBall), 0, 0, 0, 0);
+                                                egg._prop = _propType.AI;
+                                                egg.transform.parent = null;
+                                                egg.transform.localPosition = new Vector3(egg.transform.localPosition.x, egg.transform.localPosition.y - 0.8f, egg.transform.localPosition.z - 2);
+                                                UserData._instance.obsList.Add(egg);
                                             }
                                         }
                                     }
@@ -663,31 +663,31 @@ public class AIPlayerTrigger : MonoBehaviour
                                                         {
                                                             if (!isOff)
                                                             {
-                                                                var m = ObstacleControl._instance.CreateObs(transform, ObstacleType.niba, 0, 0, 0, 0);
-                                                                m._prop = _propType.AI;
-                                                                m.transform.parent = null;
+                                                                var obsNiba = ObstacleControl._instance.CreateObs(transform, ObstacleType.niba, 0, 0, 0, 0);
+                                                                obsNiba._prop = _propType.AI;
+                                                                obsNiba.transform.parent = null;
                                                                 Vector3 posV3 = new Vector3(0, 0, 0);
                                                                 if (AIPlayer.transform.localPosition.z > Player._instance.transform.localPosition.z)
                                                                 {//泥巴在AI上方排列则放置一个
                                                                     if (Player._instance.player._slideControlObj.transform.localPosition.x < 0)
                                                                     {
-                                                                        posV3 = new Vector3(-4, m.transform.localPosition.y - 0.8f, Player._instance.transform.localPosition.z + 5);
+                                                                        posV3 = new Vector3(-4, obsNiba.transform.localPosition.y - 0.8f, Player._instance.transform.localPosition.z + 5);
                                                                     }
                                                                     else if (Player._instance.player._slideControlObj.transform.localPosition.x == 0)
                                                                     {
-                                                                        posV3 = new Vector3(0, m.transform.localPosition.y - 0.8f, Player._instance.transform.localPosition.z + 5);
+                                                                        posV3 = new Vector3(0, obsNiba.transform.localPosition.y - 0.8f, Player._instance.transform.localPosition.z + 5);
                                                                     }
                                                                     else
                                                                     {
-                                                                        posV3 = new Vector3(4, m.transform.localPosition.y - 0.8f, Player._instance.transform.localPosition.z + 5);
+                                                                        posV3 = new Vector3(4, obsNiba.transform.localPosition.y - 0.8f, Player._instance.transform.localPosition.z + 5);
                                                                     }
                                                                 }
                                                                 else
                                                                 {
-                                                                    posV3 = new Vector3(m.transform.localPosition.x, m.transform.localPosition.y - 0.8f, m.transform.localPosition.z - 2);
+                                                                    posV3 = new Vector3(obsNiba.transform.localPosition.x, obsNiba.transform.localPosition.y - 0.8f, obsNiba.transform.localPosition.z - 2);
                                                                 }
-                                                                m.transform.localPosition = posV3;
-                                                                UserData._instance.obsList.Add(m);
+                                                                obsNiba.transform.localPosition = posV3;
+                                                                UserData._instance.obsList.Add(obsNiba);
                                                                 _AIprop = PropType.NO;
                                                             }
                                                         }
@@ -736,17 +736,17 @@ public class AIPlayerTrigger : MonoBehaviour
                                                             {
                                                                 if (AIPlayer.transform.localPosition.z < Player._instance.transform.localPosition.z)
                                                                 {//AI球在玩家前面
-                                                                    var n = ObstacleControl._instance.CreateObs(transform, ObstacleType.qipao, 0, 0, 0, 0);
-                                                                    n.transform.position = new Vector3(0, 0, Player._instance.transform.position.z + 20);
-                                                                    n._prop = _propType.AI;
-                                                                    n.transform.parent = null;
+                                                                    var obsQipao = ObstacleControl._instance.CreateObs(transform, ObstacleType.qipao, 0, 0, 0, 0);
+                                                                    obsQipao.transform.position = new Vector3(0, 0, Player._instance.transform.position.z + 20);
+                                                                    obsQipao._prop = _propType.AI;
+                                                                    obsQipao.transform.parent = null;
                                                                 }
                                                                 else
                                                                 {//玩家在AI球前面
-                                                                    var n = ObstacleControl._instance.CreateObs(transform, ObstacleType.qipao, 0, 0, 0, 0);
-                                                                    n.transform.position = new Vector3(0, 0, transform.position.z + 220);
-                                                                    n._prop = _propType.AI;
-                                                                    n.transform.parent = null;
+                                                                    var obsQipao = ObstacleControl._instance.CreateObs(transform, ObstacleType.qipao, 0, 0, 0, 0);
+                                                                    obsQipao.transform.position = new Vector3(0, 0, transform.position.z + 220);
+                                                                    obsQipao._prop = _propType.AI;
+                                                                    obsQipao.transform.parent = null;
                                                                 }
                                                                 _AIprop = PropType.NO;
                                                             }
@@ -805,11 +805,11 @@ public class AIPlayerTrigger : MonoBehaviour
                                                         {
                                                             if (!isOff)
                                                             {
-                                                                var n = ObstacleControl._instance.CreateObs(transform, ObstacleType.dangong, 0, 0, 0, 0);
-                                                                n._prop = _propType.AI;
-                                                                n.transform.parent = null;
-                                                                n.transform.localPosition = new Vector3(n.transform.localPosition.x, n.transform.localPosition.y - 0.8f, n.transform.localPosition.z - 4);
-                                                                UserData._instance.obsList.Add(n);
+                                                                var obsDangong = ObstacleControl._instance.CreateObs(transform, ObstacleType.dangong, 0, 0, 0, 0);
+                                                                obsDangong._prop = _propType.AI;
+                                                                obsDangong.transform.parent = null;
+                                                                obsDangong.transform.localPosition = new Vector3(obsDangong.transform.localPosition.x, obsDangong.transform.localPosition.y - 0.8f, obsDangong.transform.localPosition.z - 4);
+                                                                UserData._instance.obsList.Add(obsDangong);
                                                                 _AIprop = PropType.NO;
                                                             }
                                                         }
@@ -832,12 +832,12 @@ public class AIPlayerTrigger : MonoBehaviour
         {
             if (other.gameObject.tag == ("playAnima"))
             {
-                var m = other.transform.parent.GetComponent<Animation>();
-                m.transform.parent.GetComponent<Obstem>().HideCollider();
-                m.Play("attack1");
-                StartCoroutine(UserData._instance.AnimListener(m, "attack1", () =>
+                var anima = other.transform.parent.GetComponent<Animation>();
+                anima.transform.parent.GetComponent<Obstem>().HideCollider();
+                anima.Play("attack1");
+                StartCoroutine(UserData._instance.AnimListener(anima, "attack1", () =>
                 {
-                    m.transform.parent.GetComponent<Obstem>().restore();
+                    anima.transform.parent.GetComponent<Obstem>().restore();
                 }));
             }
         }
@@ -850,12 +850,12 @@ public class AIPlayerTrigger : MonoBehaviour
                 {
                     AIPlayer.isGetProp = true;
                 }
-                var m = other.transform.parent.GetComponent<Animation>();
-                m.transform.parent.GetComponent<Obstem>().HideCollider();
-                m.Play("attack2");
-                StartCoroutine(UserData._instance.AnimListener(m, "attack2", () =>
+                var anima = other.transform.parent.GetComponent<Animation>();
+                anima.transform.parent.GetComponent<Obstem>().HideCollider();
+                anima.Play("attack2");
+                StartCoroutine(UserData._instance.AnimListener(anima, "attack2", () =>
                 {
-                    m.transform.parent.GetComponent<Obstem>().restore();
+                    anima.transform.parent.GetComponent<Obstem>().restore();
                 }));
                 if (AIPlayer._timer <= 5)
                 {//立刻死
@@ -1013,12 +1013,12 @@ public class AIPlayerTrigger : MonoBehaviour
         {
             if (other.gameObject.tag == ("playAnima"))
             {
-                var m = other.transform.parent.GetComponent<Animation>();
-                m.transform.parent.GetComponent<Obstem>().HideCollider();
-                m.Play("attack1");
-                StartCoroutine(UserData._instance.AnimListener(m, "attack1", () =>
+                var anima = other.transform.parent.GetComponent<Animation>();
+                anima.transform.parent.GetComponent<Obstem>().HideCollider();
+                anima.Play("attack1");
+                StartCoroutine(UserData._instance.AnimListener(anima, "attack1", () =>
                 {
-                    m.transform.parent.GetComponent<Obstem>().restore();
+                    anima.transform.parent.GetComponent<Obstem>().restore();
                 }));
             }
         }
@@ -1031,12 +1031,12 @@ public class AIPlayerTrigger : MonoBehaviour
                 {
                     AIPlayer.isGetProp = true;
                 }
-                var m = other.transform.parent.GetComponent<Animation>();
-                m.transform.parent.GetComponent<Obstem>().HideCollider();
-                m.Play("attack2");
-                StartCoroutine(UserData._instance.AnimListener(m, "attack2", () =>
+                var anima = other.transform.parent.GetComponent<Animation>();
+                anima.transform.parent.GetComponent<Obstem>().HideCollider();
+                anima.Play("attack2");
+                StartCoroutine(UserData._instance.AnimListener(anima, "attack2", () =>
                 {
-                    m.transform.parent.GetComponent<Obstem>().restore();
+                    anima.transform.parent.GetComponent<Obstem>().restore();
                 }));
                 if (AIPlayer._timer <= 5)
                 {//立刻死
