@@ -845,8 +845,8 @@ public class AIPlayerTrigger : MonoBehaviour
         {
             if (other.gameObject.tag == ("dangong"))
             {
-                Obstem obstem1 = other.transform.parent.parent.GetComponent<Obstem>();
-                if (obstem1._prop == _propType.My)
+                Obstem obstem = other.transform.parent.parent.GetComponent<Obstem>();
+                if (obstem._prop == _propType.My)
                 {
                     AIPlayer.isGetProp = true;
                 }
@@ -938,8 +938,8 @@ public class AIPlayerTrigger : MonoBehaviour
             {
                 _qipao.SetActive(true);
                 AIPlayer.isGetQipao = true;
-                Obstem obstem1 = other.transform.parent.GetComponent<Obstem>();
-                obstem1.restore();
+                Obstem obstem = other.transform.parent.GetComponent<Obstem>();
+                obstem.restore();
             }
         }
         if (other.gameObject.layer == Layer.prop)
@@ -986,8 +986,8 @@ public class AIPlayerTrigger : MonoBehaviour
         }
         if (other.gameObject.layer == Layer.niba)
         {
-            Obstem obstem1 = other.transform.parent.GetComponent<Obstem>();
-            if (obstem1._prop == _propType.My)
+            Obstem obstem = other.transform.parent.GetComponent<Obstem>();
+            if (obstem._prop == _propType.My)
             {
                 AIPlayer.isGetProp = true;
             }
@@ -996,7 +996,7 @@ public class AIPlayerTrigger : MonoBehaviour
             AIPlayer.isClickOnce = false;
             AIPlayer.isSpeedUp = false;
             AIPlayer._timer1 = 0.0f;
-            obstem1.restore();
+            obstem.restore();
         }
         if (other.gameObject.layer == Layer.jiasudai)
         {
@@ -1026,8 +1026,8 @@ public class AIPlayerTrigger : MonoBehaviour
         {
             if (other.gameObject.tag == ("dangong"))
             {
-                Obstem obstem1 = other.transform.parent.parent.GetComponent<Obstem>();
-                if (obstem1._prop == _propType.My)
+                Obstem obstem = other.transform.parent.parent.GetComponent<Obstem>();
+                if (obstem._prop == _propType.My)
                 {
                     AIPlayer.isGetProp = true;
                 }
@@ -1123,8 +1123,8 @@ public class AIPlayerTrigger : MonoBehaviour
             }
             else
             {
-                Obstem obstem1 = other.GetComponent<Obstem>();
-                if (obstem1._prop == _propType.My)
+                Obstem obstem = other.GetComponent<Obstem>();
+                if (obstem._prop == _propType.My)
                 {
                     AIPlayer.isGetProp = true;
                 }
@@ -1157,8 +1157,8 @@ public class AIPlayerTrigger : MonoBehaviour
             }
             else
             {
-                Obstem obstem1 = other.GetComponent<Obstem>();
-                if (obstem1._prop == _propType.My)
+                Obstem obstem = other.GetComponent<Obstem>();
+                if (obstem._prop == _propType.My)
                 {
                     AIPlayer.isGetProp = true;
                 }
@@ -1191,8 +1191,8 @@ public class AIPlayerTrigger : MonoBehaviour
             }
             else
             {
-                Obstem obstem1 = other.GetComponent<Obstem>();
-                if (obstem1._prop == _propType.My)
+                Obstem obstem = other.GetComponent<Obstem>();
+                if (obstem._prop == _propType.My)
                 {
                     AIPlayer.isGetProp = true;
                 }
