@@ -1100,7 +1100,7 @@ public class AIPlayerTrigger : MonoBehaviour
         {
             isTiaobanDown = false;
             transform.localPosition = new Vector3(transform.localPosition.x, 0, transform.localPosition.z);
-            var o = EffectControl._instance.CreateOne(other.gameObject.transform, 0);
+            EffectControl._instance.CreateOne(other.gameObject.transform, 0);
             tiaodianTransf = other.gameObject.transform;
             other.gameObject.GetComponent<Animator>().SetTrigger("tiaoban");
         }
@@ -1110,7 +1110,7 @@ public class AIPlayerTrigger : MonoBehaviour
         }
         if (other.gameObject.layer == Layer.coin)
         {
-            var m = EffectControl._instance.CreateOne(transform, 1);
+            EffectControl._instance.CreateOne(transform, 1);
             other.gameObject.GetComponent<Obstem>().restore();
         }
         if (other.gameObject.layer == Layer.yellowBall)
@@ -1118,7 +1118,7 @@ public class AIPlayerTrigger : MonoBehaviour
             if (other.gameObject.layer == AIPlayer.ballType)
             {
                 EggNum++;
-                var m = EffectControl._instance.CreateOne(transform, 1);
+                EffectControl._instance.CreateOne(transform, 1);
                 other.gameObject.GetComponent<Obstem>().restore();
             }
             else
@@ -1152,7 +1152,7 @@ public class AIPlayerTrigger : MonoBehaviour
             if (other.gameObject.layer == AIPlayer.ballType)
             {//碰到的球和自己的颜色一样
                 EggNum++;
-                var m = EffectControl._instance.CreateOne(transform, 1);
+                EffectControl._instance.CreateOne(transform, 1);
                 other.gameObject.GetComponent<Obstem>().restore();
             }
             else
@@ -1186,7 +1186,7 @@ public class AIPlayerTrigger : MonoBehaviour
             if (other.gameObject.layer == AIPlayer.ballType)
             {//碰到的球和自己的颜色一样
                 EggNum++;
-                var m = EffectControl._instance.CreateOne(transform, 1);
+                EffectControl._instance.CreateOne(transform, 1);
                 other.gameObject.GetComponent<Obstem>().restore();
             }
             else

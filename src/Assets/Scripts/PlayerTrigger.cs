@@ -506,7 +506,6 @@ public class PlayerTrigger : MonoBehaviour
                 Feidie.gameObject.SetActive(false);
                 if (UIControl._instance.gameMode == GameMode.WarMode)
                 {
-                    var obvv3 = Player._instance.transform.position;
                     var nearpos = Player._instance.nearPos;
                     Player._instance.transform.localPosition = new Vector3(0, nearpos.y + 0.85f, nearpos.z);
                     Player._instance.player._slideControlObj.localPosition = new Vector3(nearpos.x, 0, 0);
@@ -1066,7 +1065,7 @@ public class PlayerTrigger : MonoBehaviour
             }
 
             AudioManager.Instance.PlayAudioEffect("dianchi");
-            Effecttem eff = EffectControl._instance.CreateOne(this.transform, 2);
+            EffectControl._instance.CreateOne(this.transform, 2);
             other.gameObject.GetComponent<Obstem>().restore();
 
             RunDlg._instance.CheckDianchiNum();
@@ -1261,7 +1260,7 @@ public class PlayerTrigger : MonoBehaviour
         {
             isTiaobanDown = false;
             transform.localPosition = new Vector3(transform.localPosition.x, 0, transform.localPosition.z);
-            Effecttem eff = EffectControl._instance.CreateOne(other.gameObject.transform, 0);
+            EffectControl._instance.CreateOne(other.gameObject.transform, 0);
             tiaodianTransf = other.gameObject.transform;
 
             other.gameObject.GetComponent<Animator>().SetTrigger("tiaoban");
@@ -1299,7 +1298,7 @@ public class PlayerTrigger : MonoBehaviour
             }
             GameData._instance.SetInt("Coin", UserData._instance.CoinNum);
             AudioManager.Instance.PlayAudioEffect("coin");
-            Effecttem eff = EffectControl._instance.CreateOne(this.transform, 1);
+            EffectControl._instance.CreateOne(this.transform, 1);
             other.gameObject.GetComponent<Obstem>().restore();
         }
 
@@ -1319,7 +1318,7 @@ public class PlayerTrigger : MonoBehaviour
                 RunDlg._instance.EggsNum.sprite = RunDlg._instance.NumSprites[EggNum];
 
                 AudioManager.Instance.PlayAudioEffect("coin");
-                Effecttem eff = EffectControl._instance.CreateOne(this.transform, 1);
+                EffectControl._instance.CreateOne(this.transform, 1);
                 other.gameObject.GetComponent<Obstem>().restore();
 
                 return;
@@ -1368,7 +1367,7 @@ public class PlayerTrigger : MonoBehaviour
                 RunDlg._instance.EggsNum.sprite = RunDlg._instance.NumSprites[EggNum];
 
                 AudioManager.Instance.PlayAudioEffect("coin");
-                Effecttem eff = EffectControl._instance.CreateOne(this.transform, 1);
+                EffectControl._instance.CreateOne(this.transform, 1);
                 other.gameObject.GetComponent<Obstem>().restore();
 
                 return;
@@ -1417,7 +1416,7 @@ public class PlayerTrigger : MonoBehaviour
                 RunDlg._instance.EggsNum.sprite = RunDlg._instance.NumSprites[EggNum];
 
                 AudioManager.Instance.PlayAudioEffect("coin");
-                Effecttem eff = EffectControl._instance.CreateOne(this.transform, 1);
+                EffectControl._instance.CreateOne(this.transform, 1);
                 other.gameObject.GetComponent<Obstem>().restore();
 
                 return;
@@ -1830,7 +1829,6 @@ public class PlayerTrigger : MonoBehaviour
 
         if (UIControl._instance.gameMode == GameMode.WarMode)
         {
-            var obvv3 = Player._instance.transform.position;
             var nearpos = Player._instance.nearPos;
             Player._instance.transform.localPosition = new Vector3(0, nearpos.y + 0.85f, nearpos.z);
             _slideControlObj.localPosition = new Vector3(nearpos.x, 0, 0);
