@@ -324,7 +324,7 @@ public class PlayerTrigger : MonoBehaviour
             {
                 if (touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary)
                 {
-                    Vector3 _delPos = (Vector3)Input.GetTouch(0).deltaPosition;
+                    Vector3 _delPos = Input.GetTouch(0).deltaPosition;
 
                     float delPosX = _delPos.x * 0.01f;
 
