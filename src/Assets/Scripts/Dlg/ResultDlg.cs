@@ -395,7 +395,7 @@ public class ResultDlg : MonoBehaviour
     public void GetloadRank(int rankStart, int rankCount, int type)
     {
         WorldRankings wordRank = new WorldRankings();
-        wordRank.rpc = 105;
+        wordRank.rpc = (int)RPC.WorldRankings;
         wordRank.rankStart = rankStart;
         wordRank.rankCount = rankCount;
         wordRank.type = type;
