@@ -431,23 +431,23 @@ public class ResultDlg : MonoBehaviour
                 string Score = "point_" + currentPointID.ToString();
 
                 //玩家自己的排名信息
-                int num = int.Parse(myRank.ToString()) + 1;
-                Debug.LogError(num);
-                GameData._instance.SetInt(_rankIndex, num);
+                int rank = int.Parse(myRank.ToString()) + 1;
+                Debug.LogError(rank);
+                GameData._instance.SetInt(_rankIndex, rank);
 
-                if (num <= 0)
+                if (rank <= 0)
                 {
                     MyRank.text = "无";
                 }
-                else if (num >= 0 && num < 100)
+                else if (rank >= 0 && rank < 100)
                 {
-                    MyRank.text = num.ToString();
+                    MyRank.text = rank.ToString();
                 }
-                else if (num >= 100 && num < 200)
+                else if (rank >= 100 && rank < 200)
                 {
                     MyRank.text = "100~200";
                 }
-                else if (num >= 200 && num < 500)
+                else if (rank >= 200 && rank < 500)
                 {
                     MyRank.text = "200~500";
                 }
