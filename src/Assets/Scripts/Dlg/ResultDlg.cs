@@ -64,7 +64,7 @@ public class ResultDlg : MonoBehaviour
     public Transform _put;
 
     [Header("滚动的时间")]
-    public int time11 = 90;          //转多久
+    public int putTime = 90;          //转多久
 
     [Header("滚动计时器")]
     public int putTimer;
@@ -228,7 +228,7 @@ public class ResultDlg : MonoBehaviour
             }
             _put.Translate(Vector3.down * 0.2f);
             putTimer++;
-            if (putTimer >= time11)
+            if (putTimer >= putTime)
             {
                 isPut = false;
                 putTimer = 0;
