@@ -30,8 +30,8 @@ public class ReliveDlg : MonoBehaviour
     {
         Coin.SetActive(false);
         int currentPoint = GameData._instance.GetInt("currentPointID", 0);
-        float currentPointBestTimes = UserData._instance.TimeLimits[currentPoint];
-        currentUseTimes.text = (currentPointBestTimes - Player._instance.myUseTimes).ToString() + "秒";
+        float timeLimit = UserData._instance.TimeLimits[currentPoint];
+        currentUseTimes.text = (timeLimit - Player._instance.myUseTimes).ToString() + "秒";
         if(currentPoint == 0)
         {
             againBtn.SetActive(true);
@@ -42,8 +42,8 @@ public class ReliveDlg : MonoBehaviour
             againBtn.SetActive(false);
             reliveBtn.SetActive(true);
         }
-        string thisPointNum = "point_" + currentPoint;
-        float pointBestTime = GameData._instance.GetFloat(thisPointNum, 0f);
+        string bestTimeKey = "point_" + currentPoint;
+        float pointBestTime = GameData._instance.GetFloat(bestTimeKey, 0f);
 
         currentPointTimes.text = pointBestTime.ToString() + "`S";
         distance = RoadControl._instance.roadEndPosfList[RoadControl._instance.roadEndPosfList.Count - 1].transform.position.z;
