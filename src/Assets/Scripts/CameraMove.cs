@@ -60,16 +60,16 @@ public class CameraMove : MonoBehaviour
         {
             _shakeCount--;
 
-            float num = Random.Range(-0.1f, 0.1f);
+            float offset = Random.Range(-0.1f, 0.1f);
             if (_shakeCount == 1)
             {
-                num = 0;
+                offset = 0;
                 _isShake = false;
             }
 
             _shakeTime = Time.time;
 
-            this.transform.localPosition = _currentPosition + Vector3.one * num;
+            this.transform.localPosition = _currentPosition + Vector3.one * offset;
         }
     }
 }
