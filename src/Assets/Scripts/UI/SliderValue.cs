@@ -14,7 +14,7 @@ public class SliderValue : MonoBehaviour
 	[Header("sliderValue里面头像的位置点")]
 	public Transform headPoint;
 
-	private float numY;
+	private float headY;
 
 	private void Start()
 	{
@@ -22,8 +22,8 @@ public class SliderValue : MonoBehaviour
 
 	private void Update()
 	{
-		numY = -250f + sliderValue / 1f * 500f;
-		headPoint.localPosition = new Vector3(0f, numY, 0f);
+		headY = -250f + sliderValue / 1f * 500f;
+		headPoint.localPosition = new Vector3(0f, headY, 0f);
 		headObj.localPosition = new Vector3(headObj.localPosition.x, headPoint.localPosition.y, headPoint.localPosition.z);
 	}
 }
