@@ -13,7 +13,6 @@ public class PlayerBoomControl : MonoBehaviour
         yield return new WaitForSeconds(1.5f);
         if (UIControl._instance.gameMode == GameMode.WarMode)
         {
-            var pos = Player._instance.transform.position;
             Vector3 nearPos1 = Player._instance.nearPos;
             Player._instance.transform.localPosition = new Vector3(0, nearPos1.y + 0.85f, nearPos1.z);
             Player._instance.player._slideControlObj.localPosition = new Vector3(nearPos1.x, 0, 0);
