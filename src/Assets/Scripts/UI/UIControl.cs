@@ -155,8 +155,8 @@ public class UIControl : MonoBehaviour
 	public void GetDateTime()
 	{
 		DateTime now = DateTime.Now;
-		DateTime dateTime = DateTime.Parse(GameData._instance.GetString("SetTime", DateTime.Now.ToString("o")));
-		TimeSpan timeSpan = now - dateTime;
+		DateTime savedTime = DateTime.Parse(GameData._instance.GetString("SetTime", DateTime.Now.ToString("o")));
+		TimeSpan timeSpan = now - savedTime;
 		int awaySeconds = 0;
 		if (timeSpan.TotalMinutes >= 1)
 		{
