@@ -1890,8 +1890,8 @@ public class PlayerTrigger : MonoBehaviour
         {
             ResultDlg._instance.currentPointText.text = "第" + currentID + "关";
         }
-        var key1 = "point_" + currentID.ToString();
-        float bestData = GameData._instance.GetFloat(key1, 0);
+        var bestTimeKey = "point_" + currentID.ToString();
+        float bestData = GameData._instance.GetFloat(bestTimeKey, 0);
 
         ResultDlg._instance.currentPointTimes.text = bestData.ToString() + "`S";
 
@@ -1919,9 +1919,9 @@ public class PlayerTrigger : MonoBehaviour
 
             if(Player._instance.myUseTimes < bestData || bestData == 0)
             {
-                GameData._instance.SetFloat(key1, Player._instance.myUseTimes);
+                GameData._instance.SetFloat(bestTimeKey, Player._instance.myUseTimes);
 
-                Debug.LogError("打破第"+ currentID+"关历史记录..."+ GameData._instance.GetFloat(key1, 0));
+                Debug.LogError("打破第"+ currentID+"关历史记录..."+ GameData._instance.GetFloat(bestTimeKey, 0));
 
                 ResultDlg._instance.currentPointTimes.text = Player._instance.myUseTimes.ToString() + "秒";
                 if (currentID == 0)
