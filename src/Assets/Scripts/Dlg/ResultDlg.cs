@@ -64,7 +64,7 @@ public class ResultDlg : MonoBehaviour
     public Transform _put;
 
     [Header("滚动的时间")]
-    public int time11 = 90;          //转多久
+    public int putTime = 90;          //转多久
 
     [Header("滚动计时器")]
     public int putTimer;
@@ -148,8 +148,8 @@ public class ResultDlg : MonoBehaviour
         beishu = 0;
 
         CheckpointRunDlg._instance.timer = 0;
-        CheckpointRunDlg._instance.num0 = 0;
-        CheckpointRunDlg._instance._fNum = 0f;
+        CheckpointRunDlg._instance.wholeSeconds = 0;
+        CheckpointRunDlg._instance.elapsedSeconds = 0f;
         ball.gameObject.SetActive(false);
         UIControl._instance.timerAnim.gameObject.SetActive(false);
 
@@ -228,7 +228,7 @@ public class ResultDlg : MonoBehaviour
             }
             _put.Translate(Vector3.down * 0.2f);
             putTimer++;
-            if (putTimer >= time11)
+            if (putTimer >= putTime)
             {
                 isPut = false;
                 putTimer = 0;
@@ -395,7 +395,7 @@ public class ResultDlg : MonoBehaviour
     public void GetloadRank(int rankStart, int rankCount, int type)
     {
         WorldRankings wordRank = new WorldRankings();
-        wordRank.rpc = 105;
+        wordRank.rpc = (int)RPC.WorldRankings;
         wordRank.rankStart = rankStart;
         wordRank.rankCount = rankCount;
         wordRank.type = type;
@@ -431,23 +431,23 @@ public class ResultDlg : MonoBehaviour
                 string Score = "point_" + currentPointID.ToString();
 
                 //玩家自己的排名信息
-                int num = int.Parse(myRank.ToString()) + 1;
-                Debug.LogError(num);
-                GameData._instance.SetInt(_rankIndex, num);
+                int rank = int.Parse(myRank.ToString()) + 1;
+                Debug.LogError(rank);
+                GameData._instance.SetInt(_rankIndex, rank);
 
-                if (num <= 0)
+                if (rank <= 0)
                 {
                     MyRank.text = "无";
                 }
-                else if (num >= 0 && num < 100)
+                else if (rank >= 0 && rank < 100)
                 {
-                    MyRank.text = num.ToString();
+                    MyRank.text = rank.ToString();
                 }
-                else if (num >= 100 && num < 200)
+                else if (rank >= 100 && rank < 200)
                 {
                     MyRank.text = "100~200";
                 }
-                else if (num >= 200 && num < 500)
+                else if (rank >= 200 && rank < 500)
                 {
                     MyRank.text = "200~500";
                 }

@@ -133,17 +133,17 @@ public class UIControl : MonoBehaviour
 
 	public void ShowAIPlayer()
 	{
-		foreach (AIPlayer aIPlayer in AIPlayers)
+		foreach (AIPlayer aiPlayer in AIPlayers)
 		{
-			aIPlayer.gameObject.SetActive(true);
+			aiPlayer.gameObject.SetActive(true);
 		}
 	}
 
 	public void HideAIPlayer()
 	{
-		foreach (AIPlayer aIPlayer in AIPlayers)
+		foreach (AIPlayer aiPlayer in AIPlayers)
 		{
-			aIPlayer.gameObject.SetActive(false);
+			aiPlayer.gameObject.SetActive(false);
 		}
 	}
 
@@ -155,34 +155,34 @@ public class UIControl : MonoBehaviour
 	public void GetDateTime()
 	{
 		DateTime now = DateTime.Now;
-		DateTime dateTime = DateTime.Parse(GameData._instance.GetString("SetTime", DateTime.Now.ToString("o")));
-		TimeSpan timeSpan = now - dateTime;
-		int num = 0;
+		DateTime savedTime = DateTime.Parse(GameData._instance.GetString("SetTime", DateTime.Now.ToString("o")));
+		TimeSpan timeSpan = now - savedTime;
+		int awaySeconds = 0;
 		if (timeSpan.TotalMinutes >= 1)
 		{
-			num += (int)timeSpan.TotalMinutes * 60;
+			awaySeconds += (int)timeSpan.TotalMinutes * 60;
 		}
 		if (timeSpan.Seconds > 0 && timeSpan.Seconds < 60)
 		{
-			num += timeSpan.Seconds;
+			awaySeconds += timeSpan.Seconds;
 		}
-		if (num < 60)
+		if (awaySeconds < 60)
 		{
-			RunDlg._instance.timer += num;
-			Player._instance.myUseTimes += (float)num;
-			AIPlayers[0].AIUseTimes += (float)num;
-			AIPlayers[1].AIUseTimes += (float)num;
-			float z = RoadControl._instance.roadEndPosfList[RoadControl._instance.roadEndPosfList.Count - 1].transform.position.z;
-			Vector3 localPosition = Player._instance.transform.localPosition;
-			Vector3 localPosition2 = AIPlayers[0].transform.localPosition;
-			Vector3 localPosition3 = AIPlayers[1].transform.localPosition;
-			if (localPosition.z <= z - 1000f)
+			RunDlg._instance.timer += awaySeconds;
+			Player._instance.myUseTimes += awaySeconds;
+			AIPlayers[0].AIUseTimes += awaySeconds;
+			AIPlayers[1].AIUseTimes += awaySeconds;
+			float endZ = RoadControl._instance.roadEndPosfList[RoadControl._instance.roadEndPosfList.Count - 1].transform.position.z;
+			Vector3 playerPosition = Player._instance.transform.localPosition;
+			Vector3 ai1Position = AIPlayers[0].transform.localPosition;
+			Vector3 ai2Position = AIPlayers[1].transform.localPosition;
+			if (playerPosition.z <= endZ - 1000f)
 			{
-				Player._instance.transform.localPosition = new Vector3(0f, 0f, localPosition.z + 500f);
+				Player._instance.transform.localPosition = new Vector3(0f, 0f, playerPosition.z + 500f);
 			}
-			else if (localPosition.z <= z - 500f)
+			else if (playerPosition.z <= endZ - 500f)
 			{
-				Player._instance.transform.localPosition = new Vector3(0f, 0f, localPosition.z + 200f);
+				Player._instance.transform.localPosition = new Vector3(0f, 0f, playerPosition.z + 200f);
 			}
 			else
 			{
@@ -204,13 +204,13 @@ public class UIControl : MonoBehaviour
 					RunDlg._instance.Refresh();
 				}));
 			}
-			if (localPosition2.z <= z - 1000f)
+			if (ai1Position.z <= endZ - 1000f)
 			{
-				AIPlayers[0].transform.localPosition = new Vector3(0f, 0f, localPosition2.z + 500f);
+				AIPlayers[0].transform.localPosition = new Vector3(0f, 0f, ai1Position.z + 500f);
 			}
-			else if (localPosition2.z <= z - 500f)
+			else if (ai1Position.z <= endZ - 500f)
 			{
-				AIPlayers[0].transform.localPosition = new Vector3(0f, 0f, localPosition2.z + 200f);
+				AIPlayers[0].transform.localPosition = new Vector3(0f, 0f, ai1Position.z + 200f);
 			}
 			else if (isGame)
 			{
@@ -232,14 +232,14 @@ public class UIControl : MonoBehaviour
 					RunDlg._instance.Refresh();
 				}));
 			}
-			if (localPosition3.z <= z - 1000f)
+			if (ai2Position.z <= endZ - 1000f)
 			{
-				AIPlayers[1].transform.localPosition = new Vector3(0f, 0f, localPosition3.z + 500f);
+				AIPlayers[1].transform.localPosition = new Vector3(0f, 0f, ai2Position.z + 500f);
 				return;
 			}
-			if (localPosition3.z <= z - 500f)
+			if (ai2Position.z <= endZ - 500f)
 			{
-				AIPlayers[1].transform.localPosition = new Vector3(0f, 0f, localPosition3.z + 200f);
+				AIPlayers[1].transform.localPosition = new Vector3(0f, 0f, ai2Position.z + 200f);
 				return;
 			}
 			if (!isGame)
@@ -292,7 +292,7 @@ public class UIControl : MonoBehaviour
 		{
 			SetDateTime();
 		}
-		else if (dlgList[1].activeInHierarchy)
+		else if (dlgList[(int)DlgId.runDlg].activeInHierarchy)
 		{
 			GetDateTime();
 		}
@@ -475,8 +475,8 @@ public class UIControl : MonoBehaviour
                 }
                 ShowDlg(DlgId.checkpointRunDlg);
                 CheckpointRunDlg._instance.timer = 0f;
-                CheckpointRunDlg._instance.num0 = 0;
-                CheckpointRunDlg._instance._fNum = 0f;
+                CheckpointRunDlg._instance.wholeSeconds = 0;
+                CheckpointRunDlg._instance.elapsedSeconds = 0f;
                 CheckpointRunDlg._instance.gameTime.text = "00:00";
                 HideAIPlayer();
                 break;
@@ -490,8 +490,8 @@ public class UIControl : MonoBehaviour
                 RoadControl._instance.CreateEnd();
                 ShowDlg(DlgId.checkpointRunDlg);
                 CheckpointRunDlg._instance.timer = 0f;
-                CheckpointRunDlg._instance.num0 = 0;
-                CheckpointRunDlg._instance._fNum = 0f;
+                CheckpointRunDlg._instance.wholeSeconds = 0;
+                CheckpointRunDlg._instance.elapsedSeconds = 0f;
                 CheckpointRunDlg._instance.gameTime.text = "00:00";
                 HideAIPlayer();
                 break;

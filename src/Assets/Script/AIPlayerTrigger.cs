@@ -80,7 +80,7 @@ public class AIPlayerTrigger : MonoBehaviour
     public float slideStep = 0.25f;
     [Header("向正前方检测障碍物的距离")]
     public float distance=15;
-    private int num;
+    private int roll;
     public Transform tiaodianTransf;
 
     // Start is called before the first frame update
@@ -113,8 +113,8 @@ public class AIPlayerTrigger : MonoBehaviour
         {
             return;
         }
-        var t = AIPlayer.TriggerList;
-        if (t.Count == 0)
+        var obstacles = AIPlayer.TriggerList;
+        if (obstacles.Count == 0)
         {
             if (isOff)
             {
@@ -123,8 +123,8 @@ public class AIPlayerTrigger : MonoBehaviour
             addTimer += Time.deltaTime;
             if (addTimer >= 3.0f)
             {
-                num = Random.Range(0, 2);
-                if (num == 0)
+                roll = Random.Range(0, 2);
+                if (roll == 0)
                 {
                     addTimer = 0.0f;
                     AIPlayer.isClickOnce = true;
@@ -132,8 +132,8 @@ public class AIPlayerTrigger : MonoBehaviour
             }
             if (!isTiaobanJump && !isTiaobanDown)
             {
-                num = Random.Range(0, 100);
-                if (num <= 1)
+                roll = Random.Range(0, 100);
+                if (roll <= 1)
                 {
                     if (!slideLeft)
                     {
@@ -150,7 +150,7 @@ public class AIPlayerTrigger : MonoBehaviour
                         }
                     }
                 }
-                else if (num <= 3)
+                else if (roll <= 3)
                 {
                     if (!slideLeft)
                     {
@@ -169,11 +169,11 @@ public class AIPlayerTrigger : MonoBehaviour
                 }
             }
         }
-        else if (t.Count == 1)
+        else if (obstacles.Count == 1)
         {
             if (transform.position.x <= -3.8f)
             {
-                if (t[0].position.x <= -3.8f)
+                if (obstacles[0].position.x <= -3.8f)
                 {
                     if (!slideLeft)
                     {
@@ -193,14 +193,14 @@ public class AIPlayerTrigger : MonoBehaviour
             }
             else if (transform.position.x <= 0.2f)
             {
-                if (t[0].position.x <= -3.8f)
+                if (obstacles[0].position.x <= -3.8f)
                 {
                     return; ;
                 }
-                else if (t[0].position.x <= 0.2f)
+                else if (obstacles[0].position.x <= 0.2f)
                 {
-                    num = Random.Range(0, 2);
-                    if (num == 0)
+                    roll = Random.Range(0, 2);
+                    if (roll == 0)
                     {
                         if (!slideLeft)
                         {
@@ -239,11 +239,11 @@ public class AIPlayerTrigger : MonoBehaviour
             }
             else
             {
-                if (t[0].position.x <= -3.8f)
+                if (obstacles[0].position.x <= -3.8f)
                 {
                     return;
                 }
-                else if (t[0].position.x <= 0.2f)
+                else if (obstacles[0].position.x <= 0.2f)
                 {
                     return; ;
                 }
@@ -266,13 +266,13 @@ public class AIPlayerTrigger : MonoBehaviour
                 }
             }
         }
-        else if (t.Count > 1)
+        else if (obstacles.Count > 1)
         {
-            Transform ee = t[t.Count - 1];
-            Transform ff = t[t.Count - 2];
+            Transform farthest = obstacles[obstacles.Count - 1];
+            Transform nextFarthest = obstacles[obstacles.Count - 2];
             if (transform.position.x <= -3.8f)
             {
-                if (ee.position.x <= -3.8f || ff.position.x <= -3.8f)
+                if (farthest.position.x <= -3.8f || nextFarthest.position.x <= -3.8f)
                 {
                     if (!slideLeft)
                     {
@@ -296,13 +296,13 @@ public class AIPlayerTrigger : MonoBehaviour
             }
             else if (transform.position.x <= 0.2f)
             {
-                if (ee.position.x <= -3.8f)
+                if (farthest.position.x <= -3.8f)
                 {
-                    if (ff.position.x <= -3.8f)
+                    if (nextFarthest.position.x <= -3.8f)
                     {
                         return;
                     }
-                    else if (ff.position.x <= 0.2f)
+                    else if (nextFarthest.position.x <= 0.2f)
                     {
                         if (!slideLeft)
                         {
@@ -324,9 +324,9 @@ public class AIPlayerTrigger : MonoBehaviour
                         return;
                     }
                 }
-                else if (ee.position.x <= 0.2f)
+                else if (farthest.position.x <= 0.2f)
                 {
-                    if (ff.position.x <= -3.8f)
+                    if (nextFarthest.position.x <= -3.8f)
                     {
                         if (!slideLeft)
                         {
@@ -343,10 +343,10 @@ public class AIPlayerTrigger : MonoBehaviour
                             }
                         }
                     }
-                    else if (ff.position.x <= 0.2f)
+                    else if (nextFarthest.position.x <= 0.2f)
                     {
-                        num = Random.Range(0, 2);
-                        if (num == 0)
+                        roll = Random.Range(0, 2);
+                        if (roll == 0)
                         {
                             if (!slideLeft)
                             {
@@ -402,11 +402,11 @@ public class AIPlayerTrigger : MonoBehaviour
                 }
                 else
                 {
-                    if (ff.position.x <= -3.8f)
+                    if (nextFarthest.position.x <= -3.8f)
                     {
                         return;
                     }
-                    else if (ff.position.x <= 0.2f)
+                    else if (nextFarthest.position.x <= 0.2f)
                     {
                         if (!slideLeft)
                         {
@@ -431,7 +431,7 @@ public class AIPlayerTrigger : MonoBehaviour
             }
             else
             {
-                if (ee.position.x >= 3.8f || ff.position.x >= 3.8f)
+                if (farthest.position.x >= 3.8f || nextFarthest.position.x >= 3.8f)
                 {
                     if (!slideLeft)
                     {
@@ -608,11 +608,11 @@ public class AIPlayerTrigger : MonoBehaviour
                                             if (EggNum >= 1)
                                             {//如果你有蛋
                                                 EggNum--;
-                                                var m = ObstacleControl._instance.CreateObs(transform, (ObstacleType)(AIPlayer.ballType - Layer.greenBall + (int)ObstacleType.greenBall), 0, 0, 0, 0);
-                                                m._prop = _propType.AI;
-                                                m.transform.parent = null;
-                                                m.transform.localPosition = new Vector3(m.transform.localPosition.x, m.transform.localPosition.y - 0.8f, m.transform.localPosition.z - 2);
-                                                UserData._instance.obsList.Add(m);
+                                                var egg = ObstacleControl._instance.CreateObs(transform, (ObstacleType)(AIPlayer.ballType - Layer.greenBall + (int)ObstacleType.greenBall), 0, 0, 0, 0);
+                                                egg._prop = _propType.AI;
+                                                egg.transform.parent = null;
+                                                egg.transform.localPosition = new Vector3(egg.transform.localPosition.x, egg.transform.localPosition.y - 0.8f, egg.transform.localPosition.z - 2);
+                                                UserData._instance.obsList.Add(egg);
                                             }
                                         }
                                     }
@@ -663,31 +663,31 @@ public class AIPlayerTrigger : MonoBehaviour
                                                         {
                                                             if (!isOff)
                                                             {
-                                                                var m = ObstacleControl._instance.CreateObs(transform, ObstacleType.niba, 0, 0, 0, 0);
-                                                                m._prop = _propType.AI;
-                                                                m.transform.parent = null;
+                                                                var obsNiba = ObstacleControl._instance.CreateObs(transform, ObstacleType.niba, 0, 0, 0, 0);
+                                                                obsNiba._prop = _propType.AI;
+                                                                obsNiba.transform.parent = null;
                                                                 Vector3 posV3 = new Vector3(0, 0, 0);
                                                                 if (AIPlayer.transform.localPosition.z > Player._instance.transform.localPosition.z)
                                                                 {//泥巴在AI上方排列则放置一个
                                                                     if (Player._instance.player._slideControlObj.transform.localPosition.x < 0)
                                                                     {
-                                                                        posV3 = new Vector3(-4, m.transform.localPosition.y - 0.8f, Player._instance.transform.localPosition.z + 5);
+                                                                        posV3 = new Vector3(-4, obsNiba.transform.localPosition.y - 0.8f, Player._instance.transform.localPosition.z + 5);
                                                                     }
                                                                     else if (Player._instance.player._slideControlObj.transform.localPosition.x == 0)
                                                                     {
-                                                                        posV3 = new Vector3(0, m.transform.localPosition.y - 0.8f, Player._instance.transform.localPosition.z + 5);
+                                                                        posV3 = new Vector3(0, obsNiba.transform.localPosition.y - 0.8f, Player._instance.transform.localPosition.z + 5);
                                                                     }
                                                                     else
                                                                     {
-                                                                        posV3 = new Vector3(4, m.transform.localPosition.y - 0.8f, Player._instance.transform.localPosition.z + 5);
+                                                                        posV3 = new Vector3(4, obsNiba.transform.localPosition.y - 0.8f, Player._instance.transform.localPosition.z + 5);
                                                                     }
                                                                 }
                                                                 else
                                                                 {
-                                                                    posV3 = new Vector3(m.transform.localPosition.x, m.transform.localPosition.y - 0.8f, m.transform.localPosition.z - 2);
+                                                                    posV3 = new Vector3(obsNiba.transform.localPosition.x, obsNiba.transform.localPosition.y - 0.8f, obsNiba.transform.localPosition.z - 2);
                                                                 }
-                                                                m.transform.localPosition = posV3;
-                                                                UserData._instance.obsList.Add(m);
+                                                                obsNiba.transform.localPosition = posV3;
+                                                                UserData._instance.obsList.Add(obsNiba);
                                                                 _AIprop = PropType.NO;
                                                             }
                                                         }
@@ -736,17 +736,17 @@ public class AIPlayerTrigger : MonoBehaviour
                                                             {
                                                                 if (AIPlayer.transform.localPosition.z < Player._instance.transform.localPosition.z)
                                                                 {//AI球在玩家前面
-                                                                    var n = ObstacleControl._instance.CreateObs(transform, ObstacleType.qipao, 0, 0, 0, 0);
-                                                                    n.transform.position = new Vector3(0, 0, Player._instance.transform.position.z + 20);
-                                                                    n._prop = _propType.AI;
-                                                                    n.transform.parent = null;
+                                                                    var obsQipao = ObstacleControl._instance.CreateObs(transform, ObstacleType.qipao, 0, 0, 0, 0);
+                                                                    obsQipao.transform.position = new Vector3(0, 0, Player._instance.transform.position.z + 20);
+                                                                    obsQipao._prop = _propType.AI;
+                                                                    obsQipao.transform.parent = null;
                                                                 }
                                                                 else
                                                                 {//玩家在AI球前面
-                                                                    var n = ObstacleControl._instance.CreateObs(transform, ObstacleType.qipao, 0, 0, 0, 0);
-                                                                    n.transform.position = new Vector3(0, 0, transform.position.z + 220);
-                                                                    n._prop = _propType.AI;
-                                                                    n.transform.parent = null;
+                                                                    var obsQipao = ObstacleControl._instance.CreateObs(transform, ObstacleType.qipao, 0, 0, 0, 0);
+                                                                    obsQipao.transform.position = new Vector3(0, 0, transform.position.z + 220);
+                                                                    obsQipao._prop = _propType.AI;
+                                                                    obsQipao.transform.parent = null;
                                                                 }
                                                                 _AIprop = PropType.NO;
                                                             }
@@ -805,11 +805,11 @@ public class AIPlayerTrigger : MonoBehaviour
                                                         {
                                                             if (!isOff)
                                                             {
-                                                                var n = ObstacleControl._instance.CreateObs(transform, ObstacleType.dangong, 0, 0, 0, 0);
-                                                                n._prop = _propType.AI;
-                                                                n.transform.parent = null;
-                                                                n.transform.localPosition = new Vector3(n.transform.localPosition.x, n.transform.localPosition.y - 0.8f, n.transform.localPosition.z - 4);
-                                                                UserData._instance.obsList.Add(n);
+                                                                var obsDangong = ObstacleControl._instance.CreateObs(transform, ObstacleType.dangong, 0, 0, 0, 0);
+                                                                obsDangong._prop = _propType.AI;
+                                                                obsDangong.transform.parent = null;
+                                                                obsDangong.transform.localPosition = new Vector3(obsDangong.transform.localPosition.x, obsDangong.transform.localPosition.y - 0.8f, obsDangong.transform.localPosition.z - 4);
+                                                                UserData._instance.obsList.Add(obsDangong);
                                                                 _AIprop = PropType.NO;
                                                             }
                                                         }
@@ -832,12 +832,12 @@ public class AIPlayerTrigger : MonoBehaviour
         {
             if (other.gameObject.tag == ("playAnima"))
             {
-                var m = other.transform.parent.GetComponent<Animation>();
-                m.transform.parent.GetComponent<Obstem>().HideCollider();
-                m.Play("attack1");
-                StartCoroutine(UserData._instance.AnimListener(m, "attack1", () =>
+                var anima = other.transform.parent.GetComponent<Animation>();
+                anima.transform.parent.GetComponent<Obstem>().HideCollider();
+                anima.Play("attack1");
+                StartCoroutine(UserData._instance.AnimListener(anima, "attack1", () =>
                 {
-                    m.transform.parent.GetComponent<Obstem>().restore();
+                    anima.transform.parent.GetComponent<Obstem>().restore();
                 }));
             }
         }
@@ -845,17 +845,17 @@ public class AIPlayerTrigger : MonoBehaviour
         {
             if (other.gameObject.tag == ("dangong"))
             {
-                Obstem obstem1 = other.transform.parent.parent.GetComponent<Obstem>();
-                if (obstem1._prop == _propType.My)
+                Obstem obstem = other.transform.parent.parent.GetComponent<Obstem>();
+                if (obstem._prop == _propType.My)
                 {
                     AIPlayer.isGetProp = true;
                 }
-                var m = other.transform.parent.GetComponent<Animation>();
-                m.transform.parent.GetComponent<Obstem>().HideCollider();
-                m.Play("attack2");
-                StartCoroutine(UserData._instance.AnimListener(m, "attack2", () =>
+                var anima = other.transform.parent.GetComponent<Animation>();
+                anima.transform.parent.GetComponent<Obstem>().HideCollider();
+                anima.Play("attack2");
+                StartCoroutine(UserData._instance.AnimListener(anima, "attack2", () =>
                 {
-                    m.transform.parent.GetComponent<Obstem>().restore();
+                    anima.transform.parent.GetComponent<Obstem>().restore();
                 }));
                 if (AIPlayer._timer <= 5)
                 {//立刻死
@@ -938,8 +938,8 @@ public class AIPlayerTrigger : MonoBehaviour
             {
                 _qipao.SetActive(true);
                 AIPlayer.isGetQipao = true;
-                Obstem obstem1 = other.transform.parent.GetComponent<Obstem>();
-                obstem1.restore();
+                Obstem obstem = other.transform.parent.GetComponent<Obstem>();
+                obstem.restore();
             }
         }
         if (other.gameObject.layer == Layer.prop)
@@ -986,8 +986,8 @@ public class AIPlayerTrigger : MonoBehaviour
         }
         if (other.gameObject.layer == Layer.niba)
         {
-            Obstem obstem1 = other.transform.parent.GetComponent<Obstem>();
-            if (obstem1._prop == _propType.My)
+            Obstem obstem = other.transform.parent.GetComponent<Obstem>();
+            if (obstem._prop == _propType.My)
             {
                 AIPlayer.isGetProp = true;
             }
@@ -996,7 +996,7 @@ public class AIPlayerTrigger : MonoBehaviour
             AIPlayer.isClickOnce = false;
             AIPlayer.isSpeedUp = false;
             AIPlayer._timer1 = 0.0f;
-            obstem1.restore();
+            obstem.restore();
         }
         if (other.gameObject.layer == Layer.jiasudai)
         {
@@ -1013,12 +1013,12 @@ public class AIPlayerTrigger : MonoBehaviour
         {
             if (other.gameObject.tag == ("playAnima"))
             {
-                var m = other.transform.parent.GetComponent<Animation>();
-                m.transform.parent.GetComponent<Obstem>().HideCollider();
-                m.Play("attack1");
-                StartCoroutine(UserData._instance.AnimListener(m, "attack1", () =>
+                var anima = other.transform.parent.GetComponent<Animation>();
+                anima.transform.parent.GetComponent<Obstem>().HideCollider();
+                anima.Play("attack1");
+                StartCoroutine(UserData._instance.AnimListener(anima, "attack1", () =>
                 {
-                    m.transform.parent.GetComponent<Obstem>().restore();
+                    anima.transform.parent.GetComponent<Obstem>().restore();
                 }));
             }
         }
@@ -1026,17 +1026,17 @@ public class AIPlayerTrigger : MonoBehaviour
         {
             if (other.gameObject.tag == ("dangong"))
             {
-                Obstem obstem1 = other.transform.parent.parent.GetComponent<Obstem>();
-                if (obstem1._prop == _propType.My)
+                Obstem obstem = other.transform.parent.parent.GetComponent<Obstem>();
+                if (obstem._prop == _propType.My)
                 {
                     AIPlayer.isGetProp = true;
                 }
-                var m = other.transform.parent.GetComponent<Animation>();
-                m.transform.parent.GetComponent<Obstem>().HideCollider();
-                m.Play("attack2");
-                StartCoroutine(UserData._instance.AnimListener(m, "attack2", () =>
+                var anima = other.transform.parent.GetComponent<Animation>();
+                anima.transform.parent.GetComponent<Obstem>().HideCollider();
+                anima.Play("attack2");
+                StartCoroutine(UserData._instance.AnimListener(anima, "attack2", () =>
                 {
-                    m.transform.parent.GetComponent<Obstem>().restore();
+                    anima.transform.parent.GetComponent<Obstem>().restore();
                 }));
                 if (AIPlayer._timer <= 5)
                 {//立刻死
@@ -1059,20 +1059,20 @@ public class AIPlayerTrigger : MonoBehaviour
             if (other.gameObject.tag == ("prop"))
             {//如果碰到道具触发器
                 AIPlayer.randomNum = Random.Range(0, 2);
-                num = Random.Range(0, 100);
-                if (num <= 20)
+                roll = Random.Range(0, 100);
+                if (roll <= 20)
                 {
                     _AIprop = PropType.Qipao;
                 }
-                else if (num <= 40)
+                else if (roll <= 40)
                 {
                     _AIprop = PropType.Moshui;
                 }
-                else if (num <= 60)
+                else if (roll <= 60)
                 {
                     _AIprop = PropType.Niba;
                 }
-                else if (num <= 80)
+                else if (roll <= 80)
                 {
                     _AIprop = PropType.Huzhao;
                 }
@@ -1100,7 +1100,7 @@ public class AIPlayerTrigger : MonoBehaviour
         {
             isTiaobanDown = false;
             transform.localPosition = new Vector3(transform.localPosition.x, 0, transform.localPosition.z);
-            var o = EffectControl._instance.CreateOne(other.gameObject.transform, 0);
+            EffectControl._instance.CreateOne(other.gameObject.transform, 0);
             tiaodianTransf = other.gameObject.transform;
             other.gameObject.GetComponent<Animator>().SetTrigger("tiaoban");
         }
@@ -1110,7 +1110,7 @@ public class AIPlayerTrigger : MonoBehaviour
         }
         if (other.gameObject.layer == Layer.coin)
         {
-            var m = EffectControl._instance.CreateOne(transform, 1);
+            EffectControl._instance.CreateOne(transform, 1);
             other.gameObject.GetComponent<Obstem>().restore();
         }
         if (other.gameObject.layer == Layer.yellowBall)
@@ -1118,13 +1118,13 @@ public class AIPlayerTrigger : MonoBehaviour
             if (other.gameObject.layer == AIPlayer.ballType)
             {
                 EggNum++;
-                var m = EffectControl._instance.CreateOne(transform, 1);
+                EffectControl._instance.CreateOne(transform, 1);
                 other.gameObject.GetComponent<Obstem>().restore();
             }
             else
             {
-                Obstem obstem1 = other.GetComponent<Obstem>();
-                if (obstem1._prop == _propType.My)
+                Obstem obstem = other.GetComponent<Obstem>();
+                if (obstem._prop == _propType.My)
                 {
                     AIPlayer.isGetProp = true;
                 }
@@ -1152,13 +1152,13 @@ public class AIPlayerTrigger : MonoBehaviour
             if (other.gameObject.layer == AIPlayer.ballType)
             {//碰到的球和自己的颜色一样
                 EggNum++;
-                var m = EffectControl._instance.CreateOne(transform, 1);
+                EffectControl._instance.CreateOne(transform, 1);
                 other.gameObject.GetComponent<Obstem>().restore();
             }
             else
             {
-                Obstem obstem1 = other.GetComponent<Obstem>();
-                if (obstem1._prop == _propType.My)
+                Obstem obstem = other.GetComponent<Obstem>();
+                if (obstem._prop == _propType.My)
                 {
                     AIPlayer.isGetProp = true;
                 }
@@ -1186,13 +1186,13 @@ public class AIPlayerTrigger : MonoBehaviour
             if (other.gameObject.layer == AIPlayer.ballType)
             {//碰到的球和自己的颜色一样
                 EggNum++;
-                var m = EffectControl._instance.CreateOne(transform, 1);
+                EffectControl._instance.CreateOne(transform, 1);
                 other.gameObject.GetComponent<Obstem>().restore();
             }
             else
             {
-                Obstem obstem1 = other.GetComponent<Obstem>();
-                if (obstem1._prop == _propType.My)
+                Obstem obstem = other.GetComponent<Obstem>();
+                if (obstem._prop == _propType.My)
                 {
                     AIPlayer.isGetProp = true;
                 }

@@ -155,7 +155,7 @@ public class PlayerTrigger : MonoBehaviour
 
     public bool isEndShow;
     public Transform tiaodianTransf;
-    private int num;
+    private int roll;
 
     void Start()
     {
@@ -324,7 +324,7 @@ public class PlayerTrigger : MonoBehaviour
             {
                 if (touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary)
                 {
-                    Vector3 _delPos = (Vector3)Input.GetTouch(0).deltaPosition;
+                    Vector3 _delPos = Input.GetTouch(0).deltaPosition;
 
                     float delPosX = _delPos.x * 0.01f;
 
@@ -441,7 +441,7 @@ public class PlayerTrigger : MonoBehaviour
             }
         }
 
-        if ((int)UIControl._instance.gameMode == 0 && isEndShow == false)
+        if (UIControl._instance.gameMode == GameMode.Checkpoint && isEndShow == false)
         {
             if (Player._instance.myUseTimes >= (UserData._instance.TimeLimits[UserData._instance.currentPointID] - 5))
             {
@@ -506,7 +506,6 @@ public class PlayerTrigger : MonoBehaviour
                 Feidie.gameObject.SetActive(false);
                 if (UIControl._instance.gameMode == GameMode.WarMode)
                 {
-                    var obvv3 = Player._instance.transform.position;
                     var nearpos = Player._instance.nearPos;
                     Player._instance.transform.localPosition = new Vector3(0, nearpos.y + 0.85f, nearpos.z);
                     Player._instance.player._slideControlObj.localPosition = new Vector3(nearpos.x, 0, 0);
@@ -1066,7 +1065,7 @@ public class PlayerTrigger : MonoBehaviour
             }
 
             AudioManager.Instance.PlayAudioEffect("dianchi");
-            Effecttem eff = EffectControl._instance.CreateOne(this.transform, 2);
+            EffectControl._instance.CreateOne(this.transform, 2);
             other.gameObject.GetComponent<Obstem>().restore();
 
             RunDlg._instance.CheckDianchiNum();
@@ -1082,7 +1081,7 @@ public class PlayerTrigger : MonoBehaviour
             isOff = false;
         }
 
-        if (other.gameObject.layer == Layer.prop && other.tag == "praise" && (int)UIControl._instance.gameMode == 0 && CheckpointRunDlg._instance.praise.gameObject.activeInHierarchy == false)
+        if (other.gameObject.layer == Layer.prop && other.tag == "praise" && UIControl._instance.gameMode == GameMode.Checkpoint && CheckpointRunDlg._instance.praise.gameObject.activeInHierarchy == false)
         {
             isInPraise = true;
             obsV = other.transform.parent.position;
@@ -1201,27 +1200,27 @@ public class PlayerTrigger : MonoBehaviour
 
         if (other.gameObject.layer == Layer.prop && other.gameObject.tag == "prop")
         {
-            num = Random.Range(0, 100);
+            roll = Random.Range(0, 100);
 
-            if (num <= 20)
+            if (roll <= 20)
             {
                 _prop = PropType.Qipao;
                 RunDlg._instance.PropObj.SetActive(true);
                 RunDlg._instance.propImage.sprite = RunDlg._instance.propSprites[(int)_prop];
             }
-            else if (num <= 40)
+            else if (roll <= 40)
             {
                 _prop = PropType.Moshui;
                 RunDlg._instance.PropObj.SetActive(true);
                 RunDlg._instance.propImage.sprite = RunDlg._instance.propSprites[(int)_prop];
             }
-            else if (num <= 60)
+            else if (roll <= 60)
             {
                 _prop = PropType.Niba;
                 RunDlg._instance.PropObj.SetActive(true);
                 RunDlg._instance.propImage.sprite = RunDlg._instance.propSprites[(int)_prop];
             }
-            else if (num <= 80)
+            else if (roll <= 80)
             {
                 _prop = PropType.Huzhao;
                 RunDlg._instance.PropObj.SetActive(true);
@@ -1261,7 +1260,7 @@ public class PlayerTrigger : MonoBehaviour
         {
             isTiaobanDown = false;
             transform.localPosition = new Vector3(transform.localPosition.x, 0, transform.localPosition.z);
-            Effecttem eff = EffectControl._instance.CreateOne(other.gameObject.transform, 0);
+            EffectControl._instance.CreateOne(other.gameObject.transform, 0);
             tiaodianTransf = other.gameObject.transform;
 
             other.gameObject.GetComponent<Animator>().SetTrigger("tiaoban");
@@ -1275,7 +1274,7 @@ public class PlayerTrigger : MonoBehaviour
 
         if (other.gameObject.layer == Layer.coin)
         {
-            if ((int)UIControl._instance.gameMode == 0)
+            if (UIControl._instance.gameMode == GameMode.Checkpoint)
             {
                 if (UserData._instance.reallyBallID == 10 || UserData._instance.reallyBallID == 6)
                 {
@@ -1299,7 +1298,7 @@ public class PlayerTrigger : MonoBehaviour
             }
             GameData._instance.SetInt("Coin", UserData._instance.CoinNum);
             AudioManager.Instance.PlayAudioEffect("coin");
-            Effecttem eff = EffectControl._instance.CreateOne(this.transform, 1);
+            EffectControl._instance.CreateOne(this.transform, 1);
             other.gameObject.GetComponent<Obstem>().restore();
         }
 
@@ -1319,7 +1318,7 @@ public class PlayerTrigger : MonoBehaviour
                 RunDlg._instance.EggsNum.sprite = RunDlg._instance.NumSprites[EggNum];
 
                 AudioManager.Instance.PlayAudioEffect("coin");
-                Effecttem eff = EffectControl._instance.CreateOne(this.transform, 1);
+                EffectControl._instance.CreateOne(this.transform, 1);
                 other.gameObject.GetComponent<Obstem>().restore();
 
                 return;
@@ -1368,7 +1367,7 @@ public class PlayerTrigger : MonoBehaviour
                 RunDlg._instance.EggsNum.sprite = RunDlg._instance.NumSprites[EggNum];
 
                 AudioManager.Instance.PlayAudioEffect("coin");
-                Effecttem eff = EffectControl._instance.CreateOne(this.transform, 1);
+                EffectControl._instance.CreateOne(this.transform, 1);
                 other.gameObject.GetComponent<Obstem>().restore();
 
                 return;
@@ -1417,7 +1416,7 @@ public class PlayerTrigger : MonoBehaviour
                 RunDlg._instance.EggsNum.sprite = RunDlg._instance.NumSprites[EggNum];
 
                 AudioManager.Instance.PlayAudioEffect("coin");
-                Effecttem eff = EffectControl._instance.CreateOne(this.transform, 1);
+                EffectControl._instance.CreateOne(this.transform, 1);
                 other.gameObject.GetComponent<Obstem>().restore();
 
                 return;
@@ -1463,7 +1462,7 @@ public class PlayerTrigger : MonoBehaviour
             AudioManager.Instance.PlayAudioEffect("caidai");
 
             var pointID = GameData._instance.GetInt("currentPointID", 0);
-            if ((int)UIControl._instance.gameMode == 0)
+            if (UIControl._instance.gameMode == GameMode.Checkpoint)
             {
                 if (pointID == 0)
                 {
@@ -1481,7 +1480,7 @@ public class PlayerTrigger : MonoBehaviour
             anima.Play("FlattenBall");
             End.SetActive(true);
 
-            if ((int)UIControl._instance.gameMode == 0)
+            if (UIControl._instance.gameMode == GameMode.Checkpoint)
             {
                 StartCoroutine(LoadEndinpoint());
             }
@@ -1830,7 +1829,6 @@ public class PlayerTrigger : MonoBehaviour
 
         if (UIControl._instance.gameMode == GameMode.WarMode)
         {
-            var obvv3 = Player._instance.transform.position;
             var nearpos = Player._instance.nearPos;
             Player._instance.transform.localPosition = new Vector3(0, nearpos.y + 0.85f, nearpos.z);
             _slideControlObj.localPosition = new Vector3(nearpos.x, 0, 0);
@@ -1892,8 +1890,8 @@ public class PlayerTrigger : MonoBehaviour
         {
             ResultDlg._instance.currentPointText.text = "第" + currentID + "关";
         }
-        var key1 = "point_" + currentID.ToString();
-        float bestData = GameData._instance.GetFloat(key1, 0);
+        var bestTimeKey = "point_" + currentID.ToString();
+        float bestData = GameData._instance.GetFloat(bestTimeKey, 0);
 
         ResultDlg._instance.currentPointTimes.text = bestData.ToString() + "`S";
 
@@ -1921,9 +1919,9 @@ public class PlayerTrigger : MonoBehaviour
 
             if(Player._instance.myUseTimes < bestData || bestData == 0)
             {
-                GameData._instance.SetFloat(key1, Player._instance.myUseTimes);
+                GameData._instance.SetFloat(bestTimeKey, Player._instance.myUseTimes);
 
-                Debug.LogError("打破第"+ currentID+"关历史记录..."+ GameData._instance.GetFloat(key1, 0));
+                Debug.LogError("打破第"+ currentID+"关历史记录..."+ GameData._instance.GetFloat(bestTimeKey, 0));
 
                 ResultDlg._instance.currentPointTimes.text = Player._instance.myUseTimes.ToString() + "秒";
                 if (currentID == 0)
