@@ -318,7 +318,7 @@ public class RankingsDlg : MonoBehaviour
     {
 
         WorldRankings wr = new WorldRankings();
-        wr.rpc = 105;
+        wr.rpc = (int)RPC.WorldRankings;
         wr.rankStart = rankStart;
         wr.rankCount = rankCount;
         wr.type = type;

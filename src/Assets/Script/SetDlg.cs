@@ -128,7 +128,7 @@ public class SetDlg : MonoBehaviour
     public void UploadName(string _nickName)
     {
         UploadName upload = new UploadName();
-        upload.rpc = 107;
+        upload.rpc = (int)RPC.UploadPlayerName;
         upload.deviceID = GameData._instance.GetString("deviceID", string.Empty);
         upload.nickName = _nickName;
 
