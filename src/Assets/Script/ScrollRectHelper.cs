@@ -53,7 +53,7 @@ public class ScrollRectHelper : MonoBehaviour, IBeginDragHandler, IEndDragHandle
         {
             for (int i = 1; i <= pageIndex; i++)
             {
-                listPageValue.Add((float)i / (float)pageIndex);
+                listPageValue.Add(i / pageIndex);
             }
         }
     }
@@ -133,7 +133,7 @@ public class ScrollRectHelper : MonoBehaviour, IBeginDragHandler, IEndDragHandle
     public void BtnLeftGo()
     {
         nowindex = (int)Mathf.Clamp(nowindex - 1, 0, pageIndex);
-        m_targetPos = listPageValue[Convert.ToInt32(nowindex)];
+        m_targetPos = listPageValue[nowindex];
         TypeDlg._instance.pageIndex = nowindex;
         RefreshPage();
     }
@@ -143,7 +143,7 @@ public class ScrollRectHelper : MonoBehaviour, IBeginDragHandler, IEndDragHandle
     public void BtnRightGo()
     {
         nowindex = (int)Mathf.Clamp(nowindex + 1, 0, pageIndex);
-        m_targetPos = listPageValue[Convert.ToInt32(nowindex)];
+        m_targetPos = listPageValue[nowindex];
         TypeDlg._instance.pageIndex = nowindex;
         RefreshPage();
     }

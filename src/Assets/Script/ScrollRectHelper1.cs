@@ -47,7 +47,7 @@ public class ScrollRectHelper1 : MonoBehaviour, IBeginDragHandler, IEndDragHandl
         {
             for (int i = 1; i <= pageIndex; i++)
             {
-                listPageValue.Add((float)i / (float)pageIndex);
+                listPageValue.Add(i / pageIndex);
             }
         }
     }
@@ -108,7 +108,7 @@ public class ScrollRectHelper1 : MonoBehaviour, IBeginDragHandler, IEndDragHandl
     public void BtnLeftGo()
     {
         nowindex = (int)Mathf.Clamp(nowindex - 1, 0, pageIndex);
-        m_targetPos = listPageValue[Convert.ToInt32(nowindex)];
+        m_targetPos = listPageValue[nowindex];
         TypeDlg._instance.pageIndex = nowindex;
         RefreshPage();
     }
@@ -118,7 +118,7 @@ public class ScrollRectHelper1 : MonoBehaviour, IBeginDragHandler, IEndDragHandl
     public void BtnRightGo()
     {
         nowindex = (int)Mathf.Clamp(nowindex + 1, 0, pageIndex);
-        m_targetPos = listPageValue[Convert.ToInt32(nowindex)];
+        m_targetPos = listPageValue[nowindex];
         TypeDlg._instance.pageIndex = nowindex;
         RefreshPage();
     }

@@ -199,7 +199,7 @@ public class ReadyDlg : MonoBehaviour
         maxScore = UserData._instance._LevelInfoList[UserData._instance.MyLevelInfo.LevelIndex + 1].Score;
 
         myScore.text = score +"/"+ maxScore;
-        myScoreSlider.value = (float)score / (float)maxScore;
+        myScoreSlider.value = (float)score / maxScore;
     }
     private void Update()
     {

@@ -197,7 +197,7 @@ public class ScrollRectPointControl : MonoBehaviour, IBeginDragHandler, IEndDrag
     public void BtnLeftGo()
     {
         nowindex = (int)Mathf.Clamp(nowindex - 1, 0, pageIndex);
-        m_targetPos = listPageValue[System.Convert.ToInt32(nowindex)];
+        m_targetPos = listPageValue[nowindex];
         GameData._instance.SetInt("currentPointID", nowindex);
         NoRankBtn.SetActive(nowindex == 0);
         ShowNowPoint();
@@ -209,7 +209,7 @@ public class ScrollRectPointControl : MonoBehaviour, IBeginDragHandler, IEndDrag
     public void BtnRightGo()
     {
         nowindex = (int)Mathf.Clamp(nowindex + 1, 0, System.Math.Min(pageIndex, GameData._instance.GetInt("MaxPointID")));
-        m_targetPos = listPageValue[System.Convert.ToInt32(nowindex)];
+        m_targetPos = listPageValue[nowindex];
         GameData._instance.SetInt("currentPointID", nowindex);
         NoRankBtn.SetActive(nowindex == 0);
         ShowNowPoint();
