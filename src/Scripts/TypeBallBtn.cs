@@ -50,7 +50,6 @@ public class TypeBallBtn : MonoBehaviour
         }
     }
 
-    private static System.Action en;
     // Start is called before the first frame update
     void Start()
     {

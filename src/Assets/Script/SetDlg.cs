@@ -32,7 +32,6 @@ public class SetDlg : MonoBehaviour
     [Header("选中的头像显示勾选图标")]
     public List<GameObject> checkImage;
     private string newName = string.Empty;
-    private static Dictionary<string, int> fg;
 
     private void OnEnable()
     {

@@ -56,7 +56,6 @@ public class TypeDlg : MonoBehaviour
     public Button GetSkinBtn;
     [Header("关闭提示按钮")]
     public Button CloseTipBtn;
-    private static Action fh;
     void Awake()
     {
         _instance = this;
