@@ -81,21 +81,21 @@ public class MatchDlg : MonoBehaviour
         }
         if (AI1.isAgain == false)
         {
-            int b = 0;
+            int levelIndex = 0;
             if (UserData._instance.MyLevelInfo.LevelIndex <= 0)
             {
-                b = UnityEngine.Random.Range(UserData._instance.MyLevelInfo.LevelIndex, UserData._instance.MyLevelInfo.LevelIndex + 2);
+                levelIndex = UnityEngine.Random.Range(UserData._instance.MyLevelInfo.LevelIndex, UserData._instance.MyLevelInfo.LevelIndex + 2);
             }
             else if (UserData._instance.MyLevelInfo.LevelIndex >= UserData._instance._LevelInfoList[UserData._instance._LevelInfoList.Count - 1].LevelIndex)
             {
-                b = UnityEngine.Random.Range(UserData._instance.MyLevelInfo.LevelIndex - 1, UserData._instance.MyLevelInfo.LevelIndex + 1);
+                levelIndex = UnityEngine.Random.Range(UserData._instance.MyLevelInfo.LevelIndex - 1, UserData._instance.MyLevelInfo.LevelIndex + 1);
             }
             else
             {
-                b = UnityEngine.Random.Range(UserData._instance.MyLevelInfo.LevelIndex - 1, UserData._instance.MyLevelInfo.LevelIndex + 2);
+                levelIndex = UnityEngine.Random.Range(UserData._instance.MyLevelInfo.LevelIndex - 1, UserData._instance.MyLevelInfo.LevelIndex + 2);
             }
-            AI1._dIndex = b;
-            AI1._AIInfo._LevelIndex = (b);
+            AI1._dIndex = levelIndex;
+            AI1._AIInfo._LevelIndex = (levelIndex);
             int randomBallID = UnityEngine.Random.Range(0, UserData._instance.ballTexture.Count);
             while (randomBallID == GameData._instance.GetInt("reallyBallID"))
             {
@@ -121,21 +121,21 @@ public class MatchDlg : MonoBehaviour
         }
         if (AI2.isAgain == false)
         {
-            int c = 0;
+            int levelIndex = 0;
             if (UserData._instance.MyLevelInfo.LevelIndex <= 0)
             {
-                c = UnityEngine.Random.Range(UserData._instance.MyLevelInfo.LevelIndex, UserData._instance.MyLevelInfo.LevelIndex + 2);
+                levelIndex = UnityEngine.Random.Range(UserData._instance.MyLevelInfo.LevelIndex, UserData._instance.MyLevelInfo.LevelIndex + 2);
             }
             else if (UserData._instance.MyLevelInfo.LevelIndex >= UserData._instance._LevelInfoList[UserData._instance._LevelInfoList.Count - 1].LevelIndex)
             {
-                c = UnityEngine.Random.Range(UserData._instance.MyLevelInfo.LevelIndex - 1, UserData._instance.MyLevelInfo.LevelIndex + 1);
+                levelIndex = UnityEngine.Random.Range(UserData._instance.MyLevelInfo.LevelIndex - 1, UserData._instance.MyLevelInfo.LevelIndex + 1);
             }
             else
             {
-                c = UnityEngine.Random.Range(UserData._instance.MyLevelInfo.LevelIndex - 1, UserData._instance.MyLevelInfo.LevelIndex + 2);
+                levelIndex = UnityEngine.Random.Range(UserData._instance.MyLevelInfo.LevelIndex - 1, UserData._instance.MyLevelInfo.LevelIndex + 2);
             }
-            UIControl._instance.AIPlayers[1]._dIndex = c;
-            UIControl._instance.AIPlayers[1]._AIInfo._LevelIndex = (c);
+            UIControl._instance.AIPlayers[1]._dIndex = levelIndex;
+            UIControl._instance.AIPlayers[1]._AIInfo._LevelIndex = (levelIndex);
             int randomBallID = UnityEngine.Random.Range(0, UserData._instance.ballTexture.Count);
             while (randomBallID == GameData._instance.GetInt("reallyBallID") || randomBallID == UIControl._instance.AIPlayers[0].AIreallyBallID)
             {
