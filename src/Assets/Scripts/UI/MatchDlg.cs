@@ -64,8 +64,8 @@ public class MatchDlg : MonoBehaviour
         Debug.LogError(UserData._instance.CoinNum);
         LightingTransf.rotation = Quaternion.Euler(new Vector3(50, -30, 0));
         PlayerKuang.sprite = UserData._instance._LevelTouxiangSprites[UserData._instance.MyLevelInfo.LevelIndex];
-        AI1 = (UIControl._instance.AIPlayers[0]);
-        AI2 = (UIControl._instance.AIPlayers[1]);
+        AI1 = UIControl._instance.AIPlayers[0];
+        AI2 = UIControl._instance.AIPlayers[1];
         if (AI1.isAgain == false && AI2.isAgain == true)
         {
             AI1._AIInfo._BallID = AI2._AIInfo._BallID;
@@ -95,29 +95,29 @@ public class MatchDlg : MonoBehaviour
                 levelIndex = UnityEngine.Random.Range(UserData._instance.MyLevelInfo.LevelIndex - 1, UserData._instance.MyLevelInfo.LevelIndex + 2);
             }
             AI1._dIndex = levelIndex;
-            AI1._AIInfo._LevelIndex = (levelIndex);
+            AI1._AIInfo._LevelIndex = levelIndex;
             int randomBallID = UnityEngine.Random.Range(0, UserData._instance.ballTexture.Count);
             while (randomBallID == GameData._instance.GetInt("reallyBallID"))
             {
                 randomBallID = UnityEngine.Random.Range(0, UserData._instance.ballTexture.Count);
             }
             UIControl._instance.AIPlayers[0].AIreallyBallID = randomBallID;
-            UIControl._instance.AIPlayers[0].AIplayer.ballBoom.GetComponentInChildren<ParticleSystem>().startColor = (UserData._instance.ballBoomColors[randomBallID]);
-            UIControl._instance.AIPlayers[0]._AIInfo._BallID = (randomBallID);
+            UIControl._instance.AIPlayers[0].AIplayer.ballBoom.GetComponentInChildren<ParticleSystem>().startColor = UserData._instance.ballBoomColors[randomBallID];
+            UIControl._instance.AIPlayers[0]._AIInfo._BallID = randomBallID;
             int randomplayerID = UnityEngine.Random.Range(0, UserData._instance._rankingNameInfoList.Count);
             while (UserData._instance._rankingNameInfoList[randomplayerID].Name == Player._instance.PlayerID)
             {
                 randomplayerID = UnityEngine.Random.Range(0, UserData._instance._rankingNameInfoList.Count);
             }
             UIControl._instance.AIPlayers[0].AIPlayerID = randomplayerID;
-            UIControl._instance.AIPlayers[0]._AIInfo._IDIndex = (randomplayerID);
+            UIControl._instance.AIPlayers[0]._AIInfo._IDIndex = randomplayerID;
             int randomtouxiangID = UnityEngine.Random.Range(0, UserData._instance._touxiangSprites.Count);
             while (randomtouxiangID == Player._instance.TouxiangID)
             {
                 randomtouxiangID = UnityEngine.Random.Range(0, UserData._instance._touxiangSprites.Count);
             }
             UIControl._instance.AIPlayers[0].AITouxiangID = randomtouxiangID;
-            UIControl._instance.AIPlayers[0]._AIInfo._TouxiangIndex = (randomtouxiangID);
+            UIControl._instance.AIPlayers[0]._AIInfo._TouxiangIndex = randomtouxiangID;
         }
         if (AI2.isAgain == false)
         {
@@ -135,15 +135,15 @@ public class MatchDlg : MonoBehaviour
                 levelIndex = UnityEngine.Random.Range(UserData._instance.MyLevelInfo.LevelIndex - 1, UserData._instance.MyLevelInfo.LevelIndex + 2);
             }
             UIControl._instance.AIPlayers[1]._dIndex = levelIndex;
-            UIControl._instance.AIPlayers[1]._AIInfo._LevelIndex = (levelIndex);
+            UIControl._instance.AIPlayers[1]._AIInfo._LevelIndex = levelIndex;
             int randomBallID = UnityEngine.Random.Range(0, UserData._instance.ballTexture.Count);
             while (randomBallID == GameData._instance.GetInt("reallyBallID") || randomBallID == UIControl._instance.AIPlayers[0].AIreallyBallID)
             {
                 randomBallID = UnityEngine.Random.Range(0, UserData._instance.ballTexture.Count);
             }
             UIControl._instance.AIPlayers[1].AIreallyBallID = randomBallID;
-            UIControl._instance.AIPlayers[1].AIplayer.ballBoom.GetComponentInChildren<ParticleSystem>().startColor = (UserData._instance.ballBoomColors[randomBallID]);
-            UIControl._instance.AIPlayers[1]._AIInfo._BallID = (randomBallID);
+            UIControl._instance.AIPlayers[1].AIplayer.ballBoom.GetComponentInChildren<ParticleSystem>().startColor = UserData._instance.ballBoomColors[randomBallID];
+            UIControl._instance.AIPlayers[1]._AIInfo._BallID = randomBallID;
             Player._instance.TouxiangID = GameData._instance.GetInt("TouxiangID");
             int randomplayerID = UnityEngine.Random.Range(0, UserData._instance._rankingNameInfoList.Count);
             while (UserData._instance._rankingNameInfoList[randomplayerID].Name == Player._instance.PlayerID || randomplayerID == UIControl._instance.AIPlayers[0].AIPlayerID)
@@ -151,14 +151,14 @@ public class MatchDlg : MonoBehaviour
                 randomplayerID = UnityEngine.Random.Range(0, UserData._instance._rankingNameInfoList.Count);
             }
             UIControl._instance.AIPlayers[1].AIPlayerID = randomplayerID;
-            UIControl._instance.AIPlayers[1]._AIInfo._IDIndex = (randomplayerID);
+            UIControl._instance.AIPlayers[1]._AIInfo._IDIndex = randomplayerID;
             int randomtouxiangID = UnityEngine.Random.Range(0, UserData._instance._touxiangSprites.Count);
             while (randomtouxiangID == Player._instance.TouxiangID || randomtouxiangID == UIControl._instance.AIPlayers[0].AITouxiangID)
             {
                 randomtouxiangID = UnityEngine.Random.Range(0, UserData._instance._touxiangSprites.Count);
             }
             UIControl._instance.AIPlayers[1].AITouxiangID = randomtouxiangID;
-            UIControl._instance.AIPlayers[1]._AIInfo._TouxiangIndex = (randomtouxiangID);
+            UIControl._instance.AIPlayers[1]._AIInfo._TouxiangIndex = randomtouxiangID;
         }
 
         PlayerName.text = GameData._instance.GetString("PlayerID");
