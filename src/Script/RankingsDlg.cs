@@ -248,14 +248,14 @@ public class RankingsDlg : MonoBehaviour
         for (int i = 0; i < _WarRankList.Count; i++)
         {
             GameObject item = Instantiate(warRankItem);
-            WarRankInfo pointItem = item.GetComponent<WarRankInfo>();
-            pointItem.rankT.text = _WarRankList[i].rankIndex.ToString();
-            pointItem.rankName.text = _WarRankList[i].nickName;
-            pointItem.rankTouxiang.sprite = UserData._instance._touxiangSprites[_WarRankList[i].avatarID];
-            pointItem.rankKuang.sprite = UserData._instance._LevelTouxiangSprites[_WarRankList[i].level];
-            pointItem.levelName.text = UserData._instance._LevelInfoList[_WarRankList[i].level+1].Name;
-            pointItem.levelImage.sprite = UserData._instance._LevelSprites[UserData._instance._LevelInfoList[_WarRankList[i].level+1].LevelIndex];
-            pointItem.starsNum.text = _WarRankList[i].starsNum.ToString();
+            WarRankInfo warItem = item.GetComponent<WarRankInfo>();
+            warItem.rankT.text = _WarRankList[i].rankIndex.ToString();
+            warItem.rankName.text = _WarRankList[i].nickName;
+            warItem.rankTouxiang.sprite = UserData._instance._touxiangSprites[_WarRankList[i].avatarID];
+            warItem.rankKuang.sprite = UserData._instance._LevelTouxiangSprites[_WarRankList[i].level];
+            warItem.levelName.text = UserData._instance._LevelInfoList[_WarRankList[i].level+1].Name;
+            warItem.levelImage.sprite = UserData._instance._LevelSprites[UserData._instance._LevelInfoList[_WarRankList[i].level+1].LevelIndex];
+            warItem.starsNum.text = _WarRankList[i].starsNum.ToString();
             item.transform.parent = warRankParent;
             item.transform.localPosition = new Vector3(0, 0, 0);
             item.transform.localScale = new Vector3(1, 1, 1);
@@ -267,14 +267,14 @@ public class RankingsDlg : MonoBehaviour
     {
         for (int i = 0; i < warItemList.Count; i++)
         {
-            WarRankInfo pointItem = warItemList[i].GetComponent<WarRankInfo>();
-            pointItem.rankT.text = _WarRankList[i].rankIndex.ToString();
-            pointItem.rankName.text = _WarRankList[i].nickName;
-            pointItem.rankTouxiang.sprite = UserData._instance._touxiangSprites[_WarRankList[i].avatarID];
-            pointItem.rankKuang.sprite = UserData._instance._LevelTouxiangSprites[_WarRankList[i].level];
-            pointItem.levelName.text = UserData._instance._LevelInfoList[_WarRankList[i].level+1].Name;
-            pointItem.levelImage.sprite = UserData._instance._LevelSprites[UserData._instance._LevelInfoList[_WarRankList[i].level + 1].LevelIndex];
-            pointItem.starsNum.text = _WarRankList[i].starsNum.ToString();
+            WarRankInfo warItem = warItemList[i].GetComponent<WarRankInfo>();
+            warItem.rankT.text = _WarRankList[i].rankIndex.ToString();
+            warItem.rankName.text = _WarRankList[i].nickName;
+            warItem.rankTouxiang.sprite = UserData._instance._touxiangSprites[_WarRankList[i].avatarID];
+            warItem.rankKuang.sprite = UserData._instance._LevelTouxiangSprites[_WarRankList[i].level];
+            warItem.levelName.text = UserData._instance._LevelInfoList[_WarRankList[i].level+1].Name;
+            warItem.levelImage.sprite = UserData._instance._LevelSprites[UserData._instance._LevelInfoList[_WarRankList[i].level + 1].LevelIndex];
+            warItem.starsNum.text = _WarRankList[i].starsNum.ToString();
         }
     }
     // Update is called once per frame
