@@ -475,10 +475,10 @@ public class MatchResultDlg : MonoBehaviour
                 SDKTool._instan.ShowAd(AdType.Video.ToString(), "1", () =>
                     {
                         ResultUI.SetActive(false);
-                        UserData._instance.MyLevelInfo.Score = UserData._instance.currentScore1;
-                        UserData._instance.MyLevelInfo.LevelIndex = UserData._instance.currentLevel1;
-                        UserData._instance.MyLevelInfo.StartNum = UserData._instance.currentStarNum1;
-                        UserData._instance.MyLevelInfo.Name = UserData._instance.currentLevelName1;
+                        UserData._instance.MyLevelInfo.Score = UserData._instance.oldScore;
+                        UserData._instance.MyLevelInfo.LevelIndex = UserData._instance.oldLevel;
+                        UserData._instance.MyLevelInfo.StartNum = UserData._instance.oldStarNum;
+                        UserData._instance.MyLevelInfo.Name = UserData._instance.oldLevelName;
                         ConfigList._instance.LevelConfig.SaveData();
                         LocalData.instance.ChangeLocalData(UserData._instance.MyLevelInfo.LevelIndex, UserData._instance.MyLevelInfo.StartNum, UserData._instance.MyLevelInfo.Score);//上传成绩
                         Net._Instance.UploadScore();

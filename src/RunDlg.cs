@@ -238,10 +238,10 @@ public class RunDlg : MonoBehaviour
         UserData._instance.currentStarNum = UserData._instance.MyLevelInfo.StartNum;
         UserData._instance.currentLevelName = UserData._instance.MyLevelInfo.Name;
 
-        UserData._instance.currentScore1 = UserData._instance.MyLevelInfo.Score;
-        UserData._instance.currentLevel1 = UserData._instance.MyLevelInfo.LevelIndex;
-        UserData._instance.currentStarNum1 = UserData._instance.MyLevelInfo.StartNum;
-        UserData._instance.currentLevelName1 = UserData._instance.MyLevelInfo.Name;
+        UserData._instance.oldScore = UserData._instance.MyLevelInfo.Score;
+        UserData._instance.oldLevel = UserData._instance.MyLevelInfo.LevelIndex;
+        UserData._instance.oldStarNum = UserData._instance.MyLevelInfo.StartNum;
+        UserData._instance.oldLevelName = UserData._instance.MyLevelInfo.Name;
 
         UserData._instance.maxScore = UserData._instance._LevelInfoList[UserData._instance.currentLevel + 1].Score;
         UserData._instance.maxLevel = UserData._instance._LevelInfoList[UserData._instance._LevelInfoList.Count - 1].LevelIndex;

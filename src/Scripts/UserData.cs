@@ -84,19 +84,19 @@ public class UserData : MonoBehaviour
     public List<Sprite> praiseSprites;
     #region 结算积分信息
     [Header("终点结算前当前积分")]
-    public int currentScore1 ;
+    public int oldScore ;
     [Header("终点结算前当前星星数量")]
-    public int currentStarNum1 ;
+    public int oldStarNum ;
     [Header("终点结算前当前段位下标")]
-    public int currentLevel1 ;
+    public int oldLevel ;
     [Header("终点结算前当前段位名字")]
-    public string currentLevelName1 = string.Empty;
+    public string oldLevelName = string.Empty;
     [Header("终点结算前最大积分")]
-    public int maxScore1 ;
+    public int oldMaxScore ;
     [Header("终点结算前最大星星数量")]
-    public int maxStarNum1;
+    public int oldMaxStarNum;
     [Header("终点结算前最高段位下标")]
-    public int maxLevel1 ;
+    public int oldMaxLevel ;
 
     [Header("终点结算前当前积分")]
     public int currentScore ;
