@@ -206,10 +206,10 @@ public class UserData : MonoBehaviour
     {
         string lastLoginTime = GameData._instance.GetString(lastLogIn, string.Empty);
         int year, month, day;
-        int flag = 0;//-1刷新头像带红点  0直接进去  1提示带红点
+        int loginState = 0;//-1刷新头像带红点  0直接进去  1提示带红点
         if (lastLoginTime.CompareTo(string.Empty) == 0)
         {
-            flag = 1;
+            loginState = 1;
         }
         else
         {
@@ -220,17 +220,17 @@ public class UserData : MonoBehaviour
             System.DateTime today = System.DateTime.Now;
             if ((today - lastLogTime).Days == 0)
             {
-                flag = 0;
+                loginState = 0;
             }
             else if ((today - lastLogTime).Days >= 1)
             {
-                flag = 1;
+                loginState = 1;
             }
             else
             {
-                flag = -1;
+                loginState = -1;
             }
         }
-        return flag;
+        return loginState;
     }
 }
