@@ -229,7 +229,7 @@ public class ScrollRectPointControl : MonoBehaviour, IBeginDragHandler, IEndDrag
             currentPointT.text = "第" + currentPointID.ToString() + "关";
         }
 
-        int pointID = GameData._instance.GetInt("MaxPointID");
+        int maxPointID = GameData._instance.GetInt("MaxPointID");
         if (currentPointID==0)
         {
             m_targetPos = 0;
