@@ -25,8 +25,7 @@ public class Loading : MonoBehaviour
 
     IEnumerator StartLoading1()
     {
-        int ran = Random.Range(10, 30);
-        displayProgress = ran;
+        displayProgress = Random.Range(10, 30);
         percent.text = displayProgress + "%";
         slider.value = displayProgress / 100.0f;
         yield return new WaitForSeconds(0.05f);
