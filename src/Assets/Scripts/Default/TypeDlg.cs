@@ -143,15 +143,15 @@ public class TypeDlg : MonoBehaviour
     //皮肤数量（具体信息在RoleConfig文件）
     void CreateItem()
     {
-        RoleConfig EC = ConfigList._instance.RoleConfig;
-        for (int i = 0; i < EC._RoleInfo.Count; i++)
+        RoleConfig roleConfig = ConfigList._instance.RoleConfig;
+        for (int i = 0; i < roleConfig._RoleInfo.Count; i++)
         {
             GameObject go = Instantiate(BallTtem);
             //将皮肤ID赋值到预制体身上保存起来
             go.GetComponent<TypeBallBtn>().ballID = i;
             go.SetActive(true);
             //输出位置得名字
-            go.name = EC.GetInfo(i).Name;
+            go.name = roleConfig.GetInfo(i).Name;
             //设置预制体得父类
             if (i < 11)
             {
