@@ -49,8 +49,7 @@ public class NewRewardShow : MonoBehaviour
         showBall.Rotate(new Vector3(1, 0, 0) * 5);
         if (isMoveIn)
         {
-            float t;
-            t = time += Time.unscaledDeltaTime;
+            float t = time += Time.unscaledDeltaTime;
             showParent.localPosition = new Vector3(Mathf.Lerp(showParent.localPosition.x, endPos.localPosition.x, t), Mathf.Lerp(showParent.localPosition.y, endPos.localPosition.y, t), Mathf.Lerp(showParent.localPosition.z, endPos.localPosition.z, t));
             if (Vector3.Distance(showParent.localPosition, endPos.localPosition) <= 0.1f)
             {
