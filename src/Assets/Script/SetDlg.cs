@@ -32,7 +32,6 @@ public class SetDlg : MonoBehaviour
     [Header("选中的头像显示勾选图标")]
     public List<GameObject> checkImage;
     private string newName = string.Empty;
-    private static Dictionary<string, int> fg;
 
     private void OnEnable()
     {
@@ -128,7 +127,7 @@ public class SetDlg : MonoBehaviour
     public void UploadName(string _nickName)
     {
         UploadName upload = new UploadName();
-        upload.rpc = 107;
+        upload.rpc = (int)RPC.UploadPlayerName;
         upload.deviceID = GameData._instance.GetString("deviceID", string.Empty);
         upload.nickName = _nickName;
 
