@@ -138,7 +138,6 @@ public class CheckpointRunDlg : MonoBehaviour
     private int currentPointID;
     private int currentMaxPointID;
     float t;
-    static Dictionary<string, int> ep;
 
     void Awake()
     {

@@ -168,7 +168,5 @@ public class ReliveDlg : MonoBehaviour
         }
     }
 
-    private static System.Action fb;
-
 
 }
