@@ -253,10 +253,10 @@ public class AudioManager : MonoBehaviour
     /// </summary>
     public void RangeBg()
     {
-        int num = UnityEngine.Random.Range(0, 3);
-        if (num == 0)
+        int roll = UnityEngine.Random.Range(0, 3);
+        if (roll == 0)
             PlayBGAudio("BG06_1");
-        else if (num == 1)
+        else if (roll == 1)
             PlayBGAudio("BG06_2");
         else
             PlayBGAudio("BG06_3");
